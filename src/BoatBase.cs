@@ -33,6 +33,7 @@ public class BoatBase : MonoBehaviour
 		P_6,
 		NUM
 	};
+	public const int PIECE_MAX = (int)PIECE.NUM;
 
 	private bool	m_Pause = false;
 	private KIND	m_Kind = KIND.NONE;

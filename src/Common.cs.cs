@@ -786,7 +786,7 @@ public static class Common
     bool      ret = false;
 
     // Stops at the first map with a new point.
-    for (int i = 0; i < (int)MAP_KIND.MAX; i++)
+    for (int i = 0; i < (int)MAP_KIND.NUM; i++)
     {
       if (CheckNewFishingPoint((MAP_KIND)i))
       {
@@ -805,7 +805,7 @@ public static class Common
   {
     bool      ret = false;
 
-    for (int i = 0; i < (int)MapBase.FISHING_POINT.MAX; i++)
+    for (int i = 0; i < (int)MapBase.FISHING_POINT.NUM; i++)
     {
       if (CheckNewFishingPoint(kind, (MapBase.FISHING_POINT)i))
       {
@@ -848,8 +848,8 @@ public static class Common
       return false;
     }
 
-    // NONE and MAX are bounds, not points, and point is used as an index into param.Level.
-    if ((int)point <= (int)MapBase.FISHING_POINT.NONE || (int)point >= (int)MapBase.FISHING_POINT.MAX)
+    // NONE and NUM are bounds, not points, and point is used as an index into param.Level.
+    if ((int)point <= (int)MapBase.FISHING_POINT.NONE || (int)point >= (int)MapBase.FISHING_POINT.NUM)
     {
       return false;
     }
@@ -1469,7 +1469,7 @@ public static class Common
   //========================================
   // 生成
   //========================================
-  public static BoatBase CreateBoat(BoatBase.KIND kind, Vector3 pos, Quaternion rot, bool effectFlag, bool eventEffectFlag)
+  public static BoatBase CreateBoat(BoatBase.KIND kind, Vector3 pos, Quaternion rot, bool effectFlag = false, bool eventEffectFlag = false)
   {
     sParamManager     paramMan = null;
     GameObject        inst = null;
@@ -1530,7 +1530,7 @@ public static class Common
     {
     default:    //通常
       // スクリプト判定
-      if (kind == BoatBase.KIND.BOAT_0)
+      if (kind == BoatBase.KIND.DEFAULT)
       {
         boat = inst.AddComponent<Ship01>();
       }
@@ -1828,7 +1828,7 @@ public static class Common
   // refName  ref変数
   // time     bendTime
   //========================================
-  public static bool PlayAnim(Animation anim, string animName, ref string refName, float time)
+  public static bool PlayAnim(Animation anim, string animName, ref string refName, float time = 0f)
   {
     if (Property.debugLog)
     {

@@ -49,3 +49,11 @@ public class EL_IDMap<T_ID, T_VALUE> : Dictionary<T_ID, T_VALUE> where T_VALUE :
         return Ret;
     }
 }
+
+//
+// EL_IDMapに入れる値: 自分のIDを返す
+//
+public interface EL_IDMapValue<T_ID>
+{
+    T_ID GetID();
+}

@@ -4,8 +4,8 @@ public class GUIButtonBrinonoChange : GUIButtonBack {
 	
 	public override void OnTouchEnded(Touch touch, Vector2 pos, bool flag)
     {
-		Data.SetEquipCloth ((Player.KIND)GUIBrinonoChange.brinonoNum);
-		Main.self.UpdateEquip();
+		if (flag) Data.SetEquipCloth ((Player.KIND)GUIBrinonoChange.brinonoNum);
+		if (flag) Main.self.UpdateEquip();
 			
         base.OnTouchEnded(touch, pos, flag);
     }

@@ -37,7 +37,7 @@ public class GUIDebug : GUICollider
 	private int num2_ = 0;
 	
 	[SerializeField]
-	private GUIMain.QuestMode questMode_ = GUIMain.QuestMode.Remuneration;
+	private GUIMain.QuestMode questMode_ = GUIMain.QuestMode.Success;
  
 	public override void OnTouchEnded(Touch touch, Vector2 pos, bool flag)
 	{

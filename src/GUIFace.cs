@@ -347,7 +347,7 @@ public class GUIFace : GUIBase
 			GUIFace.ChangeFishMaterMode();
 			Vector3 localPosition = GUIFace.faceLocator.localPosition;
 			float num5 = 0f;
-			if (GUIFace.uIFaceState_ == GUIMain.UIFaceState.MAP)
+			if (GUIFace.uIFaceState_ == GUIMain.UIFaceState.HIDE)
 			{
 				num5 = this.xWidth;
 			}

@@ -25,23 +25,23 @@ public class GUIFishSelectPanel : GUIImageSelectPanel
 	protected override bool CheckParts(int pn) {
 		FishParam fish = param.GetFishParam((FISH_INDEX)pn);
 		if (sMap == FishMaps.Other && fish.Kind == FISH_KIND.ANOTHER ||
-		   (sMap == FishMaps.BrinonoLand && fish.Kind ==FISH_KIND.GAME &&
+		   (sMap == FishMaps.BrinonoLand && fish.Kind ==FISH_KIND.FISH &&
 		   (fish.MapSelect[(int)MAP_KIND.BRINONO_LAND].Point1 ||
 		    fish.MapSelect[(int)MAP_KIND.BRINONO_LAND].Point2 ||
 		    fish.MapSelect[(int)MAP_KIND.BRINONO_LAND].Point3)) ||
-		   (sMap == FishMaps.Jungle && fish.Kind ==FISH_KIND.GAME &&
+		   (sMap == FishMaps.Jungle && fish.Kind ==FISH_KIND.FISH &&
 		   (fish.MapSelect[(int)MAP_KIND.JUNGLE].Point1 ||
 		    fish.MapSelect[(int)MAP_KIND.JUNGLE].Point2 ||
 		    fish.MapSelect[(int)MAP_KIND.JUNGLE].Point3)) ||
-		   (sMap == FishMaps.Resort && fish.Kind ==FISH_KIND.GAME &&
+		   (sMap == FishMaps.Resort && fish.Kind ==FISH_KIND.FISH &&
 		   (fish.MapSelect[(int)MAP_KIND.RESORT].Point1 ||
 		    fish.MapSelect[(int)MAP_KIND.RESORT].Point2 ||
 		    fish.MapSelect[(int)MAP_KIND.RESORT].Point3)) ||
-		   (sMap == FishMaps.SnowLand && fish.Kind ==FISH_KIND.GAME &&
+		   (sMap == FishMaps.SnowLand && fish.Kind ==FISH_KIND.FISH &&
 		   (fish.MapSelect[(int)MAP_KIND.SNOW_LAND].Point1 ||
 		    fish.MapSelect[(int)MAP_KIND.SNOW_LAND].Point2 ||
 		    fish.MapSelect[(int)MAP_KIND.SNOW_LAND].Point3)) ||
-		   (sMap == FishMaps.SkyLand && fish.Kind ==FISH_KIND.GAME &&
+		   (sMap == FishMaps.SkyLand && fish.Kind ==FISH_KIND.FISH &&
 		   (fish.MapSelect[(int)MAP_KIND.SKY_LAND].Point1 ||
 		    fish.MapSelect[(int)MAP_KIND.SKY_LAND].Point2 ||
 		    fish.MapSelect[(int)MAP_KIND.SKY_LAND].Point3))) {

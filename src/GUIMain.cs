@@ -35,6 +35,12 @@ public class GUIMain : MonoBehaviour
 		Success,
 		Num
 	};
+
+	// ダイアログのボタン（左がはい）
+	public enum SELECT_ACTION
+	{
+		LEFT_SELECT,
+	}
 	
 	static UIFaceState uIFaceState_;
 

@@ -245,7 +245,7 @@ public partial class Main : MonoBehaviour
 	{
 		// Moves the existing opening Momo and Kinoko to their shop spots on the title map; missing
 		// objects or components are skipped.
-		Transform t1 = m_ParamManager.GetMapObject( MAP_KIND.BRINONO_LAND ).transform.FindChild( "chr_null" );
+		Transform t1 = m_ParamManager.GetMapObject( (int)MAP_KIND.BRINONO_LAND ).transform.FindChild( "chr_null" );
 		if ( t1 != null )
 		{
 			Transform t2 = t1.FindChild( "shop_momo_loc" ).transform;
@@ -287,8 +287,8 @@ public partial class Main : MonoBehaviour
 			m_EventBoat.SetCaptainBow( m_EventPlayer.gameObject );
 
 			// 座標、向き
-			m_OPLocator = m_ParamManager.GetMapObject( MAP_KIND.BRINONO_LAND ).transform.FindChild( "chr_null" ).FindChild( "OP" ).gameObject;
-			m_EDLocator = m_ParamManager.GetMapObject( MAP_KIND.BRINONO_LAND ).transform.FindChild( "chr_null" ).FindChild( "ED" ).gameObject;
+			m_OPLocator = m_ParamManager.GetMapObject( (int)MAP_KIND.BRINONO_LAND ).transform.FindChild( "chr_null" ).FindChild( "OP" ).gameObject;
+			m_EDLocator = m_ParamManager.GetMapObject( (int)MAP_KIND.BRINONO_LAND ).transform.FindChild( "chr_null" ).FindChild( "ED" ).gameObject;
 
 			// The cruise runs from OP01_shipmove_01 to _02, offset by m_DemoBoatPosOffset, and the
 			// boat is turned to face along that path.
@@ -346,7 +346,7 @@ public partial class Main : MonoBehaviour
 				camera_ship.target_pos_offset = new Vector3( -16.54f, 2.4f, -1.35f );
 				camera_ship.angle = new Vector3( -19.7f, -95.4f, 0f );
 				camera_ship.distance = 11.1f;
-				camera_ship.target = m_ParamManager.GetMapObject( MAP_KIND.BRINONO_LAND ).transform;
+				camera_ship.target = m_ParamManager.GetMapObject( (int)MAP_KIND.BRINONO_LAND ).transform;
 				camera_ship.rotation_type = CameraOPShip.ROTATION_TYPE.ZYX;
 			}
 

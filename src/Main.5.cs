@@ -143,7 +143,7 @@ public partial class Main : MonoBehaviour {
 				//--	Rod
 				if(m_RodBrokenKind != RodBase.KIND.NONE) {
 					//--	Lv10 to Lv01
-					for(int index=(int)RodBase.KIND.CLASS_10;index>=(int)RodBase.KIND.CLASS_01;index--){
+					for(int index=(int)RodBase.KIND.ROD_9;index>=(int)RodBase.KIND.DEFAULT;index--){
 						count = Data.GetEquipRodCount((RodBase.KIND)index);
 						if(count>0){
 							Data.SetEquipRod((RodBase.KIND)index);
@@ -154,7 +154,7 @@ public partial class Main : MonoBehaviour {
 				//--	Reel
 				if(m_ReelBrokenKind != ReelBase.KIND.NONE) {
 					//--	Lv10 to Lv01
-					for(int index=(int)ReelBase.KIND.CLASS_10;index>=(int)ReelBase.KIND.CLASS_01;index--){
+					for(int index=(int)ReelBase.KIND.REEL_9;index>=(int)ReelBase.KIND.DEFAULT;index--){
 						count = Data.GetEquipReelCount((ReelBase.KIND)index);
 						if(count>0){
 							Data.SetEquipReel((ReelBase.KIND)index);
@@ -165,7 +165,7 @@ public partial class Main : MonoBehaviour {
 				//--	Lure
 				if(m_LureBrokenKind != LureBase.KIND.NONE) {
 					//--	Lv10 to Lv01
-					for(int index=(int)LureBase.KIND.CLASS_10;index>=(int)LureBase.KIND.CLASS_01;index--){
+					for(int index=(int)LureBase.KIND.LURE_9;index>=(int)LureBase.KIND.DEFAULT;index--){
 						count = Data.GetEquipLureCount((LureBase.KIND)index);
 						if(count>0){
 							Data.SetEquipLure((LureBase.KIND)index);
@@ -221,8 +221,8 @@ public partial class Main : MonoBehaviour {
 		if (GUIMain.finishDialog) {
 		//釣り成功した回数 >= 3 かつ チュートリアルスキップしていない　かつ　まだチュートリアルをプレイしていない
 			if (Data.GetFishingCount() >= 3 &&
-			    Data.GetTutorialNoFlag( Data.TUTORIAL_NO.KITCHEN_UI) == false &&
-			    Data.GetTutorialNoFlag( Data.TUTORIAL_NO.KITCHEN_AFTER ) == false)
+			    Data.GetTutorialNoFlag( (int)Data.TUTORIAL_NO.QUEST) == false &&
+			    Data.GetTutorialNoFlag( (int)Data.TUTORIAL_NO.QUEST_START ) == false)
 			{
 							//-- クリアチュートリアル
 							m_ReqTutorialFlag[3]=true;
@@ -920,14 +920,14 @@ public partial class Main : MonoBehaviour {
 	//--------------------------------//
 	private void StartEquipTutorial(){
 		
-		// WEAR_START is set first, so ExecQuestSuccess02 takes this path only once.
-		Data.SetTutorialNoFlag( Data.TUTORIAL_NO.WEAR_START, true);	//--任意でスタート済みにする
+		// EQUIP_START is set first, so ExecQuestSuccess02 takes this path only once.
+		Data.SetTutorialNoFlag( (int)Data.TUTORIAL_NO.EQUIP_START, 1);	//--任意でスタート済みにする
 		
 		// Players who have already changed equipment skip the guided steps.
 		if(Data.GetEvenOnceChangeEquip()){
 			ReqState( m_SpecialState );
 		}else{
-					Data.SetTutorialNoFlag( Data.TUTORIAL_NO.CHANGE_EQUIP, true);
+					Data.SetTutorialNoFlag( (int)Data.TUTORIAL_NO.EQUIP_TUTORIAL, 1);
 			
 			//--	チュートリアル開始
 			m_ReqTutorialFlag[6]=true;
@@ -978,14 +978,14 @@ public partial class Main : MonoBehaviour {
 			m_QuestKind=QUEST_KIND.NONE;
 			
 			//クリア時の分岐
-			if(!Data.GetTutorialNoFlag(Data.TUTORIAL_NO.WEAR_START)){
+			if(!Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.EQUIP_START)){
 				 StartEquipTutorial();
 			}
 			else if(m_ReqTutorialFlag[2]){
 				m_ReqTutorialFlag[2]=false;
 				
 				//--	チュートリアル終了済み
-				Data.SetTutorialNoFlag( Data.TUTORIAL_NO.SHIP, true );
+				Data.SetTutorialNoFlag( (int)Data.TUTORIAL_NO.SHIP, 1 );
 				
 					//--	ダイアログ生成		
 					if ( null == m_TutorialDialog ) {
@@ -1208,7 +1208,7 @@ public partial class Main : MonoBehaviour {
 		Data.SetEquipShipEnable( m_BoatCompleteKind, 1 );
 		// Every enabled boat is equipped in turn in ascending kind order, so the enabled boat with
 		// the highest index is the one left equipped.
-		for( int i = 0; i < (int)BoatBase.KIND.KIND_MAX; i++ ){
+		for( int i = 0; i < (int)BoatBase.KIND.NUM; i++ ){
 			if( Data.GetEquipShipEnable( (BoatBase.KIND)i ) == true ){
 				Data.SetEquipShip( (BoatBase.KIND)i );
 			}

@@ -156,10 +156,10 @@ public partial class Main : MonoBehaviour
             {
                 m_TutorialDialog = null;
 
-				// Closing this dialog finishes the cast tutorial step and arms CAST_03 for the
+				// Closing this dialog finishes the cast tutorial step and arms CAST_RED_POINT for the
 				// next cast.
 				Data.SetTutorialNoFlag(0, 1);
-				m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.CAST_03] = true;
+				m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.CAST_RED_POINT] = true;
                 m_TutorialTimer = 0;
                 ReqState(STATE.TOUCH_CAST_POINT);
             };
@@ -203,8 +203,8 @@ public partial class Main : MonoBehaviour
 				    commonDialog.permanentMode = false;
 				    commonDialog.ClosePanel();
 			    }
-				m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.CAST_03] = false;
-			    Data.SetTutorialNoFlag((int)GUIMain.TUTORIAL.CAST_03, 1);
+				m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.CAST_RED_POINT] = false;
+			    Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.CAST_RED_POINT, 1);
 			    m_TutorialTimer = 0;
 			    m_TutorialDialog = null;
             }
@@ -231,7 +231,7 @@ public partial class Main : MonoBehaviour
 	{
 		// Waits until the quest-select flag is cleared elsewhere, then restores the dialog and
 		// returns to the saved state.
-		if (m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.SELECT_QUEST] == false) 
+		if (m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.QUEST] == false) 
 		{
 			if (m_TutorialDialog != null) 
 			{
@@ -241,7 +241,7 @@ public partial class Main : MonoBehaviour
 			}
 
 			GUIForeman.HideGUI("TutorialDialogBarrier");
-			Data.SetTutorialNoFlag((int)GUIMain.TUTORIAL.SELECT_QUEST,1);
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST,1);
 
 			GUIMain.ReqScreen("UIQuestSelect");
 			ReqState(m_TutorialReturnState);
@@ -256,7 +256,7 @@ public partial class Main : MonoBehaviour
     {
         if (GUIMain.finishDialog == true)
 		{
-			if (m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.COOKING_COMPLETE] == false) 
+			if (m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.SHIP] == false) 
 			{
 				ReqState(m_SpecialState);
 			}
@@ -292,9 +292,9 @@ public partial class Main : MonoBehaviour
 					// Ignores touches that did not end on the collider, and runs only until the
 					// accept tutorial is recorded as done.
 					if (flag == false)return;//話しかけたかどうか
-					if (Data.GetTutorialNoFlag((int)GUIMain.TUTORIAL.SELECT_QUEST_ACCEPT) == true) return;//クエスト開始のチュートリアルを完了したかどうか
+					if (Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST_START) == true) return;//クエスト開始のチュートリアルを完了したかどうか
 
-					Data.SetTutorialNoFlag((int)GUIMain.TUTORIAL.SELECT_QUEST_ACCEPT, 1);
+					Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST_START, 1);
 
 					if (m_FingerIcon != null)
 					{
@@ -314,7 +314,7 @@ public partial class Main : MonoBehaviour
 					GUIForeman.HideCommonDialog();
 					GUIForeman.HideGUI ("TutorialDialogBarrier");
 					m_TutorialDialog = null;
-					m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.SELECT_QUEST_ACCEPT] = false;
+					m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.QUEST_START] = false;
 				};
 				// The handler stays subscribed; the saved flag check above makes any later taps do
 				// nothing.
@@ -423,10 +423,10 @@ public partial class Main : MonoBehaviour
                 col.onTouchEnded += delegate(Touch touch, Vector2 pos, bool flag)
                     {
                         if (flag == false) return;
-                        if (Data.GetTutorialNoFlag((int)GUIMain.TUTORIAL.SELECT_POINT_SELECT) == true) return;
+                        if (Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.FISHING_POINT) == true) return;
 
-                        m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.SELECT_POINT_SELECT] = false;
-                        Data.SetTutorialNoFlag((int)GUIMain.TUTORIAL.SELECT_POINT_SELECT, 1);
+                        m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.FISHING_POINT] = false;
+                        Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.FISHING_POINT, 1);
 
                         if (m_TutorialDialog != null)
                         {
@@ -487,7 +487,7 @@ public partial class Main : MonoBehaviour
 	private void	ExecLockIslandMoveTutorialDialogOpen()
 	{
 		string	dialogName = "TU047_ISLAND_MOVE";
-		m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.ISLAND_MOVE] = true;
+		m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.ISLAND_MOVE] = true;
 
 		// The finger icon is shown only after the dialog closes, so it does not sit over the
 		// dialog.
@@ -503,7 +503,7 @@ public partial class Main : MonoBehaviour
 				iTween.MoveBy(m_FingerIcon, iTween.Hash("y", 3f, "looptype", iTween.LoopType.pingPong));
 			}
 
-			Data.SetTutorialNoFlag((int)GUIMain.TUTORIAL.ISLAND_MOVE, 1);
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.ISLAND_MOVE, 1);
 		};
 		GUIMain.ShowCommonDialog( onClose, dialogName );
 
@@ -517,7 +517,7 @@ public partial class Main : MonoBehaviour
 	{
 		// The flag is cleared by the tap handling elsewhere; then the icon is removed and the
 		// pause lock is requested.
-		if( m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.ISLAND_MOVE] == false ){
+		if( m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.ISLAND_MOVE] == false ){
 
 			//fingerIconを消す
 			if (m_FingerIcon != null)
@@ -633,7 +633,7 @@ public partial class Main : MonoBehaviour
 	{
         // Set every frame until the dialog appears, so ExecTutorial01 waits for this tutorial to
         // finish.
-        m_ReqTutorialFlag[(int)GUIMain.TUTORIAL.SELECT_QUEST] = true;
+        m_ReqTutorialFlag[(int)Data.TUTORIAL_NO.QUEST] = true;
 
 		if( GUIMain.finishDialog == false ){
 			return;

@@ -654,7 +654,7 @@ public partial class Main : MonoBehaviour{
 		
 		// The loop does not stop at the first match, so every newly ready quest is flagged and one
 		// dialog covers them all.
-		for(i=0;i<QUEST_KIND.MAX;i++){
+		for(i=0;i<QUEST_KIND.NUM;i++){
 			if(Data.GetNewQuestDialogFlag(i) == false){
 				if(QuestUtil.CheckChallengeReady(i,lv) == true){
 					ret = true;
@@ -674,7 +674,7 @@ public partial class Main : MonoBehaviour{
 		}
 		
 		// Per-map count of discovered fish, indexed by MAP_KIND.
-		int[] tFishCount = new int[(int)MAP_KIND.MAX];
+		int[] tFishCount = new int[(int)MAP_KIND.NUM];
 		for(int i = 0; i < tFishCount.Length ; i ++)
 		{
 			tFishCount[i] = 0;
@@ -693,7 +693,7 @@ public partial class Main : MonoBehaviour{
 						}
 						// A fish is counted only once, for the first map whose selection lists it
 						// at any point. Fish of kind ANOTHER never count.
-						for(int j = 0; j < (int)MAP_KIND.MAX; j ++)
+						for(int j = 0; j < (int)MAP_KIND.NUM; j ++)
 						{
 							MapSelectParam p = tParamTable[i].MapSelect[j];
 							// この釣り場にいれたならカウントする
@@ -709,7 +709,7 @@ public partial class Main : MonoBehaviour{
 		}
 		// Tiers are checked in order 5, 15, then 30 per map, so a map must claim a lower tier
 		// before a higher one can fire. At most one reward dialog opens per call.
-		for(int i = 0; i < (int)MAP_KIND.MAX; i ++)
+		for(int i = 0; i < (int)MAP_KIND.NUM; i ++)
 		{
 			// 5匹
 			if( Data.GetFishbookComplete( (MAP_KIND)i, Data.FISH_BOOK_COMPLETE.FIVE ) == false )
@@ -834,8 +834,8 @@ public partial class Main : MonoBehaviour{
 		int[] buffPer = new int[256];
 		
 		if( m_ParamManager == null ) { return FISH_INDEX.NONE; }
-		if( mapNumber < 0 || mapNumber >= MAP_KIND.MAX ) { return FISH_INDEX.NONE; }
-		if( pointNumber < MapBase.FISHING_POINT.LEVEL1 || pointNumber >= MapBase.FISHING_POINT.MAX ) { return FISH_INDEX.NONE; }
+		if( mapNumber < 0 || mapNumber >= MAP_KIND.NUM ) { return FISH_INDEX.NONE; }
+		if( pointNumber < MapBase.FISHING_POINT.LEVEL1 || pointNumber >= MapBase.FISHING_POINT.NUM ) { return FISH_INDEX.NONE; }
 		
 		num = m_ParamManager.GetFishNum();
 		

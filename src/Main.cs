@@ -763,7 +763,7 @@ public partial class Main : MonoBehaviour
 				this.m_RodBrokenKind = Data.GetEquipRod();
 				Data.SetEquipRod(RodBase.KIND.DEFAULT);
 				this.m_BrokenState = Main.STATE.GAME;
-				this.ReqState(Main.STATE.EQUIP_BROKEN_00);
+				ReqState(Main.STATE.EQUIP_BROKEN_00);
 			}
 		}
 		if (GUI.Button(new Rect((float)(320 + this.pointX), (float)(904 + this.pointY), 128f, (float)this.debugButtonH), "Broken Reel") && Data.GetEquipReel() != ReelBase.KIND.DEFAULT)
@@ -776,7 +776,7 @@ public partial class Main : MonoBehaviour
 			this.m_ReelBrokenKind = Data.GetEquipReel();
 			Data.SetEquipReel(ReelBase.KIND.DEFAULT);
 			this.m_BrokenState = Main.STATE.GAME;
-			this.ReqState(Main.STATE.EQUIP_BROKEN_00);
+			ReqState(Main.STATE.EQUIP_BROKEN_00);
 		}
 		if (GUI.Button(new Rect((float)(320 + this.pointX), (float)(952 + this.pointY), 128f, (float)this.debugButtonH), "Broken Lure"))
 		{
@@ -799,7 +799,7 @@ public partial class Main : MonoBehaviour
 				this.m_LureBrokenKind = Data.GetEquipLure();
 				Data.SetEquipLure(LureBase.KIND.DEFAULT);
 				this.m_BrokenState = Main.STATE.GAME;
-				this.ReqState(Main.STATE.EQUIP_BROKEN_00);
+				ReqState(Main.STATE.EQUIP_BROKEN_00);
 			}
 		}
 		if (GUI.Button(new Rect((float)(32 + this.pointX), (float)(760 + this.pointY), 128f, (float)this.debugButtonH), "ADD DRINK"))
@@ -817,21 +817,21 @@ public partial class Main : MonoBehaviour
 			this.m_LoginBonusCount = 2;
 			this.m_SpecialState = Main.m_State;
 			this.m_NextDebugHide = true;
-			this.ReqState(Main.STATE.LOGIN_BONUS_00);
+			ReqState(Main.STATE.LOGIN_BONUS_00);
 		}
 		if (GUI.Button(new Rect((float)(32 + this.pointX), (float)(904 + this.pointY), 128f, (float)this.debugButtonH), "LOGIN BONUS 5"))
 		{
 			this.m_LoginBonusCount = 4;
 			this.m_SpecialState = Main.m_State;
 			this.m_NextDebugHide = true;
-			this.ReqState(Main.STATE.LOGIN_BONUS_00);
+			ReqState(Main.STATE.LOGIN_BONUS_00);
 		}
 		if (GUI.Button(new Rect((float)(32 + this.pointX), (float)(952 + this.pointY), 128f, (float)this.debugButtonH), "LOGIN BONUS 7"))
 		{
 			this.m_LoginBonusCount = 6;
 			this.m_SpecialState = Main.m_State;
 			this.m_NextDebugHide = true;
-			this.ReqState(Main.STATE.LOGIN_BONUS_00);
+			ReqState(Main.STATE.LOGIN_BONUS_00);
 		}
 	}
 

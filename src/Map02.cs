@@ -59,7 +59,7 @@ public class Map02 : MapBase {
 		}
 
 		// インスタンス生成.
-		m_DriftIceInst = ( GameObject )Instantiate( param.PrefabObject );
+		m_DriftIceInst = ( GameObject )Object.Instantiate( param.PrefabObject );
 		// Returns false if nothing was created; ExtRelease treats a null instance as nothing to
 		// destroy.
 		if( m_DriftIceInst == null ) {
@@ -74,7 +74,7 @@ public class Map02 : MapBase {
 	///
 	public override void ExtRelease() {
 		if( m_DriftIceInst != null ) {
-			Destroy( m_DriftIceInst );
+			Object.Destroy( m_DriftIceInst );
 			m_DriftIceInst = null;
 		}
 	}

@@ -115,7 +115,7 @@ public class MapManager : MonoBehaviour
 		if( workIndex < 0 ) { return 0 ; }
 
 		// マップの種類に応じたマップを生成
-		if((int)mapNumber==(int)MAP_KIND.ICE_LAND		) { pBase = new Map01() ; }
+		if((int)mapNumber==(int)MAP_KIND.BRINONO_LAND		) { pBase = new Map01() ; }
 		if((int)mapNumber==(int)MAP_KIND.SNOW_LAND		) { pBase = new Map02() ; }
 		if((int)mapNumber==(int)MAP_KIND.JUNGLE			) { pBase = new Map03() ; }
 		if((int)mapNumber==(int)MAP_KIND.RESORT			) { pBase = new Map04() ; }

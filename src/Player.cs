@@ -273,7 +273,7 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	public bool PlayAnim( string anim, float time )
+	public bool PlayAnim( string anim, float time = 0f )
 	{
 		if ( !Common.PlayAnim( m_Animation, anim, ref m_AnimString, time ) )
 		{

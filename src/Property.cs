@@ -37,6 +37,9 @@ public static class Property
 	public static SystemLanguage targetLanguage = SystemLanguage.English;
 
 	public static int LanguageIndex = 1;
+
+	// 言語の数
+	public const int LANGUAGE_MAX = 4;
 	
 	// Google Analytics
 	public static bool		analytics = false;

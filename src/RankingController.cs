@@ -267,3 +267,12 @@ public class RankingController : EL_Singleton<RankingController>
         getData(userKey, rankingTerm, order, limit);
     }
 }
+
+/// <summary>
+/// ランキングの1行
+/// </summary>
+public class RankingData
+{
+	public string userName;
+	public int score;
+}

@@ -71,7 +71,7 @@ public class RemunerationParam
 				}
 					return false;
 			}
-			if( BoatKind < BoatBase.KIND.DEFAULT || BoatKind >= BoatBase.KIND.MAX )
+			if( BoatKind < BoatBase.KIND.DEFAULT || BoatKind >= BoatBase.KIND.NUM )
 			{
 				if(Property.debugLog){
 				 	Debug.LogError( "Quest Param Error BoatKind !!!!" );
@@ -82,7 +82,7 @@ public class RemunerationParam
 			// piece is NONE, so only the outer error logs and returns false.
 			if( BoatPiece == BoatBase.PIECE.NONE )
 			{
-				if( BoatPiece < BoatBase.PIECE.FRONT || BoatPiece >= BoatBase.PIECE.MAX )
+				if( BoatPiece < BoatBase.PIECE.P_1 || BoatPiece >= BoatBase.PIECE.NUM )
 				{
 					if(Property.debugLog){
 					 	Debug.LogError( "Quest Param Error BoatPiece !!!!" );
@@ -97,15 +97,15 @@ public class RemunerationParam
 		
 		if( BrinonoCloth != Player.KIND.NONE )
 		{
-			// WOLF_GRAY is treated as the default outfit and is not a valid reward.
-			if( BrinonoCloth == Player.KIND.WOLF_GRAY )
+			// DEFAULT is treated as the default outfit and is not a valid reward.
+			if( BrinonoCloth == Player.KIND.DEFAULT )
 			{
 				if(Property.debugLog){
 				 	Debug.LogError( "Quest Param Error BrinonoCloth !!!!" );
 				}
 				return false;
 			}
-			if( BrinonoCloth < Player.KIND.WOLF_GRAY || BrinonoCloth >= Player.KIND.MAX )
+			if( BrinonoCloth < Player.KIND.DEFAULT || BrinonoCloth >= Player.KIND.NUM )
 			{
 				if(Property.debugLog){
 				 	Debug.LogError( "Quest Param Error BrinonoCloth !!!!" );
@@ -123,7 +123,7 @@ public class RemunerationParam
 				}
 				return false;
 			}
-			if( RodKind >= RodBase.KIND.MAX )
+			if( RodKind >= RodBase.KIND.NUM )
 			{
 				if(Property.debugLog){
 				 	Debug.LogError( "Quest Param Error RodKind !!!!" );
@@ -141,7 +141,7 @@ public class RemunerationParam
 				}
 				return false;
 			}
-			if( LureKind >= LureBase.KIND.MAX )
+			if( LureKind >= LureBase.KIND.NUM )
 			{
 				if(Property.debugLog){
 				 	Debug.LogError( "Quest Param Error LureKind !!!!" );
@@ -159,7 +159,7 @@ public class RemunerationParam
 				}
 				return false;
 			}
-			if( ReelKind >= ReelBase.KIND.MAX )
+			if( ReelKind >= ReelBase.KIND.NUM )
 			{
 				if(Property.debugLog){
 				 	Debug.LogError( "Quest Param Error ReelKind !!!!" );
@@ -172,7 +172,7 @@ public class RemunerationParam
 		// Repeats the outfit check only to count it toward n.
 		if( BrinonoCloth != Player.KIND.NONE )
 		{
-			if( BrinonoCloth == Player.KIND.WOLF_GRAY )
+			if( BrinonoCloth == Player.KIND.DEFAULT )
 			{
 				if(Property.debugLog){
 				 	Debug.LogError( "Quest Param Error BrinonoCloth !!!!" );
