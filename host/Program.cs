@@ -98,8 +98,14 @@ public static class Program
 		Input.SetTouches(t);
 	}
 
+	static global::Main.STATE s_State = global::Main.STATE.NONE;
+
+	// A frame, and the game's state when it changes.
 	static void Step()
 	{
 		Engine.Step(Frame);
+		if (global::Main.GetState() == s_State) return;
+		s_State = global::Main.GetState();
+		Debug.Log("[" + s_State + "]");
 	}
 }
