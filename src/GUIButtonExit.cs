@@ -25,7 +25,7 @@ public class GUIButtonExit : GUICollider
 	public bool checkTutorial ()
 	{
 		if (Main.getReqTutorialFlag(Data.TUTORIAL_NO.QUEST)) {
-			if (Data.GetQuestPlaying() != QUEST_KIND.NONE) {
+			if (Data.GetQuestPlaying() == QUEST_KIND.NONE) {
 				GUIMain.ShowCommonDialog(null, "TU027_3PleaseQuestStart");
 				return true;
 			}

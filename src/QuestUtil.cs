@@ -245,9 +245,9 @@ public class QuestUtil {
 		
 		//- 希少性が狙った魚よりも良いなら
 		if( qp.Rarity != FISH_RARITY.NONE ){		// 不問じゃなかったら
-			// Relies on FISH_RARITY being ordered so a larger value is rarer; the catch must be at
-			// least the required rarity.
-			if( qp.Rarity > rarity){		// 希少性のチェック
+			// FISH_RARITY runs from A (rarest) to E, so a smaller value is rarer; the catch must be
+			// at least the required rarity.
+			if( qp.Rarity < rarity){		// 希少性のチェック
 				// 処理しない
 				return false;
 			}

@@ -166,10 +166,10 @@ public class RankingController : EL_Singleton<RankingController>
                     {
                         ranking.UpdateRanking(newRankingData);
 
-                        if (userRanking != 0)
+                        // A rank beyond the fetched list (rank 30 with limit 20) shows the empty
+                        // row, as for a player who is not ranked.
+                        if (userRanking != 0 && userRanking <= newRankingData.Count)
                         {
-                            // Indexes the fetched list by the player's rank, so a rank above the
-                            // returned count is out of range. Example: rank 30 with limit 20.
                             ranking.setMyScore(userRanking.ToString(), newRankingData[userRanking - 1].score.ToString(), newRankingData[userRanking - 1].userName);
                         }
                         else

@@ -1,0 +1,260 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Job 14 (quests: order, accept, progress, time, success and reward, failure and retry, non-clear,
+// new-quest badge, the quest dialogs) and 15 (ship pieces from quest rewards).
+public class QuestTests : IslandGame
+{
+	const MAP_KIND Home = MAP_KIND.BRINONO_LAND;
+	const MapBase.FISHING_POINT P1 = MapBase.FISHING_POINT.LEVEL1;
+
+	static QuestParam Quest(QUEST_KIND q) { return Main.GetParamManager().GetQuestParam(q); }
+
+	// Catches as ExecFishRise00 reports them, in one frame.
+	static void Catch(int n, FISH_INDEX fish = FISH_INDEX.FISH_002)
+	{
+		for (int i = 0; i < n; i++) QuestUtil.FishApply(fish, 10f, FISH_RARITY.E, Home, P1);
+	}
+
+	static string Text(GameObject dialog, string part) { return dialog.transform.Find(part).GetComponent<exSpriteFont>().text; }
+
+	static bool Shown(GameObject go) { return go.transform.localPosition.z > -100f; }
+
+	[Fact]
+	public void AQuestDoneWhileFishingIsRewardedAndShown()
+	{
+		// The quest is taken as the quest select screen would take it (that screen's script is not
+		// in src).
+		Enter(Home, P1, () => QuestUtil.SetPlaying(QUEST_KIND.QE_002, 0));
+		GameObject order = Dialog("QuestOrderDialog", typeof(QuestOrderDialog), new[] { "QUEST_NAME", "questclearStamp", "questfailureStamp" });
+		GameObject reward = Dialog("QuestRemunerationDialog", typeof(QuestRemunerationDialog), new[] { "QUEST_SUCCES_TEXT" });
+		Catch(Quest(QUEST_KIND.QE_002).FishCount);
+		Assert.True(RunTo(Main.STATE.QUEST_SUCCESS_01));
+		Assert.Equal(1, Data.GetQuestClearCount(QUEST_KIND.QE_002));
+		Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
+		Assert.Equal(1, Data.GetEquipRodCount(RodBase.KIND.ROD_1));
+		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(order, "QUEST_NAME"));
+		Assert.True(Shown(order.transform.Find("questclearStamp").gameObject));
+		Assert.False(Shown(order.transform.Find("questfailureStamp").gameObject));
+
+		Tap(order);
+		Assert.Equal(Main.STATE.QUEST_SUCCESS_02, Main.GetState());
+		Assert.Equal(Main.GetParamManager().GetRodParam((int)RodBase.KIND.ROD_1).GetName(), Text(reward, "QUEST_SUCCES_TEXT"));
+		Tap(reward);
+		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+	}
+
+	[Fact]
+	public void TheLastPieceFromAQuestCompletesTheSailboatAndOpensItsIsland()
+	{
+		// QE_008 gives piece 3 of the sailboat (BOAT_1); the other five are already won.
+		Enter(Home, P1, () =>
+		{
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.SHIP, 1);
+			for (BoatBase.PIECE p = BoatBase.PIECE.P_1; p < BoatBase.PIECE.NUM; p++)
+				if (p != BoatBase.PIECE.P_3) Data.SetEquipShipPiece(BoatBase.KIND.BOAT_1, p, 1);
+			QuestUtil.SetPlaying(QUEST_KIND.QE_008, 0);
+		});
+		Engine.Run(0.5f);
+		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.True(Common.CheckMapLock(MAP_KIND.SNOW_LAND));
+		Dialog("QuestOrderDialog", typeof(QuestOrderDialog), new string[0]);
+		Dialog("QuestRemunerationDialog", typeof(QuestRemunerationDialog), new string[0]);
+		GameObject done = Dialog("CreateShip2Dialog", typeof(CommonDialog), new string[0]);
+		Catch(Quest(QUEST_KIND.QE_008).FishCount, Quest(QUEST_KIND.QE_008).FishIndex);
+		Assert.True(RunTo(Main.STATE.QUEST_SUCCESS_01));
+		Tap(GameObject.Find("QuestOrderDialog"));
+		Tap(GameObject.Find("QuestRemunerationDialog"));
+		Assert.Equal(Main.STATE.SHIP_PIECE_01, Main.GetState());
+		Assert.True(Data.GetEquipShipPiece(BoatBase.KIND.BOAT_1, BoatBase.PIECE.P_3));
+		Assert.True(Data.GetEquipShipEnable(BoatBase.KIND.BOAT_1));
+		Assert.Equal(BoatBase.KIND.BOAT_1, Data.GetEquipShip());
+		Tap(done);
+		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.IsType<Ship02>(Main.GetBoat());
+		Assert.False(Common.CheckMapLock(MAP_KIND.SNOW_LAND));
+	}
+
+	[Fact]
+	public void ACountedCatchShowsTheProgressUntilItIsClosed()
+	{
+		Enter(Home, P1, () => QuestUtil.SetPlaying(QUEST_KIND.QE_002, 0));
+		GameObject progress = Add(GameObject.Find("GUI"), "QuestProgressDialog");
+		Add(progress, "QUEST_GETCOUNT", typeof(exSpriteFont));
+		Add(progress, "UIQUEST_NAME", typeof(exSpriteFont));
+		GameObject close = Add(progress, "UIQuestClose", typeof(BoxCollider), typeof(GUICollider));
+		progress.AddComponent<QuestProgressDialog>().Hide();
+		Catch(1);
+		Assert.True(RunTo(Main.STATE.QUEST_UPDATE_01));
+		string unit = GameString.GetString("QUEST_FISH_COUNT");
+		Assert.Equal("1" + unit + "/" + Quest(QUEST_KIND.QE_002).FishCount + unit, Text(progress, "QUEST_GETCOUNT"));
+		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(progress, "UIQUEST_NAME"));
+		Engine.Run(1f);
+		Assert.Equal(Main.STATE.QUEST_UPDATE_01, Main.GetState());
+		Assert.Equal(0f, progress.transform.position.x);
+		Tap(close);
+		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(6600f, progress.transform.position.x);
+		Assert.False(QuestUtil.getQuestUpdateFlag());
+	}
+
+	[Fact]
+	public void ATimedQuestThatRunsOutCanBeRetriedOrDropped()
+	{
+		Enter(Home, P1, () => QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0));
+		GameObject failed = Dialog("QuestProgressDialogYN", typeof(QuestOrderDialog), new[] { "questfailureStamp" }, "Yes", "No");
+		int limit = Quest(QUEST_KIND.QE_004).TimeLimitSec, time = 0;
+		foreach (string answer in new[] { "Yes", "No" })
+		{
+			Data.SetQuestFishCount(2);
+			Data.SetQuestTime(DateTime.Now.AddSeconds(-limit));
+			Assert.True(RunTo(Main.STATE.QUEST_FAILED_01));
+			Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
+			Assert.True(Shown(failed.transform.Find("questfailureStamp").gameObject));
+			Tap(failed.transform.Find(answer).gameObject);
+			Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+			if (answer == "No") break;
+			// Taken again from the start.
+			Assert.Equal(QUEST_KIND.QE_004, Data.GetQuestPlaying());
+			Assert.Equal(0, Data.GetQuestFishCount());
+			Assert.True(QuestUtil.GetChallengeTime(ref time));
+			Assert.InRange(time, limit * 1000 - 5000, limit * 1000);
+		}
+		Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
+		Assert.Equal(0, Data.GetQuestClearCount(QUEST_KIND.QE_004));
+	}
+
+	[Fact]
+	public void AfterTheFirstQuestNewQuestsAreAnnouncedAndBadgedAndIdleCastsBringAReminder()
+	{
+		GameObject button = null;
+		Enter(Home, P1, () =>
+		{
+			Data.AddQuestClearCount(QUEST_KIND.QE_001, 1);
+			button = Models.Part(GameObject.Find("GUI"), "Face/GameFace/FaceLocator/FaceUIQuest", typeof(BoxCollider), typeof(GUICollider));
+			button.transform.localPosition = new Vector3(0f, 300f, -10f);
+			Models.Part(button, "New");
+			Models.GameFace();
+		});
+		GameObject news = Dialog("QuestNewDialog", typeof(CommonDialog), new string[0]);
+		GameObject reminder = Dialog("QuestNonClearDialog", typeof(QuestNonClearDialog), new[] { "Text" });
+		Assert.True(RunTo(Main.STATE.NEWQUEST_DIALOG_WAIT));
+		Assert.True(Data.GetNewQuestDialogFlag(QUEST_KIND.QE_002));
+		Assert.False(Data.GetNewQuestDialogFlag(QUEST_KIND.QE_012));
+		Tap(news);
+		Engine.Run(1f);
+		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+
+		// Five casts with no quest taken (ExecCastFirst counts them).
+		Data.SetQuestCastCount(5);
+		Assert.True(RunTo(Main.STATE.QUEST_NON_CLEAR_01));
+		Assert.Equal(GameString.GetString("NEW_QUEST_TEXT"), Text(reminder, "Text"));
+		Tap(reminder);
+		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(0, Data.GetQuestCastCount());
+
+		// The quest button's badge shows until the button is pressed.
+		GUIMain.ReqScreen("GameFace");
+		Engine.Run(0.2f);
+		Transform badge = button.transform.Find("New");
+		Assert.Equal(-10f, badge.localPosition.z);
+		Tap(button);
+		Assert.Equal(-10000f, badge.localPosition.z);
+		Assert.True(Data.GetQuestNewMarkCheckFlag((int)QUEST_KIND.QE_002));
+	}
+
+	[Fact]
+	public void OnlyCatchesThatMeetThePlayingQuestAreCounted()
+	{
+		StartGame();
+		// No quest playing: nothing counts.
+		Assert.False(QuestUtil.FishApply(FISH_INDEX.FISH_001, 50f, FISH_RARITY.A, Home, P1));
+
+		// QE_005 asks for any fish of rarity C or rarer (A rarest .. E commonest) at home.
+		Assert.Equal(FISH_RARITY.C, Quest(QUEST_KIND.QE_005).Rarity);
+		Assert.True(QuestUtil.SetPlaying(QUEST_KIND.QE_005, Data.GetLevel()));
+		Assert.True(QuestUtil.FishApply(FISH_INDEX.FISH_002, 10f, FISH_RARITY.A, Home, P1));
+		Assert.True(QuestUtil.FishApply(FISH_INDEX.FISH_002, 10f, FISH_RARITY.C, Home, P1));
+		Assert.False(QuestUtil.FishApply(FISH_INDEX.FISH_002, 10f, FISH_RARITY.E, Home, P1));
+		// Not on one of the quest's points; not a fish (kind ANOTHER).
+		Assert.False(QuestUtil.FishApply(FISH_INDEX.FISH_002, 10f, FISH_RARITY.A, MAP_KIND.SNOW_LAND, P1));
+		FISH_INDEX other = (FISH_INDEX)Array.FindIndex(Main.GetParamManager().p_FishParam, f => f.Kind == FISH_KIND.ANOTHER);
+		Assert.False(QuestUtil.FishApply(other, 10f, FISH_RARITY.A, Home, P1));
+		Assert.Equal(2, Data.GetQuestFishCount());
+		Assert.True(QuestUtil.getQuestUpdateFlag());
+
+		// QE_003: at least 40 cm; QE_006: only FISH_001.
+		QuestUtil.SetPlaying(QUEST_KIND.QE_003, Data.GetLevel());
+		Assert.False(QuestUtil.FishApply(FISH_INDEX.FISH_002, 39.9f, FISH_RARITY.E, Home, P1));
+		Assert.True(QuestUtil.FishApply(FISH_INDEX.FISH_002, 40f, FISH_RARITY.E, Home, P1));
+		QuestUtil.SetPlaying(QUEST_KIND.QE_006, Data.GetLevel());
+		Assert.False(QuestUtil.FishApply(FISH_INDEX.FISH_002, 50f, FISH_RARITY.A, Home, P1));
+		Assert.True(QuestUtil.FishApply(FISH_INDEX.FISH_001, 50f, FISH_RARITY.E, Home, P1));
+		Assert.Equal(1, Data.GetQuestFishCount());
+	}
+
+	[Fact]
+	public void AQuestStartsOnlyWhereItCanBePlayedAndOnceUnlessItLoops()
+	{
+		StartGame();
+		// QE_012 is fished on the snow island, which opens with the sailboat.
+		Assert.False(QuestUtil.SetPlaying(QUEST_KIND.QE_012, 20));
+		Data.SetUnlockMap(MAP_KIND.SNOW_LAND);
+		int need = Main.GetParamManager().GetMapParam(MAP_KIND.SNOW_LAND).Level[0];
+		Assert.False(QuestUtil.SetPlaying(QUEST_KIND.QE_012, need - 1));
+		Assert.True(QuestUtil.SetPlaying(QUEST_KIND.QE_012, need));
+		Assert.Equal(QUEST_KIND.QE_012, Data.GetQuestPlaying());
+
+		// A cleared quest starts again only when it loops (QE_001 does not, QE_004 does).
+		Data.AddQuestClearCount(QUEST_KIND.QE_001, 1);
+		Data.AddQuestClearCount(QUEST_KIND.QE_004, 1);
+		Assert.False(QuestUtil.SetPlaying(QUEST_KIND.QE_001, 0));
+		Assert.True(QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0));
+	}
+
+	[Fact]
+	public void ATimedQuestCountsDownAndFailsWhenTheTimeIsUp()
+	{
+		StartGame();
+		int time = 0;
+		QuestUtil.SetPlaying(QUEST_KIND.QE_001, 0);
+		Assert.False(QuestUtil.GetChallengeTime(ref time));
+		Assert.Equal(-1, time);
+		Assert.False(QuestUtil.CheckChallengeFailed());
+
+		int limit = Quest(QUEST_KIND.QE_004).TimeLimitSec * 1000;
+		QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0);
+		Data.SetQuestTime(DateTime.Now.AddSeconds(-61));
+		Assert.True(QuestUtil.GetChallengeTime(ref time));
+		Assert.InRange(time, limit - 63000, limit - 60000);
+		Assert.False(QuestUtil.CheckChallengeFailed());
+		// A start time after now (the clock was put back) leaves the whole limit.
+		Data.SetQuestTime(DateTime.Now.AddHours(1));
+		QuestUtil.GetChallengeTime(ref time);
+		Assert.Equal(limit, time);
+		Data.SetQuestTime(DateTime.Now.AddSeconds(-limit / 1000 - 1));
+		QuestUtil.GetChallengeTime(ref time);
+		Assert.Equal(0, time);
+		Assert.True(QuestUtil.CheckChallengeFailed());
+	}
+
+	[Fact]
+	public void EachRewardKindIsGiven()
+	{
+		StartGame();
+		sParamManager pm = Main.GetParamManager();
+		int drinks = Data.GetDrinkCount(), points = Data.GetPoint();
+		foreach (QuestParam q in pm.p_QuestParam) Assert.True(q.Remuneration.CheckValidate(), q.QuestName);
+		for (int i = 0; i < pm.GetQuestNum(); i++) Assert.True(QuestUtil.ApplyRemuneration((QUEST_KIND)i));
+		Assert.Equal(1, Data.GetEquipLureCount(LureBase.KIND.LURE_1));
+		Assert.Equal(1, Data.GetEquipRodCount(RodBase.KIND.ROD_1));
+		Assert.Equal(1, Data.GetEquipReelCount(ReelBase.KIND.REEL_1));
+		Assert.Equal(drinks + 3, Data.GetDrinkCount());
+		Assert.Equal(points + 500, Data.GetPoint());
+		Assert.True(Data.GetEquipClothEnable(Player.KIND.PLAYER_7));
+		// QE_006..QE_023 give the six pieces of each of the three boats.
+		for (BoatBase.KIND b = BoatBase.KIND.BOAT_1; b <= BoatBase.KIND.BOAT_3; b++)
+			for (BoatBase.PIECE p = BoatBase.PIECE.P_1; p < BoatBase.PIECE.NUM; p++) Assert.True(Data.GetEquipShipPiece(b, p));
+	}
+}

@@ -1,0 +1,430 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// Job 11 (shop with money), 20 (sound), 21 (ranking) and 23 (Facebook post).
+public class ServiceTests : GameTest
+{
+	static readonly List<string> s_Log = new List<string>();
+
+	static ServiceTests()
+	{
+		Application.logMessageReceived += (text, stack, type) => { lock (s_Log) s_Log.Add(type == LogType.Exception ? "Exception: " + text + "\n" + stack : text); };
+	}
+
+	public ServiceTests()
+	{
+		lock (s_Log) s_Log.Clear();
+	}
+
+	static bool Logged(string part)
+	{
+		lock (s_Log) return s_Log.Any(l => l.Contains(part));
+	}
+
+	// No exception thrown in the named class (the opening, stopped at its missing models, throws).
+	static void NoException(string where)
+	{
+		lock (s_Log) Assert.DoesNotContain(s_Log, l => l.StartsWith("Exception") && l.Contains(" " + where + "."));
+	}
+
+	// ---- job 11: shop with money ----
+
+	[Fact]
+	public void ADrinkBoughtWithMoneyIsAddedOnlyWhenTheStoreDeliversIt()
+	{
+		StartGame();
+		int drinks = Data.GetDrinkCount();
+		GUIMain.buyDrink3();
+		Engine.Step();
+		Assert.Equal(drinks, Data.GetDrinkCount());
+		Assert.Equal(0, Data.GetPayUser());
+
+		// The store's answer, as Java sends it to the scene's ItemShop.
+		UnityPlayer.UnitySendMessage("ItemShop", "buyItem", Property.BundleIdentifier + ".drink3");
+		Assert.Equal(drinks + 3, Data.GetDrinkCount());
+		Assert.Equal(1, Data.GetPayUser());
+	}
+
+	[Fact]
+	public void DeliveredEquipmentAddsOneOfItsKindAndUnpaidRequestsAddNothing()
+	{
+		StartGame();
+		int drinks = Data.GetDrinkCount();
+		GUIMain.BuyAd();
+		Assert.Equal(0, Data.GetPayUser());
+
+		ItemShop shop = GameObject.Find("ItemShop").GetComponent<ItemShop>();
+		int rod = Data.GetEquipRodCount(RodBase.KIND.ROD_3), reel = Data.GetEquipReelCount(ReelBase.KIND.REEL_1), lure = Data.GetEquipLureCount(LureBase.KIND.LURE_6);
+		shop.buyItem(Property.BundleIdentifier + ".rod2");
+		shop.buyItem(Property.BundleIdentifier + ".reel0");
+		shop.buyItem(Property.BundleIdentifier + ".lure5");
+		Assert.Equal(rod + 1, Data.GetEquipRodCount(RodBase.KIND.ROD_3));
+		Assert.Equal(reel + 1, Data.GetEquipReelCount(ReelBase.KIND.REEL_1));
+		Assert.Equal(lure + 1, Data.GetEquipLureCount(LureBase.KIND.LURE_6));
+		Assert.Equal(0, Data.GetEquipRodCount(RodBase.KIND.ROD_2));
+		Assert.Equal(drinks, Data.GetDrinkCount());
+
+		// Drinks are kept to at most 99.
+		Data.AddDrinkCount(95 - drinks);
+		shop.buyItem(Property.BundleIdentifier + ".drink9");
+		Assert.Equal(99, Data.GetDrinkCount());
+	}
+
+	// ---- job 20: sound ----
+
+	static AudioSource[] Playing(string clip)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>()
+			.Where(a => a.clip != null && a.clip.name == clip && a.isPlaying).ToArray();
+	}
+
+	static float Preset(SoundSetting[] presets, string clip)
+	{
+		return presets.First(p => p.Sound.name == clip).Volume;
+	}
+
+	[Fact]
+	public void TheIslandsSeaSoundFadesInUnlessTheSettingIsOff()
+	{
+		StartGame();
+		float volume = Preset(SoundManager.GetInstance().g_ENVPreSet, "ENV_001");
+		Engine.Run(0.4f);
+		AudioSource sea = Playing("ENV_001").Single();
+		Assert.InRange(sea.volume, 0.05f, volume - 0.05f);
+		Engine.Run(1f);
+		Assert.Equal(volume, sea.volume, 3);
+		NoException("SoundManager");
+
+		Data.SetEnvEnable(0);
+		Engine.Quit();
+		Restart();
+		StartGame();
+		Engine.Run(1f);
+		Assert.Empty(Playing("ENV_001"));
+	}
+
+	[Fact]
+	public void MusicFollowsTheSettingCrossFadesAndStops()
+	{
+		StartGame();
+		SoundSetting[] bgm = SoundManager.GetInstance().g_BGMPreSet;
+		Data.SetBgmEnable(0);
+		Assert.False(SoundManager.PlayBGM("BGM_002", 0f));
+		Engine.Step();
+		Assert.Empty(Playing("BGM_002"));
+
+		// Turned on again: the music last asked for comes back, the sea too.
+		Data.SetBgmEnable(1);
+		SoundManager.PauseAll(true);
+		Engine.Step();
+		Assert.Empty(Playing("ENV_001"));
+		SoundManager.PauseAll(false);
+		Engine.Step();
+		AudioSource music = Playing("BGM_002").Single();
+		Assert.Equal(Preset(bgm, "BGM_002"), music.volume, 3);
+		Assert.Single(Playing("ENV_001"));
+
+		// A cross-fade: the same source fades out, then in with the new piece.
+		Assert.True(SoundManager.FadeBGM("BGM_003", 1f));
+		Engine.Run(0.5f);
+		Assert.Same(music, Playing("BGM_002").Single());
+		Assert.InRange(music.volume, 0.05f, Preset(bgm, "BGM_003") - 0.05f);
+		Engine.Run(0.6f);
+		Assert.Same(music, Playing("BGM_003").Single());
+		Assert.Empty(Playing("BGM_002"));
+		Engine.Run(1f);
+		Assert.Equal(Preset(bgm, "BGM_003"), music.volume, 3);
+
+		// Stopping "the last one" fades it out and forgets it: the settings do not bring it back.
+		Assert.True(SoundManager.StopBGM("", 0.5f));
+		Engine.Run(0.25f);
+		Assert.InRange(music.volume, 0.05f, Preset(bgm, "BGM_003") - 0.05f);
+		Engine.Run(0.4f);
+		Assert.Empty(Playing("BGM_003"));
+		SoundManager.PauseAll(false);
+		Engine.Step();
+		Assert.Empty(Playing("BGM_003"));
+		NoException("SoundManager");
+	}
+
+	[Fact]
+	public void EffectsPlayOnceOrLoopPauseAndStopByHandle()
+	{
+		StartGame();
+		// The effect's clip lasts half a second (a placeholder clip has no length).
+		SoundManager.GetInstance().g_SEPreSet.First(p => p.Sound.name == "SE_019").Sound.length = 0.5f;
+		Assert.NotEqual(0, SoundManager.PlaySE("SE_019"));
+		Engine.Step();
+		// The same effect is not stacked within a tenth of a second.
+		Assert.Equal(0, SoundManager.PlaySE("SE_019"));
+		Engine.Run(0.1f);
+		Assert.NotEqual(0, SoundManager.PlaySE("SE_019"));
+		Engine.Run(0.6f);
+		Assert.False(SoundManager.CheckPlay("SE_019"));
+
+		int loop = SoundManager.PlaySE("SE_002", -1f, 0f, true);
+		Engine.Run(1f);
+		AudioSource motor = Playing("SE_002").Single();
+		Assert.True(SoundManager.PauseSE(loop, true));
+		Engine.Step();
+		Assert.False(motor.isPlaying);
+		SoundManager.PauseSE(loop, false);
+		Engine.Step();
+		Assert.True(motor.isPlaying);
+		Assert.True(SoundManager.StopSE(loop, 0.5f));
+		Engine.Run(0.25f);
+		Assert.InRange(motor.volume, 0.05f, 0.95f);
+		Engine.Run(0.4f);
+		Assert.False(SoundManager.CheckPlay("SE_002"));
+
+		Data.SetSEEnable(0);
+		Assert.Equal(0, SoundManager.PlaySE("SE_019"));
+		NoException("SoundManager");
+	}
+
+	// ---- job 21: ranking ----
+
+	// The ranking server stand-in, run as its own program on a free port for one test.
+	sealed class RankingServer : IDisposable
+	{
+		readonly Process m_Process;
+		public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
+
+		public RankingServer()
+		{
+			ProcessStartInfo psi = new ProcessStartInfo("dotnet", "RankingServer.dll " + new Uri(Url).Port) { WorkingDirectory = AppContext.BaseDirectory, UseShellExecute = false };
+			psi.Environment["Logging__LogLevel__Default"] = "None";
+			m_Process = Process.Start(psi);
+			Environment.SetEnvironmentVariable("RANKING_API_URL", Url);
+			for (int i = 0; i < 200; i++)
+			{
+				try { using (new TcpClient("127.0.0.1", new Uri(Url).Port)) return; }
+				catch (SocketException) { System.Threading.Thread.Sleep(50); }
+			}
+			throw new TimeoutException("ranking server did not start");
+		}
+
+		// Another player's score, sent as their phone would.
+		public void Send(string key, string name, int score)
+		{
+			using (HttpClient c = new HttpClient())
+			{
+				c.PostAsync(Url + "ranking/send", new FormUrlEncodedContent(new Dictionary<string, string> { { "user_key", key }, { "user_name", name }, { "score", score.ToString() } })).Result.EnsureSuccessStatusCode();
+			}
+		}
+
+		public void Dispose()
+		{
+			if (!m_Process.HasExited) m_Process.Kill();
+			m_Process.WaitForExit();
+			Environment.SetEnvironmentVariable("RANKING_API_URL", null);
+		}
+	}
+
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	static GameObject Child(GameObject parent, string name, Vector3 pos = default(Vector3))
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = pos;
+		return go;
+	}
+
+	static GameObject Button(GameObject parent, string name, Vector3 pos)
+	{
+		GameObject go = Child(parent, name, pos);
+		go.AddComponent<BoxCollider>().size = new Vector3(60f, 40f, 1f);
+		go.AddComponent<GUICollider>();
+		return go;
+	}
+
+	static void Tap(Transform button)
+	{
+		Vector3 p = GUIForeman.gUICamera.WorldToScreenPoint(button.position);
+		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(p.x, p.y), phase = TouchPhase.Began });
+		Engine.Step();
+		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(p.x, p.y), phase = TouchPhase.Ended });
+		Engine.Step();
+		Input.SetTouches();
+	}
+
+	// The catch's dialog (a scene dialog): only the children its code looks up.
+	static FishingSuccessDialog ShowSuccessDialog()
+	{
+		GameObject d = Child(GameObject.Find("GUI"), "FishingSuccessDialog");
+		Child(d, "New");
+		Child(d, "HI_SCORE");
+		Button(d, "Facebook", new Vector3(-100f, 0f, 0f));
+		Button(d, "RankingServer", new Vector3(100f, 0f, 0f));
+		FishingSuccessDialog dialog = d.AddComponent<FishingSuccessDialog>();
+		GUIMain.ShowFishingSuccessDialog(null, delegate { }, delegate { }, "Fish", 30f, 0, 0, 10, 10, true, false);
+		Engine.Run(0.3f);
+		return dialog;
+	}
+
+	// The ranking screen GUI/UIRanking (a scene screen): the row to copy, the player's row, the tabs.
+	static GUIRanking RankingScreen()
+	{
+		GameObject ui = Child(GameObject.Find("GUI"), "UIRanking");
+		foreach (string row in new[] { "RankingRow", "MyScore" })
+		{
+			GameObject r = Child(ui, row);
+			foreach (string text in new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }) Child(r, text).AddComponent<exSpriteFont>();
+		}
+		Button(ui, "UIRankingDailyButton", new Vector3(-100f, 300f, 0f));
+		Button(ui, "UIRankingTotalButton", new Vector3(100f, 300f, 0f));
+		GUIRanking screen = ui.AddComponent<GUIRanking>();
+		Engine.Step();
+		return screen;
+	}
+
+	static string Text(Transform row)
+	{
+		return string.Join(" ", new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }.Select(n => row.Find(n).GetComponent<exSpriteFont>().text));
+	}
+
+	static List<string> Rows(GUIRanking screen)
+	{
+		List<string> rows = new List<string>();
+		foreach (Transform t in screen.transform)
+		{
+			if (t && t.name.StartsWith("RankingRow") && t.gameObject.activeSelf) rows.Add(Text(t));
+		}
+		return rows;
+	}
+
+	static Transform MyScore(GUIRanking screen) { return screen.transform.Find("MyScore"); }
+
+	[Fact]
+	public void TheCatchDialogSendsTheScoreUnderATypedNameAndTheRankingScreenListsIt()
+	{
+		using (new RankingServer())
+		{
+			StartGame();
+			Data.AddRankingPoint(120);
+			Console.SetIn(new StringReader("Bear\n"));
+			Tap(ShowSuccessDialog().transform.Find("RankingServer"));
+			Assert.True(Engine.RunUntil(() => Data.GetUserName() != "", 10f));
+			Assert.Equal("Bear", Data.GetUserName());
+			Assert.Equal(0, Data.GetRankingPoint());
+
+			GUIRanking screen = RankingScreen();
+			GUIMain.ReqScreen("UIRanking");
+			Assert.True(Engine.RunUntil(() => Rows(screen).Count > 0, 10f));
+			Assert.Equal(new[] { "1 Bear 120" }, Rows(screen));
+			Assert.True(MyScore(screen).gameObject.activeSelf);
+			Assert.Equal("1 Bear 120", Text(MyScore(screen)));
+			NoException("RankingController");
+		}
+	}
+
+	[Fact]
+	public void ARefusedNameOrNoServerKeepsTheScoreToSendAgain()
+	{
+		using (new RankingServer())
+		{
+			StartGame();
+			Data.AddRankingPoint(50);
+			Console.SetIn(new StringReader("FarTooLongName\n"));
+			Native.ShowRankingInputDialog();
+			Assert.True(Engine.RunUntil(() => Logged(GameString.GetString("RANKING_USER_NAME_ERROR_TITLE")), 10f));
+			Assert.Equal("", Data.GetUserName());
+			Assert.Equal(50, Data.GetRankingPoint());
+		}
+
+		// The server is gone: the named player's send fails and nothing is lost.
+		Data.SetUserName("Bear");
+		Console.SetIn(new StringReader("s\n"));
+		Native.ShowRankingDialog();
+		Assert.True(Engine.RunUntil(() => Logged(GameString.GetString("RANKING_NETWORK_ERROR_TITLE")), 10f));
+		Assert.Equal(50, Data.GetRankingPoint());
+		Assert.Equal("Bear", Data.GetUserName());
+		NoException("RankingController");
+	}
+
+	[Fact]
+	public void APlayerBelowTheFetchedListGetsAnEmptyOwnRowAndAFailedFetchEmptiesTheScreen()
+	{
+		using (RankingServer server = new RankingServer())
+		{
+			for (int i = 0; i < Property.RANKING_MAX_LIMIT; i++) server.Send("other" + i, "P" + i, 1000 + i);
+			StartGame();
+			Data.AddRankingPoint(10);
+			Console.SetIn(new StringReader("Bear\n"));
+			Native.ShowRankingInputDialog();
+			Assert.True(Engine.RunUntil(() => Data.GetRankingPoint() == 0, 10f));
+
+			GUIRanking screen = RankingScreen();
+			GUIMain.ReqScreen("UIRanking");
+			Assert.True(Engine.RunUntil(() => Rows(screen).Count > 0, 10f));
+			List<string> rows = Rows(screen);
+			Assert.Equal(Property.RANKING_MAX_LIMIT, rows.Count);
+			Assert.Equal("1 P" + (Property.RANKING_MAX_LIMIT - 1) + " " + (1000 + Property.RANKING_MAX_LIMIT - 1), rows[0]);
+			Assert.True(MyScore(screen).gameObject.activeSelf);
+			Assert.Empty(Text(MyScore(screen)).Trim());
+			NoException("RankingController");
+
+			server.Dispose();
+			Tap(screen.transform.Find("UIRankingTotalButton"));
+			Assert.True(Engine.RunUntil(() => Logged(GameString.GetString("RANKING_NETWORK_ERROR_TITLE")), 10f));
+			Assert.Empty(Rows(screen));
+			Assert.False(MyScore(screen).gameObject.activeSelf);
+		}
+	}
+
+	// ---- job 23: Facebook post ----
+
+	// The opening's models, only as far as the opening's first leg needs them, so Main runs.
+	static void OpeningModels()
+	{
+		Resources.Load<GameObject>("Model/Boat/ship_01").AddComponent<Animation>();
+		Resources.Load<GameObject>("Model/Brinono/brinono_01").AddComponent<Animation>();
+		GameObject map = Resources.Load<GameObject>("Model/Map/map_01");
+		foreach (string path in new[] { "chr_null/OP/OP01_shipmove_01", "chr_null/OP/OP01_shipmove_02", "chr_null/ED/ED02_kinoko" })
+		{
+			Transform t = map.transform;
+			foreach (string n in path.Split('/'))
+			{
+				Transform c = t.Find(n);
+				if (c == null) { c = Engine.CreatePrefab(n).transform; c.parent = t; }
+				t = c;
+			}
+		}
+	}
+
+	[Fact]
+	public void APostWaitsForTheCatchDialogThenPostsTheCatchWithoutASignIn()
+	{
+		OpeningModels();
+		StartGame();
+		Data.SetLevel(3);
+		FishingSuccessDialog dialog = ShowSuccessDialog();
+		Main.ReqState(Main.STATE.FACEBOOK_POST_DIALOG);
+		Engine.Run(0.2f);
+		Assert.Equal(Main.STATE.FACEBOOK_POST_DIALOG, Main.GetState());
+
+		// No session: the button asks to sign in and only closes the dialog.
+		Tap(dialog.transform.Find("Facebook"));
+		Assert.True(Logged("sign-in"));
+		string caption = GameString.GetString("GAME_TITLE") + "\nLv " + (Data.GetLevel() + 1) + "\n";
+		Assert.True(Engine.RunUntil(() => Logged(caption), 2f));
+		Assert.Equal(Main.STATE.FISH_END_CHECK, Main.GetState());
+		Assert.False(dialog.gameObject.activeSelf);
+	}
+}
