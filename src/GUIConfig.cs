@@ -135,6 +135,7 @@ public class GUIConfig : GUIScreen
 				if (key == "CONFIGBGM_TEXT") {
 					if (flag) {
 						Data.SetBgmEnable(1);
+						Data.SetEnvEnable(1);
 						SoundManager.PauseAll(false);
 					} else {
 						// Sounds are paused before the setting is saved when turning off, and the

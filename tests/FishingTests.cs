@@ -471,7 +471,7 @@ public class FishingTests : GameTest
 		Assert.True(Shown("reel_01(Clone)"));
 		Assert.Equal(LureBase.KIND.LURE_2, Main.GetLure().GetKind());
 
-		// Worn out again, Escape on the dialog leaves the first rod, reel and lure on.
+		// The second rod worn out too: Escape on the dialog leaves the first rod on in its place.
 		Data.SetEquipRodHP(RodBase.KIND.ROD_2, 1);
 		CastToBite();
 		Tap(Center);

@@ -431,6 +431,7 @@ public class GuiTests : GuiTest
 		StartAt(Main.STATE.UI_WAIT);
 		Data.SetSEEnable(0);
 		SoundManager.PlayBGM("BGM_008", 0f);
+		SoundManager.PlayENV("ENV_001", 0f);
 		Go("UIConfig");
 		const string Cfg = "GUI/UIConfig/";
 		Assert.Equal(1, ActiveChildren(Cfg + "CONFIGBGM_TEXT"));
@@ -443,10 +444,12 @@ public class GuiTests : GuiTest
 		Assert.False(Data.GetBgmEnable());
 		Assert.False(Data.GetEnvEnable());
 		Assert.False(SoundManager.CheckPlay("BGM_008"));
+		Assert.False(SoundManager.CheckPlay("ENV_001"));
 		Tap(Cfg + "CONFIGBGM_TEXT");
 		Assert.True(Data.GetBgmEnable());
 		Assert.True(Data.GetEnvEnable());
 		Assert.True(SoundManager.CheckPlay("BGM_008"));
+		Assert.True(SoundManager.CheckPlay("ENV_001"));
 
 		foreach (string k in new[] { "CONFIGSE_TEXT", "CONFIGVIBRATO_TEXT", "CONFIGSLEEP_TEXT", "CONFIGHAND_TEXT" }) Tap(Cfg + k);
 		Assert.Equal("false", AppHelper.getScreenLockMode());
