@@ -15,7 +15,9 @@ public static class Scene
 		get { return Environment.GetEnvironmentVariable("RANKING_API_URL") ?? "http://127.0.0.1:8787/"; }
 	}
 
-	public static void Load()
+	// art: what else the scene holds (its screens, dialogs and models are not here; a test builds
+	// the few it needs), made with the rest before any Awake.
+	public static void Load(Action art = null)
 	{
 		Property.ApiUrl = RankingUrl;
 		Engine.LoadScene(delegate
@@ -46,6 +48,7 @@ public static class Scene
 			GameObject main = new GameObject("Main");
 			Inspector.Fill(main.AddComponent<Main>(), Data("Main.json"));
 			main.AddComponent<LoginController>();
+			if (art != null) art();
 		});
 	}
 

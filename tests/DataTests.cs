@@ -1,47 +1,40 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Main.STATE;
 
 // Job 8 (level up), 9 (hunger and drinks), 22 (friend invites), 24 (review prompt) and 27 (text).
-public class DataTests : GameTest, IDisposable
+public class DataTests : GameTest
 {
-	public new void Dispose()
-	{
-		Play.Unhook();
-		base.Dispose();
-	}
-
-	static LevelParam Lv(int level) { return Main.GetParamManager().GetLevelParam(level); }
+	static LevelParam Lv(int level) { return Params.GetLevelParam(level); }
 
 	[Fact]
 	public void EnoughExpLevelsUpInGameShowsTheStatusAndFillsHunger()
 	{
-		Play.StartInGame();
-		LevelUpStatusDialog dialog = Play.Dialog<LevelUpStatusDialog>("LevelUpStatusDialog", "LevelUpText", "NextLv", "NextHitPoint", "HitPointFull");
+		StartAt(TOUCH_CAST_POINT);
+		LevelUpStatusDialog dialog = Dialog<LevelUpStatusDialog>("LevelUpStatusDialog", "LevelUpText,NextLv,NextHitPoint,HitPointFull");
 		Data.SetLevel(3);
 		Data.SetHungry(2);
 		// Enough for levels 3 and 4, and 5 over.
 		Data.AddExp(Lv(3).Exp + Lv(4).Exp + 5);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.LEVEL_UP_03, 3f));
+		RunTo(LEVEL_UP_03, 3f);
 		Assert.Equal(5, Data.GetLevel());
 		Assert.Equal(5, Data.GetExp());
 		Assert.Equal(Lv(5).HitPoint, Data.GetHungry());
-		Assert.Equal("Lv4 > Lv6", dialog.transform.Find("NextLv").GetComponent<exSpriteFont>().text);
-		Assert.Equal(Lv(3).HitPoint + " > " + Lv(5).HitPoint, dialog.transform.Find("NextHitPoint").GetComponent<exSpriteFont>().text);
-		Engine.Run(0.3f);
-		Play.Tap(240f, 400f);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.TOUCH_CAST_POINT, 1f));
+		Assert.Equal("Lv4 > Lv6", Text(dialog, "NextLv"));
+		Assert.Equal(Lv(3).HitPoint + " > " + Lv(5).HitPoint, Text(dialog, "NextHitPoint"));
+		Tap(dialog, 0f);
+		RunTo(TOUCH_CAST_POINT, 1f);
 	}
 
 	[Fact]
 	public void LevelUpNeedsTheFullExpAndStopsAtTheTopLevel()
 	{
-		Play.StartInGame();
-		Play.Dialog<LevelUpStatusDialog>("LevelUpStatusDialog");
+		StartAt(TOUCH_CAST_POINT);
+		LevelUpStatusDialog dialog = Dialog<LevelUpStatusDialog>("LevelUpStatusDialog");
 		Data.SetExp(Lv(0).Exp - 1);
 		Engine.Run(0.2f);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.Equal(0, Data.GetLevel());
 
 		// At the top level the exp left over is dropped, and nothing more levels up (the new fishing
@@ -49,15 +42,14 @@ public class DataTests : GameTest, IDisposable
 		for (int k = 0; k < 15; k++) Data.SetDialogFishingPoint((MAP_KIND)(k / 3), (MapBase.FISHING_POINT)(k % 3));
 		Data.SetLevel(Data.MaxLevel - 1);
 		Data.SetExp(Lv(Data.MaxLevel - 1).Exp * 3);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.LEVEL_UP_03, 3f));
+		RunTo(LEVEL_UP_03, 3f);
 		Assert.Equal(Data.MaxLevel, Data.GetLevel());
 		Assert.Equal(0, Data.GetExp());
-		Engine.Run(0.3f);
-		Play.Tap(240f, 400f);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.TOUCH_CAST_POINT, 1f));
+		Tap(dialog, 0f);
+		RunTo(TOUCH_CAST_POINT, 1f);
 		Data.SetExp(Data.TotalMaxExp);
 		Engine.Run(0.5f);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.Equal(Data.MaxLevel, Data.GetLevel());
 	}
 
@@ -70,7 +62,7 @@ public class DataTests : GameTest, IDisposable
 	[Fact]
 	public void HungerComesBackWithTimeUpToTheLevelsMaximum()
 	{
-		Play.StartInGame();
+		StartAt(TOUCH_CAST_POINT);
 		double step = sParamManager.GetHungryMinutes();
 		int max = Lv(0).HitPoint;
 		Data.SetHungry(3);
@@ -109,28 +101,29 @@ public class DataTests : GameTest, IDisposable
 	[Fact]
 	public void DrinkButtonAsksThenADrinkFillsHunger()
 	{
-		Play.StartInGame("Face/GameFace", "DrinkUseDialogYN/DRINKUSE_COUNT_TEXT");
-		Play.Bear();
-		CommonDialog dialog = Play.Dialog<CommonDialog>("DrinkUseDialogYN", "YesButton", "NoButton");
+		CommonDialog dialog = null;
+		StartFishing(null, () =>
+		{
+			Part(GameObject.Find("GUI"), "Face/GameFace");
+			dialog = Dialog<CommonDialog>("DrinkUseDialogYN", "DRINKUSE_COUNT_TEXT", "YesButton,NoButton");
+		});
 		Data.AddDrinkCount(2);
 		Data.SetHungry(1);
 
 		// No: nothing used.
 		GUIMain.DrinkButton();
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.DRINK_USE_01, 1f));
-		Assert.Equal("Use a drink? You have 2.", dialog.transform.Find("DRINKUSE_COUNT_TEXT").GetComponent<exSpriteFont>().text);
-		Engine.Run(0.3f);
-		Play.Tap(340f, 400f);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.TOUCH_CAST_POINT, 1f));
+		RunTo(DRINK_USE_01, 1f);
+		Assert.Equal("Use a drink? You have 2.", Text(dialog, "DRINKUSE_COUNT_TEXT"));
+		Tap(dialog.transform.Find("NoButton"), 0f);
+		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.Equal(2, Data.GetDrinkCount());
 		Assert.Equal(1, Data.GetHungry());
 
 		// Yes: one drink, hunger full.
 		GUIMain.DrinkButton();
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.DRINK_USE_01, 1f));
-		Engine.Run(0.3f);
-		Play.Tap(140f, 400f);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.TOUCH_CAST_POINT, 1f));
+		RunTo(DRINK_USE_01, 1f);
+		Tap(dialog.transform.Find("YesButton"), 0f);
+		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.Equal(1, Data.GetDrinkCount());
 		Assert.Equal(Lv(0).HitPoint, Data.GetHungry());
 	}
@@ -138,12 +131,11 @@ public class DataTests : GameTest, IDisposable
 	[Fact]
 	public void InvitesGiveADrinkEachAtMostFive()
 	{
-		Play.StartInGame();
-		List<string> views = Play.Log("Analytics: page view ");
+		StartAt(TOUCH_CAST_POINT);
 		// The Java side answers the invite check with how many friends took the player's code.
 		UnityPlayer.UnitySendMessage("ItemShop", "InvitationOwnerSucceed", "3");
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.GET_INVITE_BONUS_01, 1f));
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.TOUCH_CAST_POINT, 1f));
+		RunTo(GET_INVITE_BONUS_01, 1f);
+		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.Equal(3, Data.GetDrinkCount());
 		Assert.Equal(2, ItemShop.GetLastInviteCount());
 
@@ -154,32 +146,31 @@ public class DataTests : GameTest, IDisposable
 		Engine.Run(0.2f);
 		Assert.Equal(5, Data.GetDrinkCount());
 		Assert.Equal(0, ItemShop.GetLastInviteCount());
-		Assert.Equal(new[] { "/invite/3", "/invite/2" }, views);
+		Assert.Equal(new[] { "/invite/3", "/invite/2" }, Log("Analytics: page view "));
 
 		// The invited friend's side: one drink for taking a code.
 		UnityPlayer.UnitySendMessage("ItemShop", "InvitationSucceed", "CODE");
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.FRIEND_INVITE_01, 1f));
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.TOUCH_CAST_POINT, 1f));
+		RunTo(FRIEND_INVITE_01, 1f);
+		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.Equal(6, Data.GetDrinkCount());
 		Assert.False(Data.GetIsCheckInvite());
-		Assert.Equal(new[] { "/invite/3", "/invite/2", "/invited" }, views);
+		Assert.Equal(new[] { "/invite/3", "/invite/2", "/invited" }, Log("Analytics: page view "));
 	}
 
 	[Fact]
 	public void ReviewIsAskedOnceAfterThreeCasts()
 	{
-		Play.StartInGame();
-		// The store page opens (AppHelper.goReview).
-		List<string> opened = Play.Log("Application.OpenURL ");
+		StartAt(TOUCH_CAST_POINT);
 		// Casts after the fishing point tutorial count, as CAST_FIRST does.
 		Data.AddGoReviewCount(1);
 		Data.AddGoReviewCount(1);
 		Engine.Run(0.2f);
-		Assert.Empty(opened);
+		// The store page opens (AppHelper.goReview).
+		Assert.Empty(Log("Application.OpenURL "));
 		Data.AddGoReviewCount(1);
 		Engine.Run(0.2f);
-		Assert.Single(opened);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Single(Log("Application.OpenURL "));
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.True(Data.GetGoReviewFlag());
 	}
 

@@ -2,25 +2,16 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Main.STATE;
 
-// Jobs 4 (opening and title), 5 (fishing), 6 (fishing failure) and 7 (equipment wear and breakage),
-// played through Main's states with taps, swipes, shakes and keys, on the few models and GUI parts
-// that the code looks up (tests/Models.cs).
+// Jobs 4 (opening and title), 5 (fishing), 6 (fishing failure), 7 (equipment wear and breakage) and
+// 9 (the cast's cost in hunger), played with taps, swipes, shakes and keys.
 public class FishingTests : GameTest
 {
 	static readonly Vector2 Center = new Vector2(240f, 400f);		// open sea
 	static readonly Vector2 CastButton = new Vector2(240f, 100f);	// SkeletonPlate
 
 	static void Touch(Vector2 p, TouchPhase phase) { Input.SetTouches(new Touch { position = p, phase = phase }); }
-
-	static void Tap(Vector2 p)
-	{
-		Touch(p, TouchPhase.Began);
-		Engine.Step();
-		Touch(p, TouchPhase.Ended);
-		Engine.Step();
-		Input.SetTouches();
-	}
 
 	// A touch that lasts one frame.
 	static void Touch(Vector2 p)
@@ -30,66 +21,32 @@ public class FishingTests : GameTest
 		Input.SetTouches();
 	}
 
-	static void Press(KeyCode key)
-	{
-		Input.SetKey(key, true);
-		Engine.Step();
-		Input.SetKey(key, false);
-		Engine.Step();
-	}
-
-	static bool Reach(Main.STATE state, float seconds = 30f)
-	{
-		return Engine.RunUntil(() => Main.GetState() == state, seconds);
-	}
-
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
 
-	// Where a GUI button is on the screen.
-	static Vector2 Button(string path)
+	// The title's and game screen's parts, the fishing and hunger dialogs.
+	static void Gui()
 	{
-		return GUIForeman.gUICamera.WorldToScreenPoint(GameObject.Find(path).transform.position);
+		GameFace();
+		foreach (string name in new[] { "Title", "OPENING_SKIP", "TITLE_START" }) Part(GameObject.Find("GUI"), name);
+		Dialog<FishingFailureDialog>("FishingFailureDialog", "Text2,FISHINGFAILURE_TEXT");
+		Dialog<FishingSuccessDialog>("FishingSuccessDialog", "New,HI_SCORE", "RankingServer");
+		// Its ItemBrokenPanel is found when it wakes, after the scene is made.
+		Part(Dialog<ItemBrokenDialog>("ItemBrokenDialog").gameObject, "ItemBrokenPanel", typeof(ItemBrokenPanel));
+		Dialog<FishEscapeDialog>("FishEscapeDialog", "Text");
+		Dialog<FishSameDialog>("FishSameDialog", "Text");
+		Dialog<BrinonoHungryDialog>("BrinonoHungryDialog", "GetButton/Text1", "GetButton,NoButton");
+		Dialog<CommonDialog>("DrinkUseDialogYN", "", "YesButton,NoButton");
 	}
 
-	// The app starts with the models that the opening and the first island's fishing load, the
-	// rods, reels and lures of these kinds, and the GUI parts of the title and the game screen.
-	static void Start(int gear = 0)
+	// The app starts with every model and the parts above, to play the opening.
+	static void Start()
 	{
-		for (int i = 0; i <= gear; i++)
-		{
-			Models.Rod("rod_0" + i);
-			Models.Reel("reel_0" + i);
-			Models.Lure("lure_0" + i);
-		}
-		Models.Player(0);
-		Models.Boat("ship_01");
-		Models.Opening(Models.Map(0));
-		StartGame();
-		Main.GetParamManager().GetMapParam(MAP_KIND.BRINONO_LAND).PrefabSeaObj = Models.Sea();
-		Models.GameFace();
-		Models.Title();
-		Models.FailureDialog();
-		Models.SuccessDialog();
-		Models.BrokenDialog();
-		Models.MessageDialog<FishEscapeDialog>("FishEscapeDialog");
-		Models.MessageDialog<FishSameDialog>("FishSameDialog");
-		// As Main.Awake does when the scene holds them.
-		GUIManager.Initialize();
+		Models.All();
+		StartGame(Gui);
+		Params.GetMapParam(Home).PrefabSeaObj = Models.Sea();
 	}
 
-	// Past the title (the tutorials done) to the sea, waiting for a cast point.
-	static void AtSea(int gear = 0)
-	{
-		Start(gear);
-		Data.SetTutorialNoFlag(0, 1);
-		Data.SetTutorialNoFlag(4, 1);
-		Data.SetTutorialNoFlag(14, 1);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.OPENING_07, 10f, 0.1f));
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 2f));
-	}
-
-	// Where the sea this far behind the rod (turned by angle degrees) is on the screen.
+	// The screen point of the sea this far behind the rod (turned by angle degrees).
 	static Vector2 Sea(float distance, float angle = 0f)
 	{
 		Vector3 p = Main.GetRod().GetPosition() + Quaternion.AngleAxis(angle, Vector3.up) * -Main.GetBoat().transform.forward * distance;
@@ -112,13 +69,27 @@ public class FishingTests : GameTest
 		return Vector3.Angle(d, -Main.GetBoat().transform.forward);
 	}
 
-	// Aims at open sea, casts with the cast button and waits for a bite.
-	static void CastToBite()
+	// Aims at open sea and taps the cast button.
+	static void Cast()
 	{
 		Tap(Sea(35f));
 		Tap(CastButton);
-		Assert.Equal(Main.STATE.CAST_FIRST, Main.GetState());
-		Assert.True(Reach(Main.STATE.HOOK_00));
+	}
+
+	// Casts and waits for a bite.
+	static void CastToBite()
+	{
+		Cast();
+		Assert.Equal(CAST_FIRST, Main.GetState());
+		RunTo(HOOK_00, 30f);
+	}
+
+	// Casts and hooks the fish that bites.
+	static void Hook()
+	{
+		CastToBite();
+		Tap(Center);
+		RunTo(HIT_00, 1f);
 	}
 
 	static sFishBase.ACTION Run()
@@ -127,11 +98,11 @@ public class FishingTests : GameTest
 		return fish != null ? fish.GetEscapeIndex() : sFishBase.ACTION.READY;
 	}
 
-	// The fight, frame by frame while it lasts: against the fish (a swipe across the screen against
-	// its run, taps while it runs straight) or with it (swipes along its run, no taps).
+	// The fight, frame by frame: against the fish (swipes against its run, taps while it runs
+	// straight) or with it (swipes along its run, no taps).
 	static void Fight(bool against, Action<sFishBase.ACTION> each = null)
 	{
-		for (int frame = 0; Main.GetState() == Main.STATE.HIT_00 && frame < 60 * 120; frame++)
+		for (int frame = 0; Main.GetState() == HIT_00 && frame < 60 * 120; frame++)
 		{
 			if (each != null) each(Run());
 			int f = frame % 18;
@@ -151,50 +122,45 @@ public class FishingTests : GameTest
 		Input.SetTouches();
 	}
 
-	// The failure dialog is shown with the failure's text; a tap closes it.
-	static GameObject FailureShown(FishingFailureDialog.KIND kind)
+	// The failure dialog shows the failure's text.
+	static Transform FailureShown(FishingFailureDialog.KIND kind)
 	{
-		Assert.True(Reach(Main.STATE.FISH_FAILED_01, 5f));
+		RunTo(FISH_FAILED_01, 5f);
 		GameObject dialog = GameObject.Find("GUI/FishingFailureDialog");
 		Assert.NotNull(dialog);
-		Assert.Equal(GameString.GetString("FISH_FAILED_" + kind), dialog.transform.Find("Text2").GetComponent<exSpriteFont>().text);
-		return dialog;
+		Assert.Equal(GameString.GetString("FISH_FAILED_" + kind), Text(dialog.transform, "Text2"));
+		return dialog.transform;
 	}
 
 	[Fact]
 	public void OpeningPlaysToTheTitleWhereATapStartsTheGame()
 	{
 		Start();
-		Assert.Equal(Main.STATE.OPENING_01, Main.GetState());
+		Assert.Equal(OPENING_01, Main.GetState());
 		Assert.False(Shown("GUI/OPENING_SKIP"));
-		// Not yet watched: a tap does not skip the cruise. Its first leg (2 s) takes the boat from
-		// the map's OP01_shipmove_01 toward _02; the second starts at OP04_shipmove_01.
-		Transform op = Main.GetParamManager().GetMapObject(0).transform.Find("chr_null/OP");
+		// Not yet watched: a tap does not skip the cruise. Its first leg (2 s) goes from the map's
+		// OP01_shipmove_01 toward _02; the second starts at OP04_shipmove_01.
+		Transform op = Params.GetMapObject(0).transform.Find("chr_null/OP");
 		Tap(Center);
 		Engine.Run(1f);
 		float x = op.Find("OP01_shipmove_01").position.x + (op.Find("OP01_shipmove_02").position.x - op.Find("OP01_shipmove_01").position.x) * Time.time / 2f;
 		Assert.InRange(Main.GetEventBoat().transform.position.x, x - 0.5f, x);
-		Assert.True(Reach(Main.STATE.OPENING_02, 2f));
+		RunTo(OPENING_02, 2f);
 		Assert.Equal(op.Find("OP04_shipmove_01").position.x, Main.GetEventBoat().transform.position.x, 3);
-		Assert.True(Reach(Main.STATE.OPENING_06, 10f));
+		RunTo(OPENING_06, 10f);
 		// The legs last 2, 2.5, 1, 1 and 0.5 seconds.
 		Assert.InRange(Time.time, 7f, 7.5f);
 		Assert.True(Shown("GUI/Title"));
 		Assert.True(Shown("GUI/TITLE_START"));
-		Assert.True(Reach(Main.STATE.OPENING_07, 1f));
+		RunTo(OPENING_07, 1f);
 		Assert.False(Data.GetOPWatchedFLag());
-		// The tap starts the game on the first island, where a first game begins with the cast
-		// tutorial.
+		// The tap starts the game on the first island, with the cast tutorial.
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.TUTORIAL_CAST_00, 2f));
+		RunTo(TUTORIAL_CAST_00, 2f);
 		Assert.True(Data.GetOPWatchedFLag());
 		Assert.False(Shown("GUI/Title"));
 		Assert.True(Shown("GUI/Face/GameFace"));
-		MAP_KIND map = MAP_KIND.NONE;
-		MapBase.FISHING_POINT point = MapBase.FISHING_POINT.NONE;
-		Data.GetMap(ref map, ref point);
-		Assert.Equal(MAP_KIND.BRINONO_LAND, map);
-		Assert.Equal(MapBase.FISHING_POINT.LEVEL1, point);
+		Assert.Equal((Home, P1), SavedMap());
 		Assert.Null(Main.GetEventBoat());
 		Assert.NotNull(Main.GetBoat());
 		Assert.False(Shown("Momo(Clone)"));
@@ -212,33 +178,31 @@ public class FishingTests : GameTest
 		Assert.True(Shown("GUI/OPENING_SKIP"));
 		float tapped = Time.time;
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.OPENING_06, 1f));
+		RunTo(OPENING_06, 1f);
 		Assert.InRange(Time.time - tapped, 0f, 0.2f);
 		Assert.False(Shown("GUI/OPENING_SKIP"));
 		Assert.True(Shown("GUI/Title"));
 		// A tap before the title's 0.8 s starts the game too.
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.OPENING_END, 0.1f));
-		Assert.True(Reach(Main.STATE.LOAD_00, 0.1f));
+		RunTo(OPENING_END, 0.1f);
+		RunTo(LOAD_00, 0.1f);
 	}
 
 	[Fact]
 	public void ACaughtFishIsRecordedInTheSave()
 	{
-		AtSea();
-		sParamManager pm = Main.GetParamManager();
-		// The first lure draws rarity B only, the first reel the largest fifth of sizes only: a fish
-		// of a metre or more, hung up on the boat.
+		StartFishing(null, Gui);
+		sParamManager pm = Params;
+		// The first lure draws rarity B only, the first reel the largest fifth of sizes: a big fish,
+		// hung up on the boat.
 		pm.GetLureParam(0).RarityPer = new[] { 0, 1, 0, 0, 0 };
 		pm.GetReelParam(0).SizeRarityPer = new[] { 1, 0, 0, 0, 0 };
 		int exp = Data.GetExp(), point = Data.GetPoint(), ranking = Data.GetRankingPoint(), gauge = Data.GetSpecialGauge();
-		CastToBite();
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.HIT_00, 1f));
+		Hook();
 		Fight(true);
-		Assert.Equal(Main.STATE.FISH_PICKUP_01, Main.GetState());
+		Assert.Equal(FISH_PICKUP_01, Main.GetState());
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.FISH_BIG_GET_03, 10f));
+		RunTo(FISH_BIG_GET_03, 10f);
 		Assert.Equal("fish_get", Main.GetHitFish().transform.parent.name);
 
 		FISH_INDEX kind = Enumerable.Range(0, pm.GetFishNum()).Select(i => (FISH_INDEX)i).Single(i => Data.GetFishCount(i) > 0);
@@ -246,7 +210,7 @@ public class FishingTests : GameTest
 		Assert.Equal(1, Data.GetFishCount(kind));
 		Assert.Equal(FISH_KIND.FISH, fish.Kind);
 		Assert.Equal(FISH_RARITY.B, fish.Rarity);
-		Assert.True(fish.MapSelect[(int)MAP_KIND.BRINONO_LAND].Point1);
+		Assert.True(fish.MapSelect[(int)Home].Point1);
 		float size = Data.GetFishSize(kind, 0);
 		Assert.InRange(size, fish.SizeMax - (fish.SizeMax - fish.SizeMin) / 5f, fish.SizeMax);
 		float scale = 1f + (size - fish.SizeMin) / (fish.SizeMax - fish.SizeMin) * sParamManager.GetFishScaleMax();
@@ -262,8 +226,8 @@ public class FishingTests : GameTest
 		Transform dialog = GameObject.Find("GUI/FishingSuccessDialog").transform;
 		Assert.Equal(-10f, dialog.Find("New").localPosition.z);
 		Assert.Equal(-10f, dialog.Find("HI_SCORE").localPosition.z);
-		Press(KeyCode.Escape);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 5f));
+		Escape();
+		RunTo(TOUCH_CAST_POINT, 5f);
 		Assert.Equal(0, Main.GetFishManager().GetFishNum());
 		// The first rod, reel and lure never wear.
 		Assert.Equal(pm.GetRodParam(0).HitPoint, Data.GetEquipRodHP(RodBase.KIND.DEFAULT));
@@ -274,16 +238,16 @@ public class FishingTests : GameTest
 	[Fact]
 	public void TheCastPointIsKeptInRangeAndAShakeCasts()
 	{
-		AtSea();
+		StartFishing(null, Gui);
 		// A touch above the horizon finds no sea.
 		Tap(new Vector2(240f, 790f));
 		Engine.Step();
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.False(Main.GetRod().IsCastPoint());
-		// Too near is pushed out to the nearest cast, too far pulled in to the farthest, too far to
-		// the side turned in toward the fan behind the boat; a point inside them is kept.
+		// Too near is pushed out, too far pulled in, too far aside turned in toward the fan behind the
+		// boat; a point inside is kept.
 		Tap(Sea(10f));
-		Assert.Equal(Main.STATE.TOUCH_CAST_PANEL, Main.GetState());
+		Assert.Equal(TOUCH_CAST_PANEL, Main.GetState());
 		Assert.Equal(sParamManager.GetCastMinDis(), CastDistance(), 1);
 		Touch(Sea(80f));
 		Assert.Equal(sParamManager.GetCastMaxDis(), CastDistance(), 1);
@@ -295,19 +259,19 @@ public class FishingTests : GameTest
 		// A weak shake does not cast; one at the cast power does.
 		Input.SetAcceleration(new Vector3(0f, sParamManager.GetCastShakePower() * 0.9f, 0f));
 		Engine.Step();
-		Assert.Equal(Main.STATE.TOUCH_CAST_PANEL, Main.GetState());
+		Assert.Equal(TOUCH_CAST_PANEL, Main.GetState());
 		Input.SetAcceleration(new Vector3(0f, sParamManager.GetCastShakePower(), 0f));
 		Engine.Step();
 		Input.SetAcceleration(Vector3.zero);
-		Assert.Equal(Main.STATE.CAST_FIRST, Main.GetState());
+		Assert.Equal(CAST_FIRST, Main.GetState());
 		// The lure flies to the cast point and sinks there, then comes back on the reel.
-		Assert.True(Reach(Main.STATE.CAST_CHECK, 10f));
+		RunTo(CAST_CHECK, 10f);
 		Vector3 lure = Main.GetLure().GetPosition();
 		Vector3 end = Main.GetRod().GetCastEndPos();
 		Assert.Equal(end.x, lure.x, 1);
 		Assert.Equal(end.z, lure.z, 1);
 		Assert.Equal(Main.GetSeaHeight() - LureBase.Height, lure.y, 1);
-		Assert.True(Reach(Main.STATE.CAST_WINDING_UP, 10f));
+		RunTo(CAST_WINDING_UP, 10f);
 		float far = CastDistance();
 		Engine.Run(1f);
 		Vector3 rod = Main.GetRod().GetPosition();
@@ -318,40 +282,35 @@ public class FishingTests : GameTest
 	[Fact]
 	public void AFishRunningStraightIsWonByTapsAndOnePlayedWithItsRunGetsAway()
 	{
-		AtSea();
-		sParamManager pm = Main.GetParamManager();
-		// The lure draws rarity C only; with no weight left on its fish the draw falls back to the
-		// object OBJ_003, which runs straight only.
+		StartFishing(null, Gui);
+		sParamManager pm = Params;
+		// Rarity C only, its fish weighted 0: the draw falls back to OBJ_003, which runs straight.
 		pm.GetLureParam(0).RarityPer = new[] { 0, 0, 1, 0, 0 };
 		FishParam[] rows = pm.p_FishParam.Where(p => p.Kind == FISH_KIND.FISH && p.Rarity == FISH_RARITY.C && p.MapSelect[0].Point1).ToArray();
 		int[] weights = rows.Select(p => p.AppearancePer).ToArray();
 		foreach (FishParam row in rows) row.AppearancePer = 0;
 		Data.SetFishSameIndex(FISH_INDEX.OBJ_003);
 		Data.SetFishSameCount(2);
-		CastToBite();
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.HIT_00, 1f));
+		Hook();
 		Fight(true, run => Assert.Equal(sFishBase.ACTION.ESC_CENTER, run));
-		Assert.Equal(Main.STATE.FISH_PICKUP_01, Main.GetState());
+		Assert.Equal(FISH_PICKUP_01, Main.GetState());
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.FISH_MEDIUM_GET_03, 10f));
+		RunTo(FISH_MEDIUM_GET_03, 10f);
 		Assert.Equal(1, Data.GetFishCount(FISH_INDEX.OBJ_003));
-		Press(KeyCode.Escape);
+		Escape();
 		// The third of a kind in a row: the same-fish dialog, and the streak starts again.
-		Assert.True(Reach(Main.STATE.FISH_SAME_COUNT_01, 5f));
-		Assert.Equal(GameString.GetString("FISH_SAME_TEXT"), GameObject.Find("GUI/FishSameDialog/Text").GetComponent<exSpriteFont>().text);
+		RunTo(FISH_SAME_COUNT_01, 5f);
+		Assert.Equal(GameString.GetString("FISH_SAME_TEXT"), Text("GUI/FishSameDialog/Text"));
 		Assert.Equal(0, Data.GetFishSameCount());
 		Assert.Equal(FISH_INDEX.NONE, Data.GetFishSameIndex());
 		Engine.Run(0.5f);
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 1f));
+		RunTo(TOUCH_CAST_POINT, 1f);
 
 		// A fish played with its runs gets away: the third escape in a row.
 		for (int i = 0; i < rows.Length; i++) rows[i].AppearancePer = weights[i];
 		Data.SetFishEscapeCount(2);
-		CastToBite();
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.HIT_00, 1f));
+		Hook();
 		Fight(false);
 		FailureShown(FishingFailureDialog.KIND.ESCAPE);
 		Assert.Equal(3, Data.GetFishEscapeCount());
@@ -361,63 +320,90 @@ public class FishingTests : GameTest
 		Engine.Run(2.1f);
 		Assert.Equal(0, Main.GetFishManager().GetFishNum());
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.FISH_ESCAPE_COUNT_01, 5f));
-		Assert.Equal(GameString.GetString("FISH_ESCAPE_TEXT"), GameObject.Find("GUI/FishEscapeDialog/Text").GetComponent<exSpriteFont>().text);
+		RunTo(FISH_ESCAPE_COUNT_01, 5f);
+		Assert.Equal(GameString.GetString("FISH_ESCAPE_TEXT"), Text("GUI/FishEscapeDialog/Text"));
 		Assert.Equal(0, Data.GetFishEscapeCount());
 		Engine.Run(0.5f);
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 1f));
+		RunTo(TOUCH_CAST_POINT, 1f);
+	}
+
+	[Fact]
+	public void ACastCostsHungerOnceMoreThanTenFishAreCaughtAndWithNoneLeftTheBearIsOfferedADrink()
+	{
+		StartFishing(null, Gui);
+		Transform hungry = GUIForeman.GetDialog("BrinonoHungryDialog").transform;
+		// Free until more than ten fish are caught (Main.CheckReward), then a point a cast.
+		Data.AddTotalFishCount(10);
+		for (int cost = 0; cost <= 1; cost++)
+		{
+			int hunger = Data.GetHungry();
+			Cast();
+			Assert.Equal(CAST_FIRST, Main.GetState());
+			Assert.Equal(hunger - cost, Data.GetHungry());
+			RunTo(CAST_WINDING_UP, 30f);
+			Escape();
+			RunTo(TOUCH_CAST_POINT, 2f);
+			Data.AddTotalFishCount(1);
+		}
+		// None left: no cast; the hungry dialog offers to get a drink, or to drink one if there is one.
+		Data.SetHungry(0);
+		Tap(Sea(35f));
+		foreach (string offer in new[] { "DRINK_UIEQUIP_GET", "DRINK_USEDRINK" })
+		{
+			Tap(CastButton);
+			Assert.Equal(GAME_HUNGRY, Main.GetState());
+			Assert.Equal(0, Data.GetHungry());
+			Assert.Equal(GameString.GetString(offer), Text(hungry, "GetButton/Text1"));
+			Tap(hungry.Find(offer == "DRINK_USEDRINK" ? "GetButton" : "NoButton"));
+			Data.AddDrinkCount(1);
+		}
+		RunTo(DRINK_USE_01, 2f);
 	}
 
 	[Fact]
 	public void TooQuickTooSlowRewindEscapeAndALatePickUpEndTheCast()
 	{
-		AtSea();
-		Main.GetParamManager().GetLureParam(0).RarityPer = new[] { 0, 0, 1, 0, 0 };
+		StartFishing(null, Gui);
+		Params.GetLureParam(0).RarityPer = new[] { 0, 0, 1, 0, 0 };
 		// A tap once the fish is near but before it bites: too quick, and the fish swims off.
-		Tap(Sea(35f));
-		Tap(CastButton);
+		Cast();
 		Assert.True(Engine.RunUntil(() => Main.GetFishManager().GetFishNum() > 0, 20f));
-		Assert.Equal(Main.STATE.CAST_WINDING_UP, Main.GetState());
+		Assert.Equal(CAST_WINDING_UP, Main.GetState());
 		Tap(Center);
-		GameObject dialog = FailureShown(FishingFailureDialog.KIND.HOOK_QUICK);
-		Assert.Equal(GameString.GetString("FISH_FAILED_C"), dialog.transform.Find("FISHINGFAILURE_TEXT").GetComponent<exSpriteFont>().text);
+		Transform dialog = FailureShown(FishingFailureDialog.KIND.HOOK_QUICK);
+		Assert.Equal(GameString.GetString("FISH_FAILED_C"), Text(dialog, "FISHINGFAILURE_TEXT"));
 		Engine.Run(2.1f);
 		Assert.Equal(0, Main.GetFishManager().GetFishNum());
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 1f));
+		RunTo(TOUCH_CAST_POINT, 1f);
 
-		// No tap while it bites: too slow once the hook window of a rarity C fish (0.6 s and 0.2 s
-		// for each step below A) has passed.
+		// No tap while it bites: too slow after a rarity C fish's hook window (0.6 s + 0.2 s a step
+		// below A).
 		CastToBite();
 		float bite = Time.time;
 		FailureShown(FishingFailureDialog.KIND.HOOK_SLOW);
 		Assert.InRange(Time.time - bite, 0.95f, 1.1f);
 		Engine.Run(0.5f);
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 3f));
+		RunTo(TOUCH_CAST_POINT, 3f);
 
 		// The rewind button while reeling in, and Escape in the fight, end the cast with no dialog.
-		Tap(Sea(35f));
-		Tap(CastButton);
-		Assert.True(Reach(Main.STATE.CAST_WINDING_UP));
-		Tap(Button("GUI/Face/GameFace/GameRewind"));
-		Assert.Equal(Main.STATE.FISH_FAILED_01, Main.GetState());
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 1f));
+		Cast();
+		RunTo(CAST_WINDING_UP, 30f);
+		Tap(GUIForeman.gUICamera.WorldToScreenPoint(GameObject.Find("GUI/Face/GameFace/GameRewind").transform.position));
+		Assert.Equal(FISH_FAILED_01, Main.GetState());
+		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.False(Shown("GUI/FishingFailureDialog"));
-		CastToBite();
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.HIT_00, 1f));
-		Press(KeyCode.Escape);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 1f));
+		Hook();
+		Escape();
+		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.False(Shown("GUI/FishingFailureDialog"));
 
 		// Fought to the boat but not picked up within 3 s: too slow.
-		CastToBite();
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.HIT_00, 1f));
+		Hook();
 		Fight(true);
-		Assert.Equal(Main.STATE.FISH_PICKUP_01, Main.GetState());
+		Assert.Equal(FISH_PICKUP_01, Main.GetState());
 		float near = Time.time;
 		FailureShown(FishingFailureDialog.KIND.PICKUP_SLOW);
 		Assert.InRange(Time.time - near, 3f, 3.1f);
@@ -428,9 +414,9 @@ public class FishingTests : GameTest
 	[Fact]
 	public void WornGearBreaksAtTheHookAndTheBestSpareTakesItsPlace()
 	{
-		// The equipped rod, reel and lure have one use left; a second lure and other rods and reels
-		// are spares. The fish wear a rod by their attack point.
-		AtSea(3);
+		// The equipped rod, reel and lure have one use left (the fish wear a rod by their attack);
+		// a second lure and other rods and reels are spares.
+		StartFishing(null, Gui);
 		Data.SetEquipRodCount(RodBase.KIND.ROD_1, 1);
 		Data.SetEquipRodCount(RodBase.KIND.ROD_2, 1);
 		Data.SetEquipRod(RodBase.KIND.ROD_1);
@@ -442,14 +428,12 @@ public class FishingTests : GameTest
 		Data.SetEquipLureCount(LureBase.KIND.LURE_2, 2);
 		Data.SetEquipLure(LureBase.KIND.LURE_2);
 		Data.SetEquipLureHP(LureBase.KIND.LURE_2, 1);
-		sParamManager pm = Main.GetParamManager();
+		sParamManager pm = Params;
 		foreach (FishParam fish in pm.p_FishParam) fish.AttackPoint = 2.5f;
 		Main.self.UpdateEquip();
 		Assert.Equal(RodBase.KIND.ROD_1, Main.GetRod().GetKind());
 
-		CastToBite();
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.HIT_00, 1f));
+		Hook();
 		Assert.Equal(0, Data.GetEquipRodCount(RodBase.KIND.ROD_1));
 		Assert.Equal(0, Data.GetEquipReelCount(ReelBase.KIND.REEL_3));
 		Assert.Equal(1, Data.GetEquipLureCount(LureBase.KIND.LURE_2));
@@ -458,12 +442,12 @@ public class FishingTests : GameTest
 		Assert.Equal(ReelBase.KIND.DEFAULT, Data.GetEquipReel());
 		Assert.Equal(LureBase.KIND.DEFAULT, Data.GetEquipLure());
 		// The fish gets away all the same; the broken gear is shown, and a tap takes the best spares.
-		Press(KeyCode.Escape);
-		Assert.True(Reach(Main.STATE.EQUIP_BROKEN_01, 1f));
+		Escape();
+		RunTo(EQUIP_BROKEN_01, 1f);
 		Assert.True(Shown("GUI/ItemBrokenDialog"));
 		Engine.Run(0.5f);
 		Tap(Center);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 2f));
+		RunTo(TOUCH_CAST_POINT, 2f);
 		Assert.Equal(RodBase.KIND.ROD_2, Data.GetEquipRod());
 		Assert.Equal(ReelBase.KIND.REEL_1, Data.GetEquipReel());
 		Assert.Equal(LureBase.KIND.LURE_2, Data.GetEquipLure());
@@ -473,15 +457,13 @@ public class FishingTests : GameTest
 
 		// The second rod worn out too: Escape on the dialog leaves the first rod on in its place.
 		Data.SetEquipRodHP(RodBase.KIND.ROD_2, 1);
-		CastToBite();
-		Tap(Center);
-		Assert.True(Reach(Main.STATE.HIT_00, 1f));
+		Hook();
 		Assert.Equal(RodBase.KIND.DEFAULT, Data.GetEquipRod());
-		Press(KeyCode.Escape);
-		Assert.True(Reach(Main.STATE.EQUIP_BROKEN_01, 1f));
+		Escape();
+		RunTo(EQUIP_BROKEN_01, 1f);
 		Engine.Run(0.5f);
-		Press(KeyCode.Escape);
-		Assert.True(Reach(Main.STATE.TOUCH_CAST_POINT, 2f));
+		Escape();
+		RunTo(TOUCH_CAST_POINT, 2f);
 		Assert.Equal(RodBase.KIND.DEFAULT, Data.GetEquipRod());
 		Assert.Equal(ReelBase.KIND.REEL_1, Data.GetEquipReel());
 		Assert.Equal(LureBase.KIND.LURE_2, Data.GetEquipLure());

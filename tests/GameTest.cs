@@ -1,28 +1,36 @@
 // Each test starts the app anew: an empty scene, the game's static state as when it was loaded, and
-// its own save folder (PlayerPrefs are kept in a file there).
+// its own save folder (PlayerPrefs are kept in a file there). Below, what the tests share: the
+// starts, the few scene objects the code looks up (models: Models.cs), touches, keys and the log.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Main.STATE;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public abstract class GameTest : IDisposable
 {
 	protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	readonly List<string> m_Log = new List<string>();
+	readonly Application.LogCallback m_Hook;
 
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", SaveDir);
 		Restart();
+		m_Hook = (text, stack, type) => { lock (m_Log) m_Log.Add(type == LogType.Exception ? "Exception: " + text + "\n" + stack : text); };
+		Application.logMessageReceived += m_Hook;
 	}
 
 	public void Dispose()
 	{
+		Application.logMessageReceived -= m_Hook;
 		Engine.Reset();
 		if (Directory.Exists(SaveDir)) Directory.Delete(SaveDir, true);
 	}
@@ -61,12 +69,187 @@ public abstract class GameTest : IDisposable
 		return v;
 	}
 
-	// Starts the game as the host does, and runs its first frames.
-	protected static void StartGame()
+	// Starts the game as the host does and runs its first frames. art: the scene's objects that the
+	// test needs, made with the scene before any Awake (Main.Awake's GUIManager.Initialize finds them).
+	protected static void StartGame(Action art = null)
 	{
-		Scene.Load();
+		Scene.Load(art);
 		Engine.Run(0.1f);
 	}
+
+	// Starts the game and puts Main in the state where the opening would begin (while it checks
+	// invites), as the player is once the boat is out: the cast and fishing point tutorials done, the
+	// save unlocked as GAME_READY leaves it.
+	protected static void StartAt(Main.STATE state, Action art = null)
+	{
+		Boot(art, 0, 4);
+		Data.SetLock(false);
+		Main.ReqState(state);
+		Engine.Step();
+	}
+
+	protected const MAP_KIND Home = MAP_KIND.BRINONO_LAND;
+	protected const MapBase.FISHING_POINT P1 = MapBase.FISHING_POINT.LEVEL1;
+
+	// Starts the game at the first island's first fishing point as a tap on the title does, with
+	// every model, its sea, and the tutorials of casting, quests, fishing points, equipment and the
+	// hook done; setup runs on the fresh save first.
+	protected static void StartFishing(Action setup = null, Action art = null)
+	{
+		Models.All();
+		Boot(art, 0, 1, 3, 4, 6, 14);
+		Params.GetMapParam(Home).PrefabSeaObj = Models.Sea();
+		if (setup != null) setup();
+		GUIMain.ReqScreen("GameFace");
+		Main.ReqChange(Main.CHANGE_KIND.MAP, Home, P1);
+		RunTo(TOUCH_CAST_POINT);
+	}
+
+	static void Boot(Action art, params int[] tutorialsDone)
+	{
+		Scene.Load(art);
+		RunTo(INVITE_CHECK, 1f);
+		foreach (int t in tutorialsDone) Data.SetTutorialNoFlag(t, 1);
+	}
+
+	// Runs frames until Main is in the state; the test fails if it is not within the time.
+	protected static void RunTo(Main.STATE state, float seconds = 10f) { Assert.True(Engine.RunUntil(() => Main.GetState() == state, seconds), "no " + state); }
+
+	protected static sParamManager Params { get { return Main.GetParamManager(); } }
+
+	// The map and fishing point in the save.
+	protected static (MAP_KIND, MapBase.FISHING_POINT) SavedMap()
+	{
+		MAP_KIND map = MAP_KIND.NONE;
+		MapBase.FISHING_POINT point = MapBase.FISHING_POINT.NONE;
+		Data.GetMap(ref map, ref point);
+		return (map, point);
+	}
+
+	// The object at a path under parent ("" is parent), made where missing (prefab parts under a
+	// prefab), at x,y if given, with these components added in order (a BoxCollider is 100 x 60).
+	public static GameObject Part(GameObject parent, string path, params Type[] components) { return Part(parent, path, null, components); }
+
+	public static GameObject Part(GameObject parent, string path, float x, float y, params Type[] components) { return Part(parent, path, new Vector3(x, y, 0f), components); }
+
+	static GameObject Part(GameObject parent, string path, Vector3? at, Type[] components)
+	{
+		bool prefab = !parent.transform.root.gameObject.activeInHierarchy;
+		Transform t = parent.transform;
+		foreach (string name in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+		{
+			Transform c = t.Find(name);
+			if (c == null)
+			{
+				c = (prefab ? Engine.CreatePrefab(name) : new GameObject(name)).transform;
+				c.SetParent(t, false);
+			}
+			t = c;
+		}
+		if (at != null) t.localPosition = at.Value;
+		foreach (Type type in components)
+		{
+			Component c = t.gameObject.AddComponent(type);
+			if (c is BoxCollider) ((BoxCollider)c).size = new Vector3(100f, 60f, 10f);
+		}
+		return t.gameObject;
+	}
+
+	// A button's components.
+	protected static readonly Type[] Tappable = { typeof(BoxCollider), typeof(GUICollider) };
+
+	// The prefab that GUIMain.ReqScreen(name) loads, with the screen's script.
+	protected static GameObject ScreenPrefab(string name, Type script)
+	{
+		GameObject p = Models.Loaded("Screen/" + name);
+		p.AddComponent(script);
+		return p;
+	}
+
+	// A list screen and its list; returns the list's part prefab (parts are laid out 120 apart).
+	protected static GameObject ListScreen(string name, Type screen, string listName, Type list, Type part)
+	{
+		GameObject ui = ScreenPrefab(name, screen);
+		GameObject l = Part(ui, listName, list);
+		ui.GetComponent<GUIListViewScreen>().listViewObject = l;
+		l.GetComponent<GUIListView>().touchBehavior = GUICollider.TouchBehavior.None;
+		GameObject p = Part(Engine.CreatePrefab(name + "Part"), "", typeof(BoxCollider), part);
+		p.GetComponent<GUIListViewParts>().border = 60f;
+		l.GetComponent<GUIListView>().listViewParts = p;
+		return p;
+	}
+
+	// A dialog of the scene under "GUI", in front of the screens, with its script (whose Awake
+	// registers it): a body over the screen (a dialog with no buttons closes on a tap), labels at the
+	// paths in parts, and the buttons (0 = yes), four to a row from the bottom left.
+	protected static T Dialog<T>(string name, string parts = "", string buttons = "") where T : Component
+	{
+		GameObject d = Part(GameObject.Find("GUI"), name, new Vector3(0f, 0f, -500f), new[] { typeof(BoxCollider) });
+		d.GetComponent<BoxCollider>().size = new Vector3(480f, 800f, 10f);
+		foreach (string p in parts.Split(',', StringSplitOptions.RemoveEmptyEntries)) Part(d, p, typeof(exSpriteFont));
+		string[] b = buttons.Split(',', StringSplitOptions.RemoveEmptyEntries);
+		for (int i = 0; i < b.Length; i++) Part(d, b[i], new Vector3(-150f + 100f * (i % 4), -150f + 70f * (i / 4), -10f), Tappable);
+		return d.AddComponent<T>();
+	}
+
+	// The game screen "GUI/Face/GameFace": the cast button over the bottom quarter, the rewind button,
+	// GUIFace's fish meter and hook timer, and the buttons made under its FaceLocator.
+	protected static GameObject GameFace(Action<GameObject> buttons = null)
+	{
+		GameObject face = Part(GameObject.Find("GUI"), "Face/GameFace");
+		if (buttons != null) buttons(Part(face, "FaceLocator"));
+		Part(face, "SkeletonPlate", 0f, -300f, Tappable).GetComponent<BoxCollider>().size = new Vector3(480f, 200f, 10f);
+		Part(face, "GameRewind", 0f, 0f, Tappable).GetComponent<BoxCollider>().size = new Vector3(100f, 100f, 10f);
+		foreach (string n in new[] { "fishbattole_HookTime", "fishResistance", "fishLove", "fishBattoleHook" }) Part(face, "FaceLocator/FishBattole/FishbattoleMeter/" + n);
+		Part(face, "FaceLocator/FishBattole/FishbattoleMeter/FishMeter", typeof(exSpriteFont));
+		face.AddComponent<GUIFace>();
+		return face;
+	}
+
+	// A finger down, held a frame and lifted at a screen point (pixels from the bottom left).
+	protected static void Tap(Vector2 p)
+	{
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Stationary, TouchPhase.Ended })
+		{
+			Input.SetTouches(new Touch { fingerId = 0, position = p, phase = phase });
+			Engine.Step();
+		}
+		Input.SetTouches();
+	}
+
+	// A tap on a part of the GUI once what is opening has opened; then the GUI settles for a while.
+	protected static void Tap(Component part, float settle = 0.5f)
+	{
+		Engine.Run(0.5f);
+		Tap((Vector2)GUIForeman.gUICamera.WorldToScreenPoint(part.transform.position));
+		Engine.Run(settle);
+	}
+
+	protected static void Tap(string path)
+	{
+		Engine.Run(0.5f);
+		Tap(GameObject.Find(path).transform);
+	}
+
+	// The back key.
+	protected static void Escape()
+	{
+		Input.SetKey(KeyCode.Escape, true);
+		Engine.Step();
+		Input.SetKey(KeyCode.Escape, false);
+		Engine.Step();
+	}
+
+	// The rest of each line logged in this test that starts with prefix ("Exception: " for exceptions).
+	protected List<string> Log(string prefix)
+	{
+		lock (m_Log) return m_Log.Where(l => l.StartsWith(prefix)).Select(l => l.Substring(prefix.Length)).ToList();
+	}
+
+	// The text of a label (exSpriteFont) at a path under a part, or in the scene.
+	protected static string Text(Component part, string path) { return part.transform.Find(path).GetComponent<exSpriteFont>().text; }
+
+	protected static string Text(string path) { return GameObject.Find(path).GetComponent<exSpriteFont>().text; }
 
 	protected static string Pref(string key) { return PlayerPrefs.GetString(Property.SaveVersion() + key); }
 	protected static int PrefInt(string key) { return PlayerPrefs.GetInt(Property.SaveVersion() + key); }

@@ -1,88 +1,52 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Main.STATE;
 
 // Jobs 10 (shop with points), 12 (equip and costume), 16 (fish book, guide, book bonuses, ending),
 // 18 (tutorials), 19 (settings), 25 (pause and menus), 26 (tester panel), and the rules of the GUI
 // base classes they rest on (CommonDialog, GUIScreen, GUIMultiItemPanel, GUIOnOffSelect, GUIRankStar).
-public class GuiTests : GuiTest
+public class GuiTests : GameTest
 {
 	const string EquipList = "GUI/UIEquipSelect/EquipSelectPanel/";
 
 	// UIEquipSelect: the equipped-item panel, the heading, an exit and the list of items.
 	static void EquipScreen()
 	{
-		GameObject ui = ScreenPrefab("UIEquipSelect", typeof(GUIEquipSelect));
-		GameObject now = Add(ui, "EquipNowPanel", 0, 300, typeof(GUIEquipNowPanel));
-		Add(now, "GuageBar", 0, 0, typeof(exSpriteBorderGaugeBar), typeof(GUIGuageBar));
-		Add(now, "Strong_Star", 0, 0, typeof(GUIRankStar));
-		Add(Add(ui, "EquipSelectStringBar", 0, 350), "EQUIPSTRING_TEXT", 0, 0, typeof(exSpriteFont));
-		Add(ui, "Exit", 200, 350, typeof(BoxCollider), typeof(GUIButtonExit));
-		GameObject list = Add(ui, "EquipSelectPanel", 0, 0, typeof(GUIEquipSelectPanel));
-		ui.GetComponent<GUIEquipSelect>().listViewObject = list;
-		list.GetComponent<GUIListView>().touchBehavior = GUICollider.TouchBehavior.None;
-		GameObject part = Prefab("EquipPart", typeof(GUIEquipPanel));
-		part.GetComponent<GUIEquipPanel>().border = 60f;
-		foreach (string b in new[] { "EquipButton", "EquipCantButton", "BusyButton" }) Add(part, b, -120, 0, typeof(BoxCollider), typeof(GUICollider));
-		Add(part, "GetButton", 120, 0, typeof(BoxCollider), typeof(GUICollider));
-		Add(part, "Strong_Star", 0, 0, typeof(GUIRankStar));
-		list.GetComponent<GUIEquipSelectPanel>().listViewParts = part;
-	}
-
-	// A list screen (its list the screen's listViewObject); returns the list's part prefab (its
-	// parts are laid out 120 apart) for the caller to fill.
-	static GameObject ListScreen(string name, Type screen, string listName, Type list, Type part)
-	{
-		GameObject ui = ScreenPrefab(name, screen);
-		GameObject l = Add(ui, listName, 0, 0, list);
-		ui.GetComponent<GUIListViewScreen>().listViewObject = l;
-		l.GetComponent<GUIListView>().touchBehavior = GUICollider.TouchBehavior.None;
-		GameObject p = Prefab(name + "Part", typeof(BoxCollider), part);
-		((GUIListViewParts)p.GetComponent(part)).border = 60f;
-		l.GetComponent<GUIListView>().listViewParts = p;
-		return p;
-	}
-
-	// At the cast point, the first tutorials (cast, fishing point) done.
-	static void StartAtCastPoint()
-	{
-		StartAt(Main.STATE.UI_WAIT);
-		Data.SetTutorialNoFlag(0, 1);
-		Data.SetTutorialNoFlag(4, 1);
-		Main.ReqState(Main.STATE.TOUCH_CAST_POINT);
-		Engine.Step();
-	}
-
-	// The face menu of the scene (GUI/Face/FaceUI, shown all along), its buttons built under
-	// FaceLocator before GUIFace wakes.
-	static void FaceMenu(Action<GameObject> buttons)
-	{
-		GameObject face = Add(Add(GameObject.Find("GUI"), "Face", 0, 0), "FaceUI", 0, 0);
-		buttons(Add(face, "FaceLocator", 0, 0));
-		typeof(GUIBase).GetField("resident_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(face.AddComponent<GUIFace>(), false);
+		GameObject part = ListScreen("UIEquipSelect", typeof(GUIEquipSelect), "EquipSelectPanel", typeof(GUIEquipSelectPanel), typeof(GUIEquipPanel));
+		foreach (string b in new[] { "EquipButton", "EquipCantButton", "BusyButton" }) Part(part, b, -120, 0, Tappable);
+		Part(part, "GetButton", 120, 0, Tappable);
+		Part(part, "Strong_Star", typeof(GUIRankStar));
+		GameObject ui = Models.Loaded("Screen/UIEquipSelect");
+		GameObject now = Part(ui, "EquipNowPanel", 0, 300, typeof(GUIEquipNowPanel));
+		Part(now, "GuageBar", typeof(exSpriteBorderGaugeBar), typeof(GUIGuageBar));
+		Part(now, "Strong_Star", typeof(GUIRankStar));
+		Part(ui, "EquipSelectStringBar/EQUIPSTRING_TEXT", typeof(exSpriteFont));
+		Part(ui, "Exit", 200, 350, typeof(BoxCollider), typeof(GUIButtonExit));
 	}
 
 	[Fact]
 	public void ShopGetTakesThePriceFromPointsAndAddsTheItem()
 	{
 		GameObject part = ListScreen("UIShopItem", typeof(GUIListViewScreen), "ShopSelectPanel", typeof(GUIShopSelectPanel), typeof(GUIShopPanel));
-		Add(part, "GetButton", -120, 0, typeof(BoxCollider), typeof(GUICollider));
-		Add(part, "BuyButton", 120, 0, typeof(BoxCollider), typeof(GUICollider));
-		foreach (string t in new[] { "UICHARM_TEXT", "UIPOWER_TEXT", "UIRANGE_TEXT" }) Add(part, t, 0, 0);
-		Add(part, "UISHOP_ITEMNUM", 0, 0, typeof(exSpriteFont));
-		GameObject stars = Add(part, "Health_Star", 0, 0, typeof(GUIRankStar));
-		for (int i = 0; i < 5; i++) Add(stars, "Star" + i, 0, 0);
-		Dialog("ShopItemUseDialogYN", typeof(ShopItemUseDialogYN), "Yes,No", "PLAYERPOINT_TEXT,ITEMPOINT_TEXT");
-		StartAt(Main.STATE.UI_WAIT);
-		RodParam rod = Main.GetParamManager().GetRodParam(1);
+		Part(part, "GetButton", -120, 0, Tappable);
+		Part(part, "BuyButton", 120, 0, Tappable);
+		foreach (string t in new[] { "UICHARM_TEXT", "UIPOWER_TEXT", "UIRANGE_TEXT" }) Part(part, t);
+		Part(part, "UISHOP_ITEMNUM", typeof(exSpriteFont));
+		GameObject stars = Part(part, "Health_Star", typeof(GUIRankStar));
+		for (int i = 0; i < 5; i++) Part(stars, "Star" + i);
+		StartAt(UI_WAIT);
+		Dialog<ShopItemUseDialogYN>("ShopItemUseDialogYN", "PLAYERPOINT_TEXT,ITEMPOINT_TEXT", "Yes,No");
+		RodParam rod = Params.GetRodParam(1);
 		Data.SetPoint(rod.Price * 2 - 1);
 		Data.AddEquipRodCount(RodBase.KIND.ROD_1, 1);
 		GUIMain.shopItem = "Rod";
 		Go("UIShopItem");
 		// Panel "panel001" shows rod 1: the count owned and 5 - its power in stars.
 		string panel = "GUI/UIShopItem/ShopSelectPanel/panel001/";
-		Assert.Equal("X01", GameObject.Find(panel + "UISHOP_ITEMNUM").GetComponent<exSpriteFont>().text);
+		Assert.Equal("X01", Text(panel + "UISHOP_ITEMNUM"));
 		Assert.Equal(5 - (int)rod.AttackSpec, ActiveChildren(panel + "Health_Star"));
 
 		Tap(panel + "GetButton");
@@ -100,10 +64,10 @@ public class GuiTests : GuiTest
 	public void EquipListGetBuysWithPointsAndAsksToEquip()
 	{
 		EquipScreen();
-		Dialog("ShopItemBuyDialogYN", typeof(ShopItemBuyDialog), "GetPointButton,GetImpossibleButton,BuyButton,ShopCanselButton,YesButton,NoButton", "PLAYERPOINT_TEXT,ITEMPOINT_TEXT,UISHOP_ITEMNAME");
-		Dialog("EquipItemDialogYN", typeof(EquipItemDialog), "Yes,No");
-		StartAt(Main.STATE.UI_WAIT);
-		LureParam lure = Main.GetParamManager().GetLureParam(3);
+		StartAt(UI_WAIT);
+		Dialog<ShopItemBuyDialog>("ShopItemBuyDialogYN", "PLAYERPOINT_TEXT,ITEMPOINT_TEXT,UISHOP_ITEMNAME", "GetPointButton,GetImpossibleButton,BuyButton,ShopCanselButton,YesButton,NoButton");
+		Dialog<EquipItemDialog>("EquipItemDialogYN", "", "Yes,No");
+		LureParam lure = Params.GetLureParam(3);
 		Data.SetPoint(lure.Price - 1);
 		GUIMain.equipItem = "Lure";
 		Go("UIEquipSelect");
@@ -126,6 +90,7 @@ public class GuiTests : GuiTest
 		// Asked whether to equip it: the back key answers no once the dialog has closed.
 		Assert.NotNull(GameObject.Find("EquipItemDialogYN"));
 		Escape();
+		Engine.Run(0.5f);
 		Assert.True(GUIMain.finishDialog);
 		Assert.Equal(LureBase.KIND.DEFAULT, Data.GetEquipLure());
 
@@ -142,22 +107,18 @@ public class GuiTests : GuiTest
 	public void EquipMenuPausesTheGameAndEquipsTheChosenLure()
 	{
 		EquipScreen();
-		ScreenPrefab("GameFace", typeof(GUIGameScreen));
-		Dialog("TU040LURE_MENU", typeof(CommonDialog), "");
-		StartAtCastPoint();
-		FaceMenu(locator =>
+		StartAt(TOUCH_CAST_POINT, () => GameFace(locator =>
 		{
-			GameObject menu = Add(locator, "FaceUIEquip", 0, 300, typeof(BoxCollider), typeof(exSprite));
+			GameObject menu = Part(locator, "FaceUIEquip", 0, 300, typeof(BoxCollider), typeof(exSprite), typeof(EquipPullDown));
 			string[] items = { "Rod", "Reel", "Lure", "Drink" };
-			for (int i = 0; i < items.Length; i++) Add(menu, "FaceUIEquip" + items[i], 0, 0, typeof(BoxCollider), typeof(exSprite)).transform.localPosition = new Vector3(0, 0, 0.1f * i);
-			foreach (Transform t in menu.transform) t.gameObject.AddComponent<GUICollider>();
-			menu.AddComponent<EquipPullDown>();
-		});
+			for (int i = 0; i < items.Length; i++) Part(menu, "FaceUIEquip" + items[i], typeof(BoxCollider), typeof(exSprite), typeof(GUICollider)).transform.localPosition = new Vector3(0, 0, 0.1f * i);
+		}));
+		Dialog<CommonDialog>("TU040LURE_MENU");
 		Data.AddEquipLureCount(LureBase.KIND.LURE_2, 1);
 		Go("GameFace");
 
-		Tap("GUI/Face/FaceUI/FaceLocator/FaceUIEquip");
-		Tap("GUI/Face/FaceUI/FaceLocator/FaceUIEquip/FaceUIEquipLure");
+		Tap("GUI/Face/GameFace/FaceLocator/FaceUIEquip");
+		Tap("GUI/Face/GameFace/FaceLocator/FaceUIEquip/FaceUIEquipLure");
 		Assert.Equal("UIEquipSelect", GUIMain.gUIScreen);
 		// The first visit explains the lure menu, once.
 		Assert.True(Data.GetTutorialNoFlag(8));
@@ -166,7 +127,7 @@ public class GuiTests : GuiTest
 		// The game waits under the menu: a due login bonus does not start.
 		Data.SetLoginBonusFlag(true);
 		Engine.Run(0.3f);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 
 		Assert.True(Shown(EquipList + "panel000/BusyButton"));
 		Assert.Null(GameObject.Find(EquipList + "panel003/EquipButton"));
@@ -176,7 +137,7 @@ public class GuiTests : GuiTest
 
 		Tap("GUI/UIEquipSelect/Exit");
 		Assert.Equal("GameFace", GUIMain.gUIScreen);
-		Assert.Equal(Main.STATE.LOGIN_BONUS_00, Main.GetState());
+		Assert.Equal(LOGIN_BONUS_00, Main.GetState());
 	}
 
 	[Fact]
@@ -184,10 +145,10 @@ public class GuiTests : GuiTest
 	{
 		ListScreen("UIBrinonoSelect", typeof(GUIBrinonoSelect), "BrinonoSelectPanel", typeof(GUIBrinonoSelectPanel), typeof(GUIListViewBrinono));
 		GameObject ui = ScreenPrefab("UIBrinonoChange", typeof(GUIBrinonoChange));
-		Add(Add(ui, "BrinonoChangePanel", 0, 0), "Locator", 0, 0);
-		Add(ui, "EquipButton", 0, -300, typeof(BoxCollider), typeof(GUIButtonBrinonoChange));
-		Add(ui, "EquippedButton", 0, -300);
-		StartAt(Main.STATE.UI_WAIT);
+		Part(ui, "BrinonoChangePanel/Locator");
+		Part(ui, "EquipButton", 0, -300, typeof(BoxCollider), typeof(GUIButtonBrinonoChange));
+		Part(ui, "EquippedButton", 0, -300);
+		StartAt(UI_WAIT);
 		Data.SetEquipClothEnable(Player.KIND.DEFAULT + 1, 1);
 		Go("UIBrinonoSelect");
 		Tap("GUI/UIBrinonoSelect/BrinonoSelectPanel/panel001");
@@ -207,21 +168,21 @@ public class GuiTests : GuiTest
 		string[] labels = { "BRINONO LAND", "JUNGLE", "SNOW LAND", "RESORT", "OTHER", "SKY LAND" };
 		for (int i = 0; i < books.Length; i++)
 		{
-			GameObject b = Add(book, "FishBook" + books[i], 0, 200 - 70 * i, typeof(BoxCollider), typeof(GUICollider));
-			Add(b, labels[i], 0, 0, typeof(exSpriteFont));
-			Add(b, "New", 0, 0);
+			GameObject b = Part(book, "FishBook" + books[i], 0, 200 - 70 * i, Tappable);
+			Part(b, labels[i], typeof(exSpriteFont));
+			Part(b, "New");
 		}
 		ListScreen("UIFishSelect", typeof(GUIFishSelect), "FishSelectPanel", typeof(GUIFishSelectPanel), typeof(GUIListViewFishs));
-		GameObject select = (GameObject)Resources.Load("Screen/UIFishSelect", typeof(GameObject));
-		Add(select, "FishSelectStringBar", 0, 300);
-		Add(select, "Back", 200, 350, typeof(BoxCollider), typeof(GUIButtonBack));
+		GameObject select = Models.Loaded("Screen/UIFishSelect");
+		Part(select, "FishSelectStringBar", 0, 300);
+		Part(select, "Back", 200, 350, typeof(BoxCollider), typeof(GUIButtonBack));
 		GameObject guide = ScreenPrefab("UIFishGuide", typeof(GUIFishGuide));
-		Add(guide, "FishGuideStringBar", 0, 300);
-		Add(Add(guide, "FishGuidePanel", 0, 0), "Locator", 0, 0);
-		Add(guide, "UIFishGuideNextButton", 150, -300, typeof(BoxCollider), typeof(GUICollider));
-		Add(guide, "Back", 200, 350, typeof(BoxCollider), typeof(GUIButtonBack));
-		StartAt(Main.STATE.UI_WAIT);
-		List<FISH_INDEX> home = MapFish(MAP_KIND.BRINONO_LAND);
+		Part(guide, "FishGuideStringBar", 0, 300);
+		Part(guide, "FishGuidePanel/Locator");
+		Part(guide, "UIFishGuideNextButton", 150, -300, Tappable);
+		Part(guide, "Back", 200, 350, typeof(BoxCollider), typeof(GUIButtonBack));
+		StartAt(UI_WAIT);
+		List<FISH_INDEX> home = MapFish(Home);
 		Data.AddFishCount(home[0], 1);
 		Data.AddFishCount(home[3], 1);
 		Go("UIFishBook");
@@ -240,8 +201,10 @@ public class GuiTests : GuiTest
 		Assert.True(Data.GetFishNew(home[3]));
 
 		Escape();
+		Engine.Run(0.5f);
 		Assert.Equal("UIFishSelect", GUIMain.gUIScreen);
 		Escape();
+		Engine.Run(0.5f);
 		Assert.Equal("UIFishBook", GUIMain.gUIScreen);
 		Assert.Null(GameObject.Find("GUI/UIFishBook/FishBookBrinonoLand/New"));
 	}
@@ -250,7 +213,7 @@ public class GuiTests : GuiTest
 	static List<FISH_INDEX> MapFish(MAP_KIND map)
 	{
 		List<FISH_INDEX> list = new List<FISH_INDEX>();
-		sParamManager pm = Main.GetParamManager();
+		sParamManager pm = Params;
 		for (int i = 0; i < pm.GetFishNum(); i++)
 		{
 			FishParam f = pm.GetFishParam((FISH_INDEX)i);
@@ -268,31 +231,31 @@ public class GuiTests : GuiTest
 	// A fish bites (the hook arms the book check), then the player is back at the cast point.
 	static void HookThenCastPoint()
 	{
-		Main.ReqState(Main.STATE.HOOK_00);
+		Main.ReqState(HOOK_00);
 		Engine.Run(0.1f);
-		Main.ReqState(Main.STATE.TOUCH_CAST_POINT);
+		Main.ReqState(TOUCH_CAST_POINT);
 		Engine.Run(0.5f);
 	}
 
 	[Fact]
 	public void BookBonusesComeAtFiveAndFifteenFishOfAMapOnce()
 	{
-		StartAtCastPoint();
-		List<FISH_INDEX> home = MapFish(MAP_KIND.BRINONO_LAND);
-		sParamManager pm = Main.GetParamManager();
+		StartAt(TOUCH_CAST_POINT);
+		List<FISH_INDEX> home = MapFish(Home);
+		sParamManager pm = Params;
 		for (int i = 0; i < pm.GetFishNum(); i++)
 		{
 			if (pm.GetFishParam((FISH_INDEX)i).Kind == FISH_KIND.ANOTHER) Data.AddFishCount((FISH_INDEX)i, 1);
 		}
 		for (int i = 0; i < 4; i++) Data.AddFishCount(home[i], 1);
 		HookThenCastPoint();
-		Assert.False(Data.GetFishbookComplete(MAP_KIND.BRINONO_LAND, Data.FISH_BOOK_COMPLETE.FIVE));
+		Assert.False(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIVE));
 		Assert.Equal(0, Data.GetPoint());
 
 		Data.AddFishCount(home[4], 1);
 		HookThenCastPoint();
-		Assert.True(Data.GetFishbookComplete(MAP_KIND.BRINONO_LAND, Data.FISH_BOOK_COMPLETE.FIVE));
-		Assert.False(Data.GetFishbookComplete(MAP_KIND.BRINONO_LAND, Data.FISH_BOOK_COMPLETE.FIFTEEN));
+		Assert.True(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIVE));
+		Assert.False(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIFTEEN));
 		// The bonus table's row for the first island: 7500, 15000, 30000.
 		Assert.Equal(7500, Data.GetPoint());
 		HookThenCastPoint();
@@ -300,16 +263,16 @@ public class GuiTests : GuiTest
 
 		for (int i = 5; i < 15; i++) Data.AddFishCount(home[i], 1);
 		HookThenCastPoint();
-		Assert.True(Data.GetFishbookComplete(MAP_KIND.BRINONO_LAND, Data.FISH_BOOK_COMPLETE.FIFTEEN));
+		Assert.True(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIFTEEN));
 		Assert.Equal(7500 + 15000, Data.GetPoint());
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 	}
 
 	[Fact]
 	public void FullBookLeadsToTheEndingOnce()
 	{
-		StartAtCastPoint();
-		sParamManager pm = Main.GetParamManager();
+		StartAt(TOUCH_CAST_POINT);
+		sParamManager pm = Params;
 		FISH_INDEX last = FISH_INDEX.NONE;
 		for (int i = 0; i < pm.GetFishNum(); i++)
 		{
@@ -318,75 +281,72 @@ public class GuiTests : GuiTest
 			last = (FISH_INDEX)i;
 		}
 		Engine.Run(0.5f);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 
 		// The last kind (shadows do not count) completes the book.
 		Data.AddFishCount(last, 1);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.FISH_COMPLETE_01, 1f));
-		Assert.True(Engine.RunUntil(() => Main.GetState() == Main.STATE.ENDING_00, 5f));
+		Assert.True(Engine.RunUntil(() => Main.GetState() == FISH_COMPLETE_01, 1f));
+		Assert.True(Engine.RunUntil(() => Main.GetState() == ENDING_00, 5f));
 		Assert.True(Data.GetFishComplete());
 
 		Engine.Quit();
 		Restart();
-		StartAt(Main.STATE.TOUCH_CAST_POINT);
+		StartAt(TOUCH_CAST_POINT);
 		Engine.Run(0.5f);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 	}
 
 	[Fact]
 	public void FirstCastWalksThroughTheCastTutorialOnce()
 	{
-		foreach (string n in new[] { "TU013WelcomeKumaland", "TU001CastSelect", "TU044LETS_CAST" }) Dialog(n, typeof(CommonDialog), "");
-		StartAt(Main.STATE.UI_WAIT);
-		Data.SetTutorialNoFlag(4, 1);
-		Main.ReqState(Main.STATE.TOUCH_CAST_POINT);
+		StartAt(UI_WAIT);
+		foreach (string n in new[] { "TU013WelcomeKumaland", "TU001CastSelect", "TU044LETS_CAST" }) Dialog<CommonDialog>(n);
+		Data.SetTutorialNoFlag(0, 0);
+		Main.ReqState(TOUCH_CAST_POINT);
 		Engine.Run(0.3f);
-		Assert.Equal(Main.STATE.TUTORIAL_CAST_00, Main.GetState());
+		Assert.Equal(TUTORIAL_CAST_00, Main.GetState());
 		Assert.NotNull(GameObject.Find("TU013WelcomeKumaland"));
-		Tap(Vector3.zero);
+		Tap("TU013WelcomeKumaland");
 		Assert.NotNull(GameObject.Find("TU001CastSelect"));
-		Tap(Vector3.zero);
+		Tap("TU001CastSelect");
 		Assert.NotNull(GameObject.Find("TU044LETS_CAST"));
 		Assert.False(Data.GetTutorialNoFlag(0));
-		Tap(Vector3.zero);
+		Tap("TU044LETS_CAST");
 		Assert.True(Data.GetTutorialNoFlag(0));
 		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.CAST_RED_POINT));
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.True(GUIMain.finishDialog);
 	}
 
 	[Fact]
 	public void QuestMenuTutorialHoldsTheGameAndLeadsToAQuest()
 	{
-		foreach (string n in new[] { "TU027QuestDetail", "TU027_2LetsQuest", "TU035TapExirButton" }) Dialog(n, typeof(CommonDialog), "");
-		StartAtCastPoint();
-		FaceMenu(locator => Add(locator, "FaceUIQuest", 0, 300, typeof(BoxCollider), typeof(GUICollider)));
-		Tap("GUI/Face/FaceUI/FaceLocator/FaceUIQuest");
+		StartAt(TOUCH_CAST_POINT, () => GameFace(locator => Part(locator, "FaceUIQuest", 0, 300, Tappable)));
+		foreach (string n in new[] { "TU027QuestDetail", "TU027_2LetsQuest", "TU035TapExirButton" }) Dialog<CommonDialog>(n);
+		Go("GameFace");
+		Tap("GUI/Face/GameFace/FaceLocator/FaceUIQuest");
 		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST));
 		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.QUEST));
 		Assert.NotNull(GameObject.Find("TU027QuestDetail"));
-		Tap(Vector3.zero);
+		Tap("TU027QuestDetail");
 		Assert.NotNull(GameObject.Find("TU027_2LetsQuest"));
-		Tap(Vector3.zero);
+		Tap("TU027_2LetsQuest");
 		Engine.Run(0.5f);
 		Assert.Null(GameObject.Find("TU035TapExirButton"));
 		// Once the first quest is taken in the quest list, the way back is shown.
 		Data.SetQuestPlaying(QUEST_KIND.QE_001);
 		Engine.Run(0.1f);
 		Assert.NotNull(GameObject.Find("TU035TapExirButton"));
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 	}
 
-	// A tutorial dialog of the scene, its inspector fields set before it wakes.
+	// A tutorial dialog of the scene, made with it: its inspector fields are set before it wakes.
 	static void TutorialDialogOn(string name, string screen, string after)
 	{
-		GameObject d = DialogBody(name, "");
-		d.SetActive(false);
-		TutorialDialog t = d.AddComponent<TutorialDialog>();
+		TutorialDialog t = Dialog<TutorialDialog>(name);
 		t.dependingScreen = screen;
 		t.dependingTUAnd = after;
 		t.dependingTUOr = "";
-		d.SetActive(true);
 	}
 
 	[Fact]
@@ -394,9 +354,11 @@ public class GuiTests : GuiTest
 	{
 		ScreenPrefab("UIMenu", typeof(GUIScreen));
 		ScreenPrefab("UIHelp", typeof(GUIScreen));
-		TutorialDialogOn("TU020", "UIHelp", "");
-		TutorialDialogOn("TU021", "", "20");
-		StartAt(Main.STATE.UI_WAIT);
+		StartAt(UI_WAIT, () =>
+		{
+			TutorialDialogOn("TU020", "UIHelp", "");
+			TutorialDialogOn("TU021", "", "20");
+		});
 		Go("UIMenu");
 		Engine.Run(0.3f);
 		Assert.Null(GameObject.Find("TU020"));
@@ -405,11 +367,11 @@ public class GuiTests : GuiTest
 		Engine.Run(0.3f);
 		Assert.NotNull(GameObject.Find("TU020"));
 		Assert.Null(GameObject.Find("TU021"));
-		// A tap anywhere closes it; the one that follows it comes next.
-		Tap(new Vector3(200, 350, 0));
+		// A tap closes it; the one that follows it comes next.
+		Tap("TU020");
 		Assert.True(Data.GetTutorialFlag(20));
 		Assert.NotNull(GameObject.Find("TU021"));
-		Tap(new Vector3(200, 350, 0));
+		Tap("TU021");
 		Assert.True(Data.GetTutorialFlag(21));
 		Go("UIMenu");
 		Go("UIHelp");
@@ -424,11 +386,11 @@ public class GuiTests : GuiTest
 		string[] keys = { "CONFIGBGM_TEXT", "CONFIGSE_TEXT", "CONFIGVIBRATO_TEXT", "CONFIGSLEEP_TEXT", "CONFIGHAND_TEXT" };
 		for (int i = 0; i < keys.Length; i++)
 		{
-			GameObject s = Add(ui, keys[i], 0, 200 - 100 * i, typeof(BoxCollider), typeof(GUIOnOffSelect));
-			Add(s, "On", 0, 0);
-			Add(s, "Off", 0, 0);
+			GameObject s = Part(ui, keys[i], 0, 200 - 100 * i, typeof(BoxCollider), typeof(GUIOnOffSelect));
+			Part(s, "On");
+			Part(s, "Off");
 		}
-		StartAt(Main.STATE.UI_WAIT);
+		StartAt(UI_WAIT);
 		Data.SetSEEnable(0);
 		SoundManager.PlayBGM("BGM_008", 0f);
 		SoundManager.PlayENV("ENV_001", 0f);
@@ -466,11 +428,11 @@ public class GuiTests : GuiTest
 	{
 		ScreenPrefab("UIMapSelect", typeof(GUIScreen));
 		GameObject menu = ScreenPrefab("UIMenu", typeof(GUIScreen));
-		Add(menu, "Config", 0, 0, typeof(BoxCollider), typeof(GUIButtonGo)).GetComponent<GUIButtonGo>().goScreen = "UIConfig";
+		Part(menu, "Config", typeof(BoxCollider), typeof(GUIButtonGo)).GetComponent<GUIButtonGo>().goScreen = "UIConfig";
 		GameObject cfg = ScreenPrefab("UIConfig", typeof(GUIConfig));
-		Add(cfg, "Back", 0, 100, typeof(BoxCollider), typeof(GUIButtonBack));
-		Add(cfg, "Exit", 0, -100, typeof(BoxCollider), typeof(GUIButtonExit));
-		StartAt(Main.STATE.UI_WAIT);
+		Part(cfg, "Back", 0, 100, typeof(BoxCollider), typeof(GUIButtonBack));
+		Part(cfg, "Exit", 0, -100, typeof(BoxCollider), typeof(GUIButtonExit));
+		StartAt(UI_WAIT);
 		Go("UIMapSelect");
 		Go("UIMenu");
 		// A jump: the menu is not kept to go back to.
@@ -489,14 +451,15 @@ public class GuiTests : GuiTest
 	[Fact]
 	public void CommonDialogAnswersWithTheButtonIndexOnceClosed()
 	{
-		GameObject d = Dialog("CommonDialogYN", typeof(CommonDialog), "Yes,No");
-		StartAt(Main.STATE.UI_WAIT);
+		StartAt(UI_WAIT);
+		CommonDialog d = Dialog<CommonDialog>("CommonDialogYN", "", "Yes,No");
 		int answer = -1;
 		GUIMain.ShowCommonDialog(x => answer = x, "CommonDialogYN");
 		Engine.Run(0.3f);
 		Assert.False(GUIForeman.ShowCommonDialog(null, true, "CommonDialogYN"));
 		// A dialog with buttons ignores a tap on its body.
-		Tap(d.transform.position + new Vector3(0, 120, 0));
+		Tap(new Vector2(240f, 520f));
+		Engine.Run(0.5f);
 		Assert.Equal(-1, answer);
 		Tap("CommonDialogYN/No");
 		Assert.Equal(1, answer);
@@ -506,12 +469,12 @@ public class GuiTests : GuiTest
 		// Held open by the game, its buttons do nothing until it lets go.
 		GUIMain.ShowCommonDialog(x => answer = x, "CommonDialogYN");
 		Engine.Run(0.3f);
-		d.GetComponent<CommonDialog>().permanentMode = true;
+		d.permanentMode = true;
 		Tap("CommonDialogYN/No");
 		Assert.Equal(1, answer);
 		Assert.NotNull(GameObject.Find("CommonDialogYN"));
-		d.GetComponent<CommonDialog>().permanentMode = false;
-		d.GetComponent<CommonDialog>().ClosePanel();
+		d.permanentMode = false;
+		d.ClosePanel();
 		Engine.Run(0.3f);
 		Assert.Equal(0, answer);
 	}
@@ -519,9 +482,9 @@ public class GuiTests : GuiTest
 	[Fact]
 	public void TesterPanelOnlyInDeveloperBuilds()
 	{
-		StartAt(Main.STATE.UI_WAIT);
-		GUIDebug money = Add(null, "FaceUIDebug", 0, 0, typeof(BoxCollider), typeof(GUIDebug)).GetComponent<GUIDebug>();
-		typeof(GUIDebug).GetField("debugBehavior_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(money, GUIDebug.DebugBehavior.AddMoney);
+		StartAt(UI_WAIT);
+		GUIDebug money = Part(GameObject.Find("GUI"), "FaceUIDebug", typeof(BoxCollider), typeof(GUIDebug)).GetComponent<GUIDebug>();
+		typeof(GUIDebug).GetField("debugBehavior_", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(money, GUIDebug.DebugBehavior.AddMoney);
 		// VISIBLE/HIDE sit at (0,16) 60 x 48, ADD DRINK at (32,360) 128 x 48.
 		int drinks = Data.GetDrinkCount();
 		Click(30, 40);
@@ -537,7 +500,31 @@ public class GuiTests : GuiTest
 		Click(96, 384);
 		Assert.Equal(drinks + 1, Data.GetDrinkCount());
 
-		Tap(money.gameObject);
+		Tap(money);
 		Assert.Equal(1000000, Data.GetPoint());
+	}
+
+	static void Go(string screen)
+	{
+		GUIMain.ReqScreen(screen);
+		Engine.Run(0.1f);
+	}
+
+	static int ActiveChildren(string path)
+	{
+		int n = 0;
+		foreach (Transform t in GameObject.Find(path).transform) if (t.gameObject.activeSelf) n++;
+		return n;
+	}
+
+	static bool Shown(string path) { GameObject go = GameObject.Find(path); return go != null && go.transform.position.z > -5000f; }
+
+	// A mouse click at a point of Unity's immediate GUI (0,0 is the top left).
+	static void Click(float x, float y)
+	{
+		Input.SetMouse(new Vector3(x, Screen.height - y, 0f), true);
+		Engine.Step();
+		Input.SetMouse(new Vector3(x, Screen.height - y, 0f), false);
+		Engine.Step();
 	}
 }

@@ -3,30 +3,34 @@
 // test) only the children and components that the code looks up, and nothing that is drawn.
 using System;
 using UnityEngine;
+using static GameTest;
 
 public static class Models
 {
 	// The asset the game loads from Resources at this path.
 	public static GameObject Loaded(string path) { return (GameObject)Resources.Load(path, typeof(GameObject)); }
 
-	// The object at a path of names under parent (made where missing: prefab parts under a prefab,
-	// scene objects under a scene object), with these components added.
-	public static GameObject Part(GameObject parent, string path, params Type[] components)
+	// Every model the game loads: the rods, reels and lures of each kind, the maps (the first with
+	// the opening's places), the boats and the bear. Init plays "idle" on lures and boats, and
+	// SetPause (a menu opening) slows it by name.
+	public static void All()
 	{
-		bool prefab = !parent.transform.root.gameObject.activeInHierarchy;
-		Transform t = parent.transform;
-		foreach (string name in path.Split('/'))
+		for (int i = 0; i < 10; i++)
 		{
-			Transform c = t.Find(name);
-			if (c == null)
-			{
-				c = (prefab ? Engine.CreatePrefab(name) : new GameObject(name)).transform;
-				c.SetParent(t, false);
-			}
-			t = c;
+			Rod("rod_0" + i);
+			Reel("reel_0" + i);
+			Idle(Lure("lure_0" + i));
 		}
-		foreach (Type type in components) t.gameObject.AddComponent(type);
-		return t.gameObject;
+		for (int i = 0; i < 5; i++) Map(i);
+		Opening(Map(0));
+		for (int i = 1; i <= 4; i++) Idle(Boat("ship_0" + i));
+		Player(0);
+	}
+
+	static void Idle(GameObject model)
+	{
+		Animation a = model.GetComponent<Animation>();
+		if (a["idle"] == null) a.AddClip(Clip(1f), "idle");
 	}
 
 	// A clip of this length (an empty clip ends at once).
@@ -112,10 +116,7 @@ public static class Models
 	public static void Opening(GameObject map)
 	{
 		string[] places = { "OP/OP01_shipmove_01", "OP/OP01_shipmove_02", "OP/OP04_shipmove_01", "OP/OP04_shipmove_02", "OP/OP04_shipmove_03", "OP/OP02_momo", "OP/OP02_kinoko", "ED", "shop_momo_loc", "kinoko_loc" };
-		for (int i = 0; i < places.Length; i++)
-		{
-			Part(map, "chr_null/" + places[i]).transform.localPosition = new Vector3(10f * i, 0f, 0f);
-		}
+		for (int i = 0; i < places.Length; i++) Part(map, "chr_null/" + places[i], 10f * i, 0f);
 		for (int i = 1; i <= 9; i++)
 		{
 			if (i <= 6) Part(map, "chr_null/brinono_root/root_a/root_a_0" + i);
@@ -134,86 +135,5 @@ public static class Models
 		box.center = new Vector3(0f, -0.5f, 0f);
 		box.size = new Vector3(1000f, 1f, 1000f);
 		return sea;
-	}
-
-	// The game screen under "GUI/Face/GameFace" (GUIManager.Initialize, GUIFace): the cast button
-	// SkeletonPlate over the bottom quarter of the screen, the rewind button GameRewind (placed by
-	// GUIManager.SetGameRewindActive) and GUIFace's fish meter and hook timer.
-	public static GameObject GameFace()
-	{
-		GameObject face = Part(GameObject.Find("GUI"), "Face/GameFace");
-		Button(face, "SkeletonPlate", new Vector3(0f, -300f, 0f), new Vector3(480f, 200f, 1f));
-		Button(face, "GameRewind", Vector3.zero, new Vector3(100f, 100f, 1f));
-		foreach (string n in new[] { "fishbattole_HookTime", "fishResistance", "fishLove", "fishBattoleHook" })
-		{
-			Part(face, "FaceLocator/FishBattole/FishbattoleMeter/" + n);
-		}
-		Part(face, "FaceLocator/FishBattole/FishbattoleMeter/FishMeter", typeof(exSpriteFont));
-		face.AddComponent<GUIFace>();
-		return face;
-	}
-
-	// The title's parts under "GUI" that GUIManager.Initialize looks up: the logo, the skip mark and
-	// the start mark.
-	public static void Title()
-	{
-		foreach (string name in new[] { "Title", "OPENING_SKIP", "TITLE_START" }) Part(GameObject.Find("GUI"), name);
-	}
-
-	// A GUI button (a GUICollider with its touch box) at a place on the screen (0,0 is its centre).
-	public static GameObject Button(GameObject parent, string name, Vector3 position, Vector3 size)
-	{
-		GameObject button = Part(parent, name, typeof(BoxCollider));
-		button.transform.localPosition = position;
-		button.GetComponent<BoxCollider>().size = size;
-		button.AddComponent<GUICollider>();
-		return button;
-	}
-
-	// A dialog's object under "GUI" in front of the screen (GUIForeman finds it by name once its
-	// CommonDialog is added), a touch target over the whole screen: a dialog with no buttons closes
-	// on a tap.
-	static GameObject Dialog(string name)
-	{
-		GameObject dialog = Part(GameObject.Find("GUI"), name, typeof(BoxCollider));
-		dialog.transform.localPosition = new Vector3(0f, 0f, -100f);
-		dialog.GetComponent<BoxCollider>().size = new Vector3(480f, 800f, 1f);
-		return dialog;
-	}
-
-	// The fishing failure dialog (FishingFailureDialog.Build writes its two texts).
-	public static FishingFailureDialog FailureDialog()
-	{
-		GameObject dialog = Dialog("FishingFailureDialog");
-		Part(dialog, "Text2", typeof(exSpriteFont));
-		Part(dialog, "FISHINGFAILURE_TEXT", typeof(exSpriteFont));
-		return dialog.AddComponent<FishingFailureDialog>();
-	}
-
-	// The catch dialog (FishingSuccessDialog.Build moves its new and record marks and hooks its
-	// ranking button, which is no touch target here: Escape closes the dialog).
-	public static FishingSuccessDialog SuccessDialog()
-	{
-		GameObject dialog = Dialog("FishingSuccessDialog");
-		Part(dialog, "New");
-		Part(dialog, "HI_SCORE");
-		Part(dialog, "RankingServer", typeof(GUICollider));
-		return dialog.AddComponent<FishingSuccessDialog>();
-	}
-
-	// A dialog whose Build writes its message into the child "Text" (FishEscapeDialog, FishSameDialog).
-	public static T MessageDialog<T>(string name) where T : CommonDialog
-	{
-		GameObject dialog = Dialog(name);
-		Part(dialog, "Text", typeof(exSpriteFont));
-		return dialog.AddComponent<T>();
-	}
-
-	// The broken-equipment dialog (ItemBrokenDialog.Build clones its ItemBrokenPanel).
-	public static ItemBrokenDialog BrokenDialog()
-	{
-		GameObject dialog = Dialog("ItemBrokenDialog");
-		Part(dialog, "ItemBrokenPanel", typeof(ItemBrokenPanel));
-		return dialog.AddComponent<ItemBrokenDialog>();
 	}
 }

@@ -1,15 +1,13 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Main.STATE;
 
 // Job 14 (quests: order, accept, progress, time, success and reward, failure and retry, non-clear,
 // new-quest badge, the quest dialogs) and 15 (ship pieces from quest rewards).
-public class QuestTests : IslandGame
+public class QuestTests : GameTest
 {
-	const MAP_KIND Home = MAP_KIND.BRINONO_LAND;
-	const MapBase.FISHING_POINT P1 = MapBase.FISHING_POINT.LEVEL1;
-
-	static QuestParam Quest(QUEST_KIND q) { return Main.GetParamManager().GetQuestParam(q); }
+	static QuestParam Quest(QUEST_KIND q) { return Params.GetQuestParam(q); }
 
 	// Catches as ExecFishRise00 reports them, in one frame.
 	static void Catch(int n, FISH_INDEX fish = FISH_INDEX.FISH_002)
@@ -17,39 +15,66 @@ public class QuestTests : IslandGame
 		for (int i = 0; i < n; i++) QuestUtil.FishApply(fish, 10f, FISH_RARITY.E, Home, P1);
 	}
 
-	static string Text(GameObject dialog, string part) { return dialog.transform.Find(part).GetComponent<exSpriteFont>().text; }
+	static bool Shown(Component c) { return c.transform.localPosition.z > -100f; }
 
-	static bool Shown(GameObject go) { return go.transform.localPosition.z > -100f; }
+	// The quest button on the game screen, made with the scene: GUIFace opens the quest list with it
+	// and pauses the game.
+	static GameObject QuestButton()
+	{
+		GameObject button = Part(GameObject.Find("GUI"), "Face/GameFace/FaceLocator/FaceUIQuest", 0f, 300f, Tappable);
+		Part(button, "New");
+		GameFace();
+		return button;
+	}
+
+	// The quest list (UIQuestSelect with its exit; GUIQuestSelectPanel: part "panel000" is QE_001),
+	// opened with the quest button; a tap on a part of it.
+	static void QuestList()
+	{
+		ListScreen("UIQuestSelect", typeof(GUIListViewScreen), "QuestSelectPanel", typeof(GUIQuestSelectPanel), typeof(GUIListViewParts));
+		Part(Models.Loaded("Screen/UIQuestSelect"), "Exit", 200f, 350f, typeof(BoxCollider), typeof(GUIButtonExit));
+		Tap("GUI/Face/GameFace/FaceLocator/FaceUIQuest");
+	}
+
+	static void TapQuest(QUEST_KIND q) { Tap("GUI/UIQuestSelect/QuestSelectPanel/panel" + ((int)q).ToString("D3")); }
 
 	[Fact]
 	public void AQuestDoneWhileFishingIsRewardedAndShown()
 	{
-		// The quest is taken as the quest select screen would take it (that screen's script is not
-		// in src).
-		Enter(Home, P1, () => QuestUtil.SetPlaying(QUEST_KIND.QE_002, 0));
-		GameObject order = Dialog("QuestOrderDialog", typeof(QuestOrderDialog), new[] { "QUEST_NAME", "questclearStamp", "questfailureStamp" });
-		GameObject reward = Dialog("QuestRemunerationDialog", typeof(QuestRemunerationDialog), new[] { "QUEST_SUCCES_TEXT" });
+		StartFishing(null, () => QuestButton());
+		QuestOrderDialog ask = Dialog<QuestOrderDialog>("QuestOrderDialogYN", "QUEST_NAME,QUEST_ORDER_TEXT,QUEST_CANSEL_TEXT", "Yes,No");
+		QuestOrderDialog order = Dialog<QuestOrderDialog>("QuestOrderDialog", "QUEST_NAME,questclearStamp,questfailureStamp");
+		QuestRemunerationDialog reward = Dialog<QuestRemunerationDialog>("QuestRemunerationDialog", "QUEST_SUCCES_TEXT");
+		// Taken in the quest list: its order card asks, yes takes it.
+		QuestList();
+		TapQuest(QUEST_KIND.QE_002);
+		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(ask, "QUEST_NAME"));
+		Assert.True(Shown(ask.transform.Find("QUEST_ORDER_TEXT")));
+		Assert.False(Shown(ask.transform.Find("QUEST_CANSEL_TEXT")));
+		Tap("QuestOrderDialogYN/Yes");
+		Assert.Equal(QUEST_KIND.QE_002, Data.GetQuestPlaying());
+		Tap("GUI/UIQuestSelect/Exit");
 		Catch(Quest(QUEST_KIND.QE_002).FishCount);
-		Assert.True(RunTo(Main.STATE.QUEST_SUCCESS_01));
+		RunTo(QUEST_SUCCESS_01);
 		Assert.Equal(1, Data.GetQuestClearCount(QUEST_KIND.QE_002));
 		Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
 		Assert.Equal(1, Data.GetEquipRodCount(RodBase.KIND.ROD_1));
 		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(order, "QUEST_NAME"));
-		Assert.True(Shown(order.transform.Find("questclearStamp").gameObject));
-		Assert.False(Shown(order.transform.Find("questfailureStamp").gameObject));
+		Assert.True(Shown(order.transform.Find("questclearStamp")));
+		Assert.False(Shown(order.transform.Find("questfailureStamp")));
 
 		Tap(order);
-		Assert.Equal(Main.STATE.QUEST_SUCCESS_02, Main.GetState());
-		Assert.Equal(Main.GetParamManager().GetRodParam((int)RodBase.KIND.ROD_1).GetName(), Text(reward, "QUEST_SUCCES_TEXT"));
+		Assert.Equal(QUEST_SUCCESS_02, Main.GetState());
+		Assert.Equal(Params.GetRodParam((int)RodBase.KIND.ROD_1).GetName(), Text(reward, "QUEST_SUCCES_TEXT"));
 		Tap(reward);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 	}
 
 	[Fact]
 	public void TheLastPieceFromAQuestCompletesTheSailboatAndOpensItsIsland()
 	{
 		// QE_008 gives piece 3 of the sailboat (BOAT_1); the other five are already won.
-		Enter(Home, P1, () =>
+		StartFishing(() =>
 		{
 			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.SHIP, 1);
 			for (BoatBase.PIECE p = BoatBase.PIECE.P_1; p < BoatBase.PIECE.NUM; p++)
@@ -57,21 +82,21 @@ public class QuestTests : IslandGame
 			QuestUtil.SetPlaying(QUEST_KIND.QE_008, 0);
 		});
 		Engine.Run(0.5f);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.True(Common.CheckMapLock(MAP_KIND.SNOW_LAND));
-		Dialog("QuestOrderDialog", typeof(QuestOrderDialog), new string[0]);
-		Dialog("QuestRemunerationDialog", typeof(QuestRemunerationDialog), new string[0]);
-		GameObject done = Dialog("CreateShip2Dialog", typeof(CommonDialog), new string[0]);
+		QuestOrderDialog order = Dialog<QuestOrderDialog>("QuestOrderDialog");
+		QuestRemunerationDialog reward = Dialog<QuestRemunerationDialog>("QuestRemunerationDialog");
+		CommonDialog done = Dialog<CommonDialog>("CreateShip2Dialog");
 		Catch(Quest(QUEST_KIND.QE_008).FishCount, Quest(QUEST_KIND.QE_008).FishIndex);
-		Assert.True(RunTo(Main.STATE.QUEST_SUCCESS_01));
-		Tap(GameObject.Find("QuestOrderDialog"));
-		Tap(GameObject.Find("QuestRemunerationDialog"));
-		Assert.Equal(Main.STATE.SHIP_PIECE_01, Main.GetState());
+		RunTo(QUEST_SUCCESS_01);
+		Tap(order);
+		Tap(reward);
+		Assert.Equal(SHIP_PIECE_01, Main.GetState());
 		Assert.True(Data.GetEquipShipPiece(BoatBase.KIND.BOAT_1, BoatBase.PIECE.P_3));
 		Assert.True(Data.GetEquipShipEnable(BoatBase.KIND.BOAT_1));
 		Assert.Equal(BoatBase.KIND.BOAT_1, Data.GetEquipShip());
 		Tap(done);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.IsType<Ship02>(Main.GetBoat());
 		Assert.False(Common.CheckMapLock(MAP_KIND.SNOW_LAND));
 	}
@@ -79,22 +104,22 @@ public class QuestTests : IslandGame
 	[Fact]
 	public void ACountedCatchShowsTheProgressUntilItIsClosed()
 	{
-		Enter(Home, P1, () => QuestUtil.SetPlaying(QUEST_KIND.QE_002, 0));
-		GameObject progress = Add(GameObject.Find("GUI"), "QuestProgressDialog");
-		Add(progress, "QUEST_GETCOUNT", typeof(exSpriteFont));
-		Add(progress, "UIQUEST_NAME", typeof(exSpriteFont));
-		GameObject close = Add(progress, "UIQuestClose", typeof(BoxCollider), typeof(GUICollider));
+		StartFishing(() => QuestUtil.SetPlaying(QUEST_KIND.QE_002, 0));
+		GameObject progress = Part(GameObject.Find("GUI"), "QuestProgressDialog");
+		Part(progress, "QUEST_GETCOUNT", typeof(exSpriteFont));
+		Part(progress, "UIQUEST_NAME", typeof(exSpriteFont));
+		GameObject close = Part(progress, "UIQuestClose", Tappable);
 		progress.AddComponent<QuestProgressDialog>().Hide();
 		Catch(1);
-		Assert.True(RunTo(Main.STATE.QUEST_UPDATE_01));
+		RunTo(QUEST_UPDATE_01);
 		string unit = GameString.GetString("QUEST_FISH_COUNT");
-		Assert.Equal("1" + unit + "/" + Quest(QUEST_KIND.QE_002).FishCount + unit, Text(progress, "QUEST_GETCOUNT"));
-		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(progress, "UIQUEST_NAME"));
+		Assert.Equal("1" + unit + "/" + Quest(QUEST_KIND.QE_002).FishCount + unit, Text(progress.transform, "QUEST_GETCOUNT"));
+		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(progress.transform, "UIQUEST_NAME"));
 		Engine.Run(1f);
-		Assert.Equal(Main.STATE.QUEST_UPDATE_01, Main.GetState());
+		Assert.Equal(QUEST_UPDATE_01, Main.GetState());
 		Assert.Equal(0f, progress.transform.position.x);
-		Tap(close);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Tap(close.transform);
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.Equal(6600f, progress.transform.position.x);
 		Assert.False(QuestUtil.getQuestUpdateFlag());
 	}
@@ -102,18 +127,18 @@ public class QuestTests : IslandGame
 	[Fact]
 	public void ATimedQuestThatRunsOutCanBeRetriedOrDropped()
 	{
-		Enter(Home, P1, () => QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0));
-		GameObject failed = Dialog("QuestProgressDialogYN", typeof(QuestOrderDialog), new[] { "questfailureStamp" }, "Yes", "No");
+		StartFishing(() => QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0), () => QuestButton());
+		QuestOrderDialog failed = Dialog<QuestOrderDialog>("QuestProgressDialogYN", "questfailureStamp,QUEST_CANSEL_TEXT", "Yes,No");
 		int limit = Quest(QUEST_KIND.QE_004).TimeLimitSec, time = 0;
 		foreach (string answer in new[] { "Yes", "No" })
 		{
 			Data.SetQuestFishCount(2);
 			Data.SetQuestTime(DateTime.Now.AddSeconds(-limit));
-			Assert.True(RunTo(Main.STATE.QUEST_FAILED_01));
+			RunTo(QUEST_FAILED_01);
 			Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
-			Assert.True(Shown(failed.transform.Find("questfailureStamp").gameObject));
-			Tap(failed.transform.Find(answer).gameObject);
-			Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+			Assert.True(Shown(failed.transform.Find("questfailureStamp")));
+			Tap(failed.transform.Find(answer));
+			Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 			if (answer == "No") break;
 			// Taken again from the start.
 			Assert.Equal(QUEST_KIND.QE_004, Data.GetQuestPlaying());
@@ -123,35 +148,41 @@ public class QuestTests : IslandGame
 		}
 		Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
 		Assert.Equal(0, Data.GetQuestClearCount(QUEST_KIND.QE_004));
+
+		// Dropped in the quest list: a tap on the quest being played asks to cancel it; yes drops it.
+		QuestUtil.SetPlaying(QUEST_KIND.QE_002, 0);
+		QuestList();
+		foreach (string answer in new[] { "No", "Yes" })
+		{
+			Assert.Equal(QUEST_KIND.QE_002, Data.GetQuestPlaying());
+			TapQuest(QUEST_KIND.QE_002);
+			Assert.False(Shown(failed.transform.Find("questfailureStamp")));
+			Assert.True(Shown(failed.transform.Find("QUEST_CANSEL_TEXT")));
+			Tap(failed.transform.Find(answer));
+		}
+		Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
 	}
 
 	[Fact]
 	public void AfterTheFirstQuestNewQuestsAreAnnouncedAndBadgedAndIdleCastsBringAReminder()
 	{
 		GameObject button = null;
-		Enter(Home, P1, () =>
-		{
-			Data.AddQuestClearCount(QUEST_KIND.QE_001, 1);
-			button = Models.Part(GameObject.Find("GUI"), "Face/GameFace/FaceLocator/FaceUIQuest", typeof(BoxCollider), typeof(GUICollider));
-			button.transform.localPosition = new Vector3(0f, 300f, -10f);
-			Models.Part(button, "New");
-			Models.GameFace();
-		});
-		GameObject news = Dialog("QuestNewDialog", typeof(CommonDialog), new string[0]);
-		GameObject reminder = Dialog("QuestNonClearDialog", typeof(QuestNonClearDialog), new[] { "Text" });
-		Assert.True(RunTo(Main.STATE.NEWQUEST_DIALOG_WAIT));
+		StartFishing(() => Data.AddQuestClearCount(QUEST_KIND.QE_001, 1), () => button = QuestButton());
+		CommonDialog news = Dialog<CommonDialog>("QuestNewDialog");
+		QuestNonClearDialog reminder = Dialog<QuestNonClearDialog>("QuestNonClearDialog", "Text");
+		RunTo(NEWQUEST_DIALOG_WAIT);
 		Assert.True(Data.GetNewQuestDialogFlag(QUEST_KIND.QE_002));
 		Assert.False(Data.GetNewQuestDialogFlag(QUEST_KIND.QE_012));
 		Tap(news);
 		Engine.Run(1f);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 
 		// Five casts with no quest taken (ExecCastFirst counts them).
 		Data.SetQuestCastCount(5);
-		Assert.True(RunTo(Main.STATE.QUEST_NON_CLEAR_01));
+		RunTo(QUEST_NON_CLEAR_01);
 		Assert.Equal(GameString.GetString("NEW_QUEST_TEXT"), Text(reminder, "Text"));
 		Tap(reminder);
-		Assert.Equal(Main.STATE.TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.Equal(0, Data.GetQuestCastCount());
 
 		// The quest button's badge shows until the button is pressed.
@@ -159,7 +190,7 @@ public class QuestTests : IslandGame
 		Engine.Run(0.2f);
 		Transform badge = button.transform.Find("New");
 		Assert.Equal(-10f, badge.localPosition.z);
-		Tap(button);
+		Tap(button.transform);
 		Assert.Equal(-10000f, badge.localPosition.z);
 		Assert.True(Data.GetQuestNewMarkCheckFlag((int)QUEST_KIND.QE_002));
 	}
@@ -179,7 +210,7 @@ public class QuestTests : IslandGame
 		Assert.False(QuestUtil.FishApply(FISH_INDEX.FISH_002, 10f, FISH_RARITY.E, Home, P1));
 		// Not on one of the quest's points; not a fish (kind ANOTHER).
 		Assert.False(QuestUtil.FishApply(FISH_INDEX.FISH_002, 10f, FISH_RARITY.A, MAP_KIND.SNOW_LAND, P1));
-		FISH_INDEX other = (FISH_INDEX)Array.FindIndex(Main.GetParamManager().p_FishParam, f => f.Kind == FISH_KIND.ANOTHER);
+		FISH_INDEX other = (FISH_INDEX)Array.FindIndex(Params.p_FishParam, f => f.Kind == FISH_KIND.ANOTHER);
 		Assert.False(QuestUtil.FishApply(other, 10f, FISH_RARITY.A, Home, P1));
 		Assert.Equal(2, Data.GetQuestFishCount());
 		Assert.True(QuestUtil.getQuestUpdateFlag());
@@ -201,7 +232,7 @@ public class QuestTests : IslandGame
 		// QE_012 is fished on the snow island, which opens with the sailboat.
 		Assert.False(QuestUtil.SetPlaying(QUEST_KIND.QE_012, 20));
 		Data.SetUnlockMap(MAP_KIND.SNOW_LAND);
-		int need = Main.GetParamManager().GetMapParam(MAP_KIND.SNOW_LAND).Level[0];
+		int need = Params.GetMapParam(MAP_KIND.SNOW_LAND).Level[0];
 		Assert.False(QuestUtil.SetPlaying(QUEST_KIND.QE_012, need - 1));
 		Assert.True(QuestUtil.SetPlaying(QUEST_KIND.QE_012, need));
 		Assert.Equal(QUEST_KIND.QE_012, Data.GetQuestPlaying());
@@ -243,7 +274,7 @@ public class QuestTests : IslandGame
 	public void EachRewardKindIsGiven()
 	{
 		StartGame();
-		sParamManager pm = Main.GetParamManager();
+		sParamManager pm = Params;
 		int drinks = Data.GetDrinkCount(), points = Data.GetPoint();
 		foreach (QuestParam q in pm.p_QuestParam) Assert.True(q.Remuneration.CheckValidate(), q.QuestName);
 		for (int i = 0; i < pm.GetQuestNum(); i++) Assert.True(QuestUtil.ApplyRemuneration((QUEST_KIND)i));

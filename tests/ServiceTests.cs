@@ -8,31 +8,17 @@ using System.Net.Http;
 using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
+using static Main.STATE;
 
 // Job 11 (shop with money), 20 (sound), 21 (ranking) and 23 (Facebook post).
 public class ServiceTests : GameTest
 {
-	static readonly List<string> s_Log = new List<string>();
-
-	static ServiceTests()
-	{
-		Application.logMessageReceived += (text, stack, type) => { lock (s_Log) s_Log.Add(type == LogType.Exception ? "Exception: " + text + "\n" + stack : text); };
-	}
-
-	public ServiceTests()
-	{
-		lock (s_Log) s_Log.Clear();
-	}
-
-	static bool Logged(string part)
-	{
-		lock (s_Log) return s_Log.Any(l => l.Contains(part));
-	}
+	bool Logged(string part) { return Log("").Any(l => l.Contains(part)); }
 
 	// No exception thrown in the named class (the opening, stopped at its missing models, throws).
-	static void NoException(string where)
+	void NoException(string where)
 	{
-		lock (s_Log) Assert.DoesNotContain(s_Log, l => l.StartsWith("Exception") && l.Contains(" " + where + "."));
+		Assert.DoesNotContain(Log("Exception: "), l => l.Contains(" " + where + "."));
 	}
 
 	// ---- job 11: shop with money ----
@@ -238,41 +224,10 @@ public class ServiceTests : GameTest
 		return port;
 	}
 
-	static GameObject Child(GameObject parent, string name, Vector3 pos = default(Vector3))
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = pos;
-		return go;
-	}
-
-	static GameObject Button(GameObject parent, string name, Vector3 pos)
-	{
-		GameObject go = Child(parent, name, pos);
-		go.AddComponent<BoxCollider>().size = new Vector3(60f, 40f, 1f);
-		go.AddComponent<GUICollider>();
-		return go;
-	}
-
-	static void Tap(Transform button)
-	{
-		Vector3 p = GUIForeman.gUICamera.WorldToScreenPoint(button.position);
-		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(p.x, p.y), phase = TouchPhase.Began });
-		Engine.Step();
-		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(p.x, p.y), phase = TouchPhase.Ended });
-		Engine.Step();
-		Input.SetTouches();
-	}
-
 	// The catch's dialog (a scene dialog): only the children its code looks up.
 	static FishingSuccessDialog ShowSuccessDialog()
 	{
-		GameObject d = Child(GameObject.Find("GUI"), "FishingSuccessDialog");
-		Child(d, "New");
-		Child(d, "HI_SCORE");
-		Button(d, "Facebook", new Vector3(-100f, 0f, 0f));
-		Button(d, "RankingServer", new Vector3(100f, 0f, 0f));
-		FishingSuccessDialog dialog = d.AddComponent<FishingSuccessDialog>();
+		FishingSuccessDialog dialog = Dialog<FishingSuccessDialog>("FishingSuccessDialog", "New,HI_SCORE", "Facebook,RankingServer");
 		GUIMain.ShowFishingSuccessDialog(null, delegate { }, delegate { }, "Fish", 30f, 0, 0, 10, 10, true, false);
 		Engine.Run(0.3f);
 		return dialog;
@@ -281,22 +236,21 @@ public class ServiceTests : GameTest
 	// The ranking screen GUI/UIRanking (a scene screen): the row to copy, the player's row, the tabs.
 	static GUIRanking RankingScreen()
 	{
-		GameObject ui = Child(GameObject.Find("GUI"), "UIRanking");
+		GameObject ui = Part(GameObject.Find("GUI"), "UIRanking");
 		foreach (string row in new[] { "RankingRow", "MyScore" })
 		{
-			GameObject r = Child(ui, row);
-			foreach (string text in new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }) Child(r, text).AddComponent<exSpriteFont>();
+			foreach (string text in new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }) Part(ui, row + "/" + text, typeof(exSpriteFont));
 		}
-		Button(ui, "UIRankingDailyButton", new Vector3(-100f, 300f, 0f));
-		Button(ui, "UIRankingTotalButton", new Vector3(100f, 300f, 0f));
+		Part(ui, "UIRankingDailyButton", -100f, 300f, Tappable);
+		Part(ui, "UIRankingTotalButton", 100f, 300f, Tappable);
 		GUIRanking screen = ui.AddComponent<GUIRanking>();
 		Engine.Step();
 		return screen;
 	}
 
-	static string Text(Transform row)
+	static string Row(Transform row)
 	{
-		return string.Join(" ", new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }.Select(n => row.Find(n).GetComponent<exSpriteFont>().text));
+		return string.Join(" ", new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }.Select(n => Text(row, n)));
 	}
 
 	static List<string> Rows(GUIRanking screen)
@@ -304,7 +258,7 @@ public class ServiceTests : GameTest
 		List<string> rows = new List<string>();
 		foreach (Transform t in screen.transform)
 		{
-			if (t && t.name.StartsWith("RankingRow") && t.gameObject.activeSelf) rows.Add(Text(t));
+			if (t && t.name.StartsWith("RankingRow") && t.gameObject.activeSelf) rows.Add(Row(t));
 		}
 		return rows;
 	}
@@ -329,7 +283,7 @@ public class ServiceTests : GameTest
 			Assert.True(Engine.RunUntil(() => Rows(screen).Count > 0, 10f));
 			Assert.Equal(new[] { "1 Bear 120" }, Rows(screen));
 			Assert.True(MyScore(screen).gameObject.activeSelf);
-			Assert.Equal("1 Bear 120", Text(MyScore(screen)));
+			Assert.Equal("1 Bear 120", Row(MyScore(screen)));
 			NoException("RankingController");
 		}
 	}
@@ -377,7 +331,7 @@ public class ServiceTests : GameTest
 			Assert.Equal(Property.RANKING_MAX_LIMIT, rows.Count);
 			Assert.Equal("1 P" + (Property.RANKING_MAX_LIMIT - 1) + " " + (1000 + Property.RANKING_MAX_LIMIT - 1), rows[0]);
 			Assert.True(MyScore(screen).gameObject.activeSelf);
-			Assert.Empty(Text(MyScore(screen)).Trim());
+			Assert.Empty(Row(MyScore(screen)).Trim());
 			NoException("RankingController");
 
 			server.Dispose();
@@ -390,41 +344,22 @@ public class ServiceTests : GameTest
 
 	// ---- job 23: Facebook post ----
 
-	// The opening's models, only as far as the opening's first leg needs them, so Main runs.
-	static void OpeningModels()
-	{
-		Resources.Load<GameObject>("Model/Boat/ship_01").AddComponent<Animation>();
-		Resources.Load<GameObject>("Model/Brinono/brinono_01").AddComponent<Animation>();
-		GameObject map = Resources.Load<GameObject>("Model/Map/map_01");
-		foreach (string path in new[] { "chr_null/OP/OP01_shipmove_01", "chr_null/OP/OP01_shipmove_02", "chr_null/ED/ED02_kinoko" })
-		{
-			Transform t = map.transform;
-			foreach (string n in path.Split('/'))
-			{
-				Transform c = t.Find(n);
-				if (c == null) { c = Engine.CreatePrefab(n).transform; c.parent = t; }
-				t = c;
-			}
-		}
-	}
-
 	[Fact]
 	public void APostWaitsForTheCatchDialogThenPostsTheCatchWithoutASignIn()
 	{
-		OpeningModels();
-		StartGame();
+		StartAt(UI_WAIT);
 		Data.SetLevel(3);
 		FishingSuccessDialog dialog = ShowSuccessDialog();
-		Main.ReqState(Main.STATE.FACEBOOK_POST_DIALOG);
+		Main.ReqState(FACEBOOK_POST_DIALOG);
 		Engine.Run(0.2f);
-		Assert.Equal(Main.STATE.FACEBOOK_POST_DIALOG, Main.GetState());
+		Assert.Equal(FACEBOOK_POST_DIALOG, Main.GetState());
 
 		// No session: the button asks to sign in and only closes the dialog.
-		Tap(dialog.transform.Find("Facebook"));
+		Tap(dialog.transform.Find("Facebook"), 0f);
 		Assert.True(Logged("sign-in"));
 		string caption = GameString.GetString("GAME_TITLE") + "\nLv " + (Data.GetLevel() + 1) + "\n";
 		Assert.True(Engine.RunUntil(() => Logged(caption), 2f));
-		Assert.Equal(Main.STATE.FISH_END_CHECK, Main.GetState());
+		Assert.Equal(FISH_END_CHECK, Main.GetState());
 		Assert.False(dialog.gameObject.activeSelf);
 	}
 }

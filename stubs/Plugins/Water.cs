@@ -9,4 +9,4 @@ public class Water : MonoBehaviour
 }
 
 // Stand-in for the GearVR plug-in's namespace, which the scripts name in a using line only.
-namespace GearVR { public static class Namespace { } }
+namespace GearVR { internal static class Namespace { } }

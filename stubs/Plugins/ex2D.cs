@@ -3,9 +3,9 @@
 // because the scripts name them in using lines.
 using UnityEngine;
 
-namespace ex2D { public static class Namespace { } }
-namespace ex2D.Anim { public static class Namespace { } }
-namespace ex2D.Detail { public static class Namespace { } }
+namespace ex2D { internal static class Namespace { } }
+namespace ex2D.Anim { internal static class Namespace { } }
+namespace ex2D.Detail { internal static class Namespace { } }
 
 public class exPlane : MonoBehaviour
 {
