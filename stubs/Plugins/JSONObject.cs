@@ -11,7 +11,6 @@ public class JSONObject
 	public string str;
 	public float n;
 	public bool b;
-	public bool IsNull = true;
 
 	public JSONObject(string text)
 	{
@@ -31,7 +30,6 @@ public class JSONObject
 
 	void Read(JsonElement e)
 	{
-		IsNull = e.ValueKind == JsonValueKind.Null;
 		switch (e.ValueKind)
 		{
 			case JsonValueKind.Object:
@@ -54,6 +52,4 @@ public class JSONObject
 		JSONObject f;
 		return m_Fields.TryGetValue(name, out f) ? f : null;
 	}
-
-	public bool HasField(string name) { return m_Fields.ContainsKey(name); }
 }

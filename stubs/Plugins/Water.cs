@@ -1,11 +1,10 @@
-// Stand-in for Unity's Water script (standard assets): the sea's waves, paused or running; nothing is drawn.
+// Stand-in for Unity's Water script (standard assets): nothing is drawn, so pausing the sea's waves has
+// nothing to stop.
 using UnityEngine;
 
 public class Water : MonoBehaviour
 {
-	public bool paused { get; private set; }
-
-	public void SetPause(bool pause) { paused = pause; }
+	public void SetPause(bool pause) { }
 }
 
 // Stand-in for the GearVR plug-in's namespace, which the scripts name in a using line only.

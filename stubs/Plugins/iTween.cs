@@ -33,11 +33,6 @@ public class iTween : MonoBehaviour
 		Launch(target, "scale", args, from, new Vector3(Get(args, "x", from.x), Get(args, "y", from.y), Get(args, "z", from.z)));
 	}
 
-	public static void Stop(GameObject target)
-	{
-		foreach (iTween t in target.GetComponents<iTween>()) Destroy(t);
-	}
-
 	static void Launch(GameObject target, string method, Hashtable args, Vector3 from, Vector3 to)
 	{
 		// A new tween of the same kind on an object replaces the running one.

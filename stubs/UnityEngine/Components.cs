@@ -8,8 +8,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		static readonly List<Camera> s_All = new List<Camera>();
@@ -19,17 +17,11 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		public float depth;
 		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = Color.black;
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		public Camera() { s_All.Add(this); }
 
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
 
 		// The first enabled camera tagged "MainCamera".
 		public static Camera main
@@ -42,11 +34,6 @@ namespace UnityEngine
 				}
 				return null;
 			}
-		}
-
-		public static Camera[] allCameras
-		{
-			get { return s_All.FindAll(c => c && c.enabled && c.gameObject.activeInHierarchy).ToArray(); }
 		}
 
 		internal static void ResetCameras() { s_All.Clear(); }
@@ -87,62 +74,26 @@ namespace UnityEngine
 			return new Vector3((x + 1f) * 0.5f * Screen.width, (y + 1f) * 0.5f * Screen.height, p.z);
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Ray r = ScreenPointToRay(position);
-			if (orthographic) return r.origin - transform.forward * nearClipPlane + transform.forward * position.z;
-			float cos = Vector3.Dot(r.direction, transform.forward);
-			return transform.position + r.direction * (position.z / cos);
-		}
-
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 s = WorldToScreenPoint(position);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		}
-
 		internal override void CopyFrom(Component original, Func<object, object> refs)
 		{
 			base.CopyFrom(original, refs);
 			Camera o = (Camera)original;
 			fieldOfView = o.fieldOfView; orthographic = o.orthographic; orthographicSize = o.orthographicSize;
-			nearClipPlane = o.nearClipPlane; farClipPlane = o.farClipPlane; depth = o.depth; cullingMask = o.cullingMask;
-			clearFlags = o.clearFlags; backgroundColor = o.backgroundColor; rect = o.rect;
+			nearClipPlane = o.nearClipPlane; farClipPlane = o.farClipPlane; cullingMask = o.cullingMask;
 		}
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return null; } }
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 1 << 2;
-
-		public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance) { RaycastHit h; return Raycast(ray, out h, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit h; return Raycast(ray, out h, distance, layerMask); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit h;
-			return Raycast(new Ray(origin, direction), out h, distance, layerMask);
-		}
 
 		// The nearest hit of an enabled collider on an active object of the mask's layers.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -156,7 +107,6 @@ namespace UnityEngine
 		}
 
 		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
 
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
@@ -170,8 +120,6 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end) { RaycastHit h; return Linecast(start, end, out h, DefaultRaycastLayers); }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { RaycastHit h; return Linecast(start, end, out h, layerMask); }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
 
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
@@ -184,9 +132,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
-
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public virtual bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
@@ -197,7 +142,6 @@ namespace UnityEngine
 		internal override void CopyFrom(Component original, Func<object, object> refs)
 		{
 			enabled = ((Collider)original).enabled;
-			isTrigger = ((Collider)original).isTrigger;
 		}
 	}
 
@@ -206,20 +150,6 @@ namespace UnityEngine
 	{
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
-				Vector3 e = size * 0.5f;
-				for (int i = 0; i < 8; i++)
-				{
-					b.Encapsulate(transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
-				}
-				return b;
-			}
-		}
 
 		public override bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
@@ -235,13 +165,8 @@ namespace UnityEngine
 			Vector3 point = transform.TransformPoint(local);
 			float dist = Vector3.Distance(ray.origin, point);
 			if (dist > distance) return false;
-			Vector3 n = local - center;
-			Vector3 e = size * 0.5f;
-			Vector3 an = new Vector3(e.x == 0 ? 0 : Mathf.Abs(n.x / e.x), e.y == 0 ? 0 : Mathf.Abs(n.y / e.y), e.z == 0 ? 0 : Mathf.Abs(n.z / e.z));
-			Vector3 normal = an.x >= an.y && an.x >= an.z ? new Vector3(Mathf.Sign(n.x), 0, 0) : an.y >= an.z ? new Vector3(0, Mathf.Sign(n.y), 0) : new Vector3(0, 0, Mathf.Sign(n.z));
 			hitInfo.point = point;
 			hitInfo.distance = dist;
-			hitInfo.normal = transform.TransformDirection(normal);
 			hitInfo.collider = this;
 			return true;
 		}
@@ -254,32 +179,17 @@ namespace UnityEngine
 		}
 	}
 
-	public class Rigidbody : Component
-	{
-		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
-	}
+	public class Shader : Object { }
 
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { Shader s = new Shader(); s.name = name; return s; }
-	}
+	public class Texture : Object { }
 
-	public class Texture : Object
-	{
-		public int width;
-		public int height;
-	}
-
-	public enum TextureFormat { Alpha8 = 1, ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
-		public void Apply() { }
 		// A blank image: a PNG header with no picture behind it.
 		public byte[] EncodeToPNG() { return new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }; }
 	}
@@ -288,17 +198,12 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
 
-		public Shader shader;
-		public int renderQueue = 2000;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset;
-		public Vector2 mainTextureScale = Vector2.one;
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 		public Material(Material source)
 		{
-			shader = source.shader; renderQueue = source.renderQueue; mainTexture = source.mainTexture;
-			mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
+			mainTexture = source.mainTexture;
 			foreach (KeyValuePair<string, object> p in source.m_Props) m_Props[p.Key] = p.Value;
 			name = source.name;
 		}
@@ -307,39 +212,24 @@ namespace UnityEngine
 
 		public void SetColor(string propertyName, Color value) { m_Props[propertyName] = value; }
 		public Color GetColor(string propertyName) { object v; return m_Props.TryGetValue(propertyName, out v) ? (Color)v : Color.white; }
-		public void SetFloat(string propertyName, float value) { m_Props[propertyName] = value; }
-		public float GetFloat(string propertyName) { object v; return m_Props.TryGetValue(propertyName, out v) ? (float)v : 0f; }
-		public void SetTexture(string propertyName, Texture value) { if (propertyName == "_MainTex") mainTexture = value; else m_Props[propertyName] = value; }
-		public Texture GetTexture(string propertyName) { object v; return propertyName == "_MainTex" ? mainTexture : m_Props.TryGetValue(propertyName, out v) ? (Texture)v : null; }
-		public bool HasProperty(string propertyName) { return true; }
 	}
 
 	// Renderers keep their state only: nothing is drawn.
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows = true;
-		public bool receiveShadows = true;
-		public int sortingOrder;
 		Material[] m_Materials = new Material[] { new Material((Shader)null) };
 		bool m_Instanced;
-
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-
-		public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new Material[] { value }; m_Instanced = false; } }
-		public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; m_Instanced = false; } }
 
 		// As in Unity, reading material gives this renderer its own copy.
 		public Material material
 		{
 			get { Instance(); return m_Materials.Length > 0 ? m_Materials[0] : null; }
-			set { m_Materials = new Material[] { value }; m_Instanced = true; }
 		}
 
 		public Material[] materials
 		{
 			get { Instance(); return m_Materials; }
-			set { m_Materials = value; m_Instanced = true; }
 		}
 
 		void Instance()
@@ -352,7 +242,7 @@ namespace UnityEngine
 		internal override void CopyFrom(Component original, Func<object, object> refs)
 		{
 			Renderer o = (Renderer)original;
-			enabled = o.enabled; castShadows = o.castShadows; receiveShadows = o.receiveShadows; sortingOrder = o.sortingOrder;
+			enabled = o.enabled;
 			m_Materials = o.m_Materials;
 		}
 	}
@@ -374,37 +264,20 @@ namespace UnityEngine
 	{
 		Vector3[] m_Positions = new Vector3[2];
 
-		public bool useWorldSpace = true;
-		public Color startColor = Color.white, endColor = Color.white;
-		public float startWidth = 1f, endWidth = 1f;
-
-		public int positionCount { get { return m_Positions.Length; } }
-
 		public void SetVertexCount(int count) { Array.Resize(ref m_Positions, Mathf.Max(0, count)); }
 		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-		public Vector3 GetPosition(int index) { return m_Positions[index]; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetColors(Color start, Color end) { }
 	}
 
 	// The legacy particle emitter: its switch only.
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true;
 		public bool enabled = true;
-		public int particleCount { get; private set; }
-		public void Emit() { particleCount++; }
-		public void Emit(int count) { particleCount += count; }
-		public void ClearParticles() { particleCount = 0; }
 	}
 
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public sealed class AnimationEvent
 	{
@@ -424,8 +297,6 @@ namespace UnityEngine
 		float m_Length;
 
 		public WrapMode wrapMode = WrapMode.Default;
-		public float frameRate = 30f;
-		public bool legacy = true;
 
 		public float length { get { return m_Length; } }
 
@@ -436,8 +307,6 @@ namespace UnityEngine
 			m_Curves.Add(new KeyValuePair<string, KeyValuePair<string, AnimationCurve>>(relativePath, new KeyValuePair<string, AnimationCurve>(propertyName, curve)));
 			if (curve.length > 0) m_Length = Mathf.Max(m_Length, curve[curve.length - 1].time);
 		}
-
-		public void ClearCurves() { m_Curves.Clear(); m_Length = 0f; }
 
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
 
@@ -469,13 +338,11 @@ namespace UnityEngine
 
 		public AnimationClip clip { get; internal set; }
 		public string name { get; set; }
-		public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
+		public bool enabled { get { return m_Playing; } }
 		public float speed = 1f;
 		public float time;
-		public float weight = 1f;
 		public int layer;
 		public WrapMode wrapMode = WrapMode.Default;
-		public AnimationBlendMode blendMode;
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
 
@@ -483,12 +350,6 @@ namespace UnityEngine
 		{
 			get { return length > 0f ? time / length : 1f; }
 			set { time = value * length; }
-		}
-
-		public float normalizedSpeed
-		{
-			get { return length > 0f ? speed / length : speed; }
-			set { speed = value * length; }
 		}
 	}
 
@@ -499,9 +360,7 @@ namespace UnityEngine
 		readonly List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode = WrapMode.Default;
-		public bool animatePhysics;
 
 		public AnimationState this[string name]
 		{
@@ -509,12 +368,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return m_States.Exists(s => s.m_Playing); } }
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = this[name];
-			return s != null && s.m_Playing;
-		}
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -533,11 +386,6 @@ namespace UnityEngine
 		public void RemoveClip(string clipName)
 		{
 			m_States.RemoveAll(s => s.name == clipName);
-		}
-
-		public void RemoveClip(AnimationClip clip)
-		{
-			m_States.RemoveAll(s => s.clip == clip);
 		}
 
 		public int GetClipCount() { return m_States.Count; }
@@ -577,30 +425,11 @@ namespace UnityEngine
 
 		public void CrossFade(string animation) { Play(animation, PlayMode.StopSameLayer); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f) { Play(animation, PlayMode.StopSameLayer); }
-
-		public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
-		{
-			Play(animation, mode);
-			return this[animation];
-		}
 
 		public void Stop()
 		{
 			foreach (AnimationState s in m_States) { s.m_Playing = false; s.time = 0f; }
 		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null) { s.m_Playing = false; s.time = 0f; }
-		}
-
-		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-
-		public void Sample() { foreach (AnimationState s in m_States) if (s.m_Playing) Sample(s); }
 
 		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 
@@ -664,7 +493,7 @@ namespace UnityEngine
 		{
 			base.CopyFrom(original, refs);
 			Animation o = (Animation)original;
-			clip = o.clip; playAutomatically = o.playAutomatically; wrapMode = o.wrapMode;
+			clip = o.clip; wrapMode = o.wrapMode;
 			foreach (AnimationState s in o.m_States)
 			{
 				AddClip(s.clip, s.name);
@@ -673,22 +502,12 @@ namespace UnityEngine
 				this[s.name].layer = s.layer;
 			}
 		}
-
-		void Start()
-		{
-			if (playAutomatically && clip != null) Play();
-		}
 	}
 
 	public class AudioClip : Object
 	{
 		public float length;
-		public int samples;
-		public int channels = 1;
-		public int frequency = 44100;
 	}
-
-	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
 
 	// Keeps what is playing, at what volume; no sound is made.
 	public class AudioSource : Behaviour
@@ -700,19 +519,8 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
-		public int priority = 128;
 		public float time;
-		public float panLevel = 1f;
-		public float pan;
-		public float dopplerLevel = 1f;
-		public float minDistance = 1f;
-		public float maxDistance = 500f;
-		public AudioRolloffMode rolloffMode;
-		public bool ignoreListenerVolume;
 		public bool ignoreListenerPause;
-		public bool bypassEffects;
 
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
 
@@ -723,8 +531,6 @@ namespace UnityEngine
 			time = 0f;
 		}
 
-		public void Play(ulong delay) { Play(); }
-		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { m_Playing = false; m_Paused = false; time = 0f; }
 		public void Pause() { if (m_Playing) m_Paused = true; }
@@ -743,22 +549,11 @@ namespace UnityEngine
 		{
 			base.CopyFrom(original, refs);
 			AudioSource o = (AudioSource)original;
-			clip = o.clip; volume = o.volume; pitch = o.pitch; loop = o.loop; mute = o.mute; playOnAwake = o.playOnAwake;
-			priority = o.priority; panLevel = o.panLevel; dopplerLevel = o.dopplerLevel; minDistance = o.minDistance;
-			maxDistance = o.maxDistance; rolloffMode = o.rolloffMode; ignoreListenerVolume = o.ignoreListenerVolume; ignoreListenerPause = o.ignoreListenerPause;
-		}
-
-		void Awake()
-		{
-			if (playOnAwake && clip != null) Play();
+			clip = o.clip; volume = o.volume; pitch = o.pitch; loop = o.loop; ignoreListenerPause = o.ignoreListenerPause;
 		}
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	// The art is not here: every load gives a blank placeholder of the asked type, the same one for
 	// the same path. Without a type the folder decides: Model/Animation gives an AnimationClip,
@@ -768,8 +563,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
 
 		public static Object Load(string path) { return Load(path, null); }
-
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -806,9 +599,6 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static Color color = Color.white;
-		public static int depth;
-
 		// True in the frame the mouse (or the first touch) is released inside the rect (GUI
 		// coordinates: top left is 0,0).
 		public static bool Button(Rect position, string text)
@@ -817,8 +607,5 @@ namespace UnityEngine
 			Vector3 m = Input.mousePosition;
 			return position.Contains(new Vector2(m.x, Screen.height - m.y));
 		}
-
-		public static void Label(Rect position, string text) { }
-		public static void Box(Rect position, string text) { }
 	}
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
 				if (condition()) return true;
 				Step(deltaTime);
 				// A request on the network finishes in real time: give it some.
-				if (WWW.Pending > 0) System.Threading.Thread.Sleep(1);
+				if (WWW.Pending > 0) System.Threading.Thread.Sleep(10);
 			}
 			return condition();
 		}
@@ -472,26 +472,19 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_Owner;
 		internal readonly IEnumerator m_Routine;
-		internal readonly string m_MethodName;
-		internal string m_InvokeName;
 		internal bool m_Done;
 		object m_Wait;
 		int m_WaitFrame;
 		float m_WaitUntil;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_Owner = owner;
 			m_Routine = routine;
-			m_MethodName = methodName;
 		}
 
 		internal void Stop()

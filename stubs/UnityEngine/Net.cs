@@ -17,11 +17,6 @@ namespace UnityEngine
 
 		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-
-		public byte[] data
-		{
-			get { return new FormUrlEncodedContent(m_Fields).ReadAsByteArrayAsync().Result; }
-		}
 	}
 
 	public sealed class WWW : IDisposable
@@ -34,16 +29,11 @@ namespace UnityEngine
 		string m_Error;
 		byte[] m_Bytes = new byte[0];
 
-		public string url { get; private set; }
-
 		internal static int Pending { get { return s_Pending; } }
-
-		public WWW(string url) : this(url, (WWWForm)null) { }
 
 		// Posts the form's fields, url-encoded; without a form it gets the url.
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			Interlocked.Increment(ref s_Pending);
 			m_Task = Task.Run(async () =>
 			{
@@ -68,9 +58,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string text { get { return isDone ? m_Text : ""; } }
-		public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
 		public string error { get { return isDone ? m_Error : null; } }
 
 		public void Dispose() { }

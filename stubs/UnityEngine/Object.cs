@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -50,12 +49,6 @@ namespace UnityEngine
 			Engine.ScheduleDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj)) return;
-			Engine.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object Instantiate(Object original)
@@ -74,12 +67,6 @@ namespace UnityEngine
 				t.rotation = rotation;
 			}
 			return clone;
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public static Object[] FindObjectsOfType(Type type)
@@ -105,8 +92,6 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> m_Components = new List<Component>();
@@ -117,16 +102,8 @@ namespace UnityEngine
 
 		public int layer;
 		public string tag = "Untagged";
-		public bool isStatic;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) : this(name, false) { }
-
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool asset)
 		{
@@ -153,9 +130,6 @@ namespace UnityEngine
 			}
 		}
 
-		[Obsolete("Use activeSelf or activeInHierarchy")]
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public void SetActive(bool value)
 		{
 			if (value == m_ActiveSelf) return;
@@ -164,14 +138,6 @@ namespace UnityEngine
 			bool now = activeInHierarchy;
 			if (was != now) Engine.ActiveChanged(this, now);
 		}
-
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_Transform.m_Children.ToArray()) t.gameObject.SetActiveRecursively(state);
-			SetActive(state);
-		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -207,15 +173,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>() where T : class
 		{
 			List<T> list = new List<T>();
@@ -227,23 +184,11 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_Components)
-			{
-				if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-			}
-			return list.ToArray();
-		}
-
 		public T GetComponentInChildren<T>() where T : class
 		{
 			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : null;
 		}
-
-		public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
 		{
@@ -264,17 +209,6 @@ namespace UnityEngine
 			foreach (Transform child in go.m_Transform.m_Children) CollectInChildren(child.gameObject, includeInactive, list);
 		}
 
-		public T GetComponentInParent<T>() where T : class
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return null;
-		}
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -293,20 +227,11 @@ namespace UnityEngine
 			}
 		}
 
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!activeInHierarchy) return;
-			SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in m_Transform.m_Children.ToArray()) child.gameObject.BroadcastMessage(methodName, parameter, options);
-		}
-
 		// Unity 4 shortcuts.
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		// Finds an active object by name, or by a path of names ("a/b/c"; a leading "/" starts at a root).
 		public static GameObject Find(string name)
@@ -327,32 +252,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.SceneObjects())
-			{
-				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-			}
-			return list.ToArray();
-		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<BoxCollider>();
-			return go;
-		}
 	}
 
 	public class Component : Object
@@ -364,32 +263,14 @@ namespace UnityEngine
 
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-
-		public bool CompareTag(string t) { return m_GameObject.tag == t; }
+		public string tag { get { return m_GameObject.tag; } }
 
 		public T GetComponent<T>() where T : class { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public T[] GetComponents<T>() where T : class { return m_GameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-		public T GetComponentInChildren<T>() where T : class { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return m_GameObject.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() where T : class { return m_GameObject.GetComponentInParent<T>(); }
-
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
 
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Animation animation { get { return m_GameObject.animation; } }
-		public Collider collider { get { return m_GameObject.collider; } }
 		public Camera camera { get { return m_GameObject.camera; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
-		public ParticleEmitter particleEmitter { get { return m_GameObject.particleEmitter; } }
 
 		// Copies the engine state of a component into its clone (Instantiate); refs maps the
 		// original hierarchy's objects to their copies.
@@ -414,8 +295,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
-
 		internal override void CopyFrom(Component original, Func<object, object> refs)
 		{
 			m_Enabled = ((Behaviour)original).m_Enabled;
@@ -428,92 +307,18 @@ namespace UnityEngine
 		internal bool m_Started;
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-		public bool useGUILayout = true;
-
-		public static void print(object message) { Debug.Log(message); }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
-			Coroutine c = new Coroutine(this, routine, null);
+			Coroutine c = new Coroutine(this, routine);
 			m_Coroutines.Add(c);
 			c.Advance();
 			return c;
-		}
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			IEnumerator routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
-			Coroutine c = new Coroutine(this, routine, methodName);
-			m_Coroutines.Add(c);
-			c.Advance();
-			return c;
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_MethodName == methodName) c.Stop();
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Routine == routine) c.Stop();
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null) routine.Stop();
 		}
 
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop();
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			StartCoroutine(InvokeRoutine(methodName, time, -1f)).m_InvokeName = methodName;
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			StartCoroutine(InvokeRoutine(methodName, time, repeatRate)).m_InvokeName = methodName;
-		}
-
-		public void CancelInvoke()
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_InvokeName != null) c.Stop();
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_InvokeName == methodName) c.Stop();
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			foreach (Coroutine c in m_Coroutines) if (c.m_InvokeName == methodName && !c.m_Done) return true;
-			return false;
-		}
-
-		IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
-		{
-			if (time > 0f) yield return new WaitForSeconds(time);
-			else yield return null;
-			do
-			{
-				Engine.Send(this, methodName, null);
-				if (repeatRate < 0f) yield break;
-				yield return new WaitForSeconds(repeatRate);
-			} while (true);
 		}
 	}
 }

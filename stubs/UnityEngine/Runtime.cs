@@ -15,10 +15,6 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; private set; }
 
 		public static float timeScale
@@ -29,16 +25,14 @@ namespace UnityEngine
 
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			deltaTime = dt * s_TimeScale;
 			time += deltaTime;
-			realtimeSinceStartup += dt;
 			frameCount++;
 		}
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+			time = deltaTime = 0f;
 			frameCount = 0;
 			s_TimeScale = 1f;
 		}
@@ -51,47 +45,36 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323, Mouse1 = 324 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
 		static Touch[] s_Touches = new Touch[0];
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_WasHeld = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		static readonly bool[] s_Mouse = new bool[3], s_MouseWas = new bool[3], s_MouseDown = new bool[3], s_MouseUp = new bool[3];
 		static Vector3 s_MousePosition;
 		static bool s_OwnMouse;
 
-		public static bool multiTouchEnabled = true;
 		public static bool simulateMouseWithTouches = true;
 
 		public static Vector3 acceleration { get; private set; }
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
-		public static bool anyKeyDown { get { return s_Down.Count > 0 || s_MouseDown[0]; } }
 
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
-		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
 
 		public static bool GetMouseButton(int button) { return s_Mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_MouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return s_MouseUp[button]; }
 
-		// "Fire1" is the left mouse button (or the first touch).
-		public static bool GetButton(string name) { return name == "Fire1" && s_Mouse[0]; }
-		public static bool GetButtonDown(string name) { return name == "Fire1" && s_MouseDown[0]; }
 		public static bool GetButtonUp(string name) { return name == "Fire1" && s_MouseUp[0]; }
-
-		public static float GetAxis(string name) { return 0f; }
 
 		// Set by the host or a test. Touches stay until they are set again.
 		public static void SetTouches(params Touch[] touches) { s_Touches = touches ?? new Touch[0]; }
@@ -133,9 +116,7 @@ namespace UnityEngine
 				}
 			}
 			s_Down.Clear();
-			s_Up.Clear();
 			foreach (KeyCode k in s_Held) if (!s_WasHeld.Contains(k)) s_Down.Add(k);
-			foreach (KeyCode k in s_WasHeld) if (!s_Held.Contains(k)) s_Up.Add(k);
 		}
 
 		internal static void EndFrame()
@@ -149,7 +130,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Touches = new Touch[0];
-			s_Held.Clear(); s_WasHeld.Clear(); s_Down.Clear(); s_Up.Clear();
+			s_Held.Clear(); s_WasHeld.Clear(); s_Down.Clear();
 			for (int i = 0; i < 3; i++) s_Mouse[i] = s_MouseWas[i] = s_MouseDown[i] = s_MouseUp[i] = false;
 			s_MousePosition = Vector3.zero;
 			acceleration = Vector3.zero;
@@ -157,24 +138,15 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
-
 	public static class Screen
 	{
 		public static int width = 480;
 		public static int height = 800;
-		public static float dpi = 240f;
-		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum SystemLanguage { English = 10 }
 
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
-
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Application
 	{
@@ -182,11 +154,6 @@ namespace UnityEngine
 
 		public static event LogCallback logMessageReceived;
 
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor = false;
-		public static bool isPlaying = true;
-		public static bool runInBackground;
-		public static int targetFrameRate = -1;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static bool isQuitRequested { get; private set; }
 
@@ -218,26 +185,15 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild = false;
-
 		public static void Log(object message) { Write(LogType.Log, message); }
-		public static void Log(object message, Object context) { Write(LogType.Log, message); }
 		public static void LogWarning(object message) { Write(LogType.Warning, message); }
-		public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
 		public static void LogError(object message) { Write(LogType.Error, message); }
-		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
 
 		public static void LogException(Exception e)
 		{
 			Print("Exception: " + e);
 			Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception);
 		}
-
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 
 		static void Write(LogType type, object message)
 		{
@@ -264,7 +220,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Typed ints, floats and strings, kept in the file PlayerPrefs.json under
+	// Typed ints and strings, kept in the file PlayerPrefs.json under
 	// Application.persistentDataPath; Save writes it.
 	public static class PlayerPrefs
 	{
@@ -288,7 +244,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = new KeyValuePair<char, string>('i', value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Values[key] = new KeyValuePair<char, string>('f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Values[key] = new KeyValuePair<char, string>('s', value ?? ""); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
@@ -298,13 +253,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v.Key == 'i' ? int.Parse(v.Value, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			KeyValuePair<char, string> v;
-			return Values.TryGetValue(key, out v) && v.Key == 'f' ? float.Parse(v.Value, CultureInfo.InvariantCulture) : defaultValue;
-		}
-
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
@@ -312,8 +260,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v.Key == 's' ? v.Value : defaultValue;
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
@@ -330,8 +276,7 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		public static int vibrations { get; private set; }
-		public static void Vibrate() { vibrations++; Debug.Log("Handheld.Vibrate"); }
+		public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
 	}
 
 	public static class AudioListener
@@ -358,31 +303,12 @@ namespace UnityEngine
 			s_Names.Add(layerName);
 			return s_Names.Count - 1;
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_Names.Count ? s_Names[layer] : ""; }
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0) mask |= 1 << l;
-			}
-			return mask;
-		}
 	}
 
-	public class UnityException : Exception
-	{
-		public UnityException(string message) : base(message) { }
-	}
+	public class UnityException : Exception { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
@@ -392,10 +318,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type) { }
-	}
 }
