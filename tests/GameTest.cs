@@ -225,11 +225,7 @@ public abstract class GameTest : IDisposable
 		Engine.Run(settle);
 	}
 
-	protected static void Tap(string path)
-	{
-		Engine.Run(0.5f);
-		Tap(GameObject.Find(path).transform);
-	}
+	protected static void Tap(string path) { Tap(GameObject.Find(path).transform); }
 
 	// The back key.
 	protected static void Escape()
