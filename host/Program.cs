@@ -1,11 +1,13 @@
 // The start: loads the scene, then runs frames (60 a second) on input typed on standard input, one
 // command a line, printing the log. On "quit" or the end of the input the app quits as on a phone.
 //   tap X Y            touch the screen at X,Y (pixels, 0,0 bottom left of 480 x 800)
+//   tap PATH           touch a part of the GUI where it is on the screen ("GUI/Face/GameFace/SkeletonPlate")
 //   press X Y | move X Y | release     a touch held, moved and lifted
 //   shake              shake the phone
 //   key escape         the back key
 //   wait S             let S seconds pass
 //   pause | resume     the app goes to the background and comes back
+//   look               print what is shown (Look.cs: nothing is drawn)
 //   quit
 using System;
 using System.Globalization;
@@ -34,7 +36,7 @@ public static class Program
 			}
 			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
 			{
-				Console.WriteLine("? tap X Y | press X Y | move X Y | release | shake | key escape | wait S | pause | resume | quit");
+				Console.WriteLine("? tap X Y | tap PATH | press X Y | move X Y | release | shake | key escape | wait S | pause | resume | look | quit");
 			}
 		}
 		Engine.Quit();
@@ -46,6 +48,7 @@ public static class Program
 		switch (w[0])
 		{
 			case "tap":
+				if (w.Length == 2) w = Look.At(w[1]);
 				Touch(TouchPhase.Began, w);
 				Touch(TouchPhase.Stationary, null);
 				Touch(TouchPhase.Ended, null);
@@ -71,6 +74,7 @@ public static class Program
 				break;
 			case "pause": Engine.Pause(true); break;
 			case "resume": Engine.Pause(false); break;
+			case "look": Look.Print(); break;
 			default: throw new FormatException();
 		}
 	}

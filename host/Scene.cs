@@ -1,6 +1,5 @@
 // The game's scene, as Unity would load it: its root objects with their components, inspector
-// fields filled from data/. It builds no screen, dialog or model: those are the scene's and the
-// prefabs' art, which is not here.
+// fields filled from data/, and its GUI's objects from the views (Views.cs).
 using System;
 using System.IO;
 using UnityEngine;
@@ -15,11 +14,11 @@ public static class Scene
 		get { return Environment.GetEnvironmentVariable("RANKING_API_URL") ?? "http://127.0.0.1:8787/"; }
 	}
 
-	// art: what else the scene holds (its screens, dialogs and models are not here; a test builds
-	// the few it needs), made with the rest before any Awake.
+	// art: what a test changes in the scene, made with the rest before any Awake.
 	public static void Load(Action art = null)
 	{
 		Property.ApiUrl = RankingUrl;
+		Views.Load();
 		Engine.LoadScene(delegate
 		{
 			GameObject gui = new GameObject("GUI");
@@ -29,7 +28,7 @@ public static class Scene
 			guiCamera.nearClipPlane = -5000f;
 			guiCamera.farClipPlane = 10000f;
 			gui.AddComponent<GUIForeman>();
-			gui.AddComponent<GUIMain>();
+			Inspector.Fill(gui.AddComponent<GUIMain>(), Data("GUIMain.json"));
 
 			GameObject mainCamera = new GameObject("Main Camera");
 			mainCamera.tag = "MainCamera";
@@ -48,6 +47,7 @@ public static class Scene
 			GameObject main = new GameObject("Main");
 			Inspector.Fill(main.AddComponent<Main>(), Data("Main.json"));
 			main.AddComponent<LoginController>();
+			Views.BuildScene();
 			if (art != null) art();
 		});
 	}

@@ -23,27 +23,10 @@ public class FishingTests : GameTest
 
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
 
-	// The title's and game screen's parts, the fishing and hunger dialogs.
-	static void Gui()
-	{
-		GameFace();
-		foreach (string name in new[] { "Title", "OPENING_SKIP", "TITLE_START" }) Part(GameObject.Find("GUI"), name);
-		Dialog<FishingFailureDialog>("FishingFailureDialog", "Text2,FISHINGFAILURE_TEXT");
-		Dialog<FishingSuccessDialog>("FishingSuccessDialog", "New,HI_SCORE", "RankingServer");
-		// Its ItemBrokenPanel is found when it wakes, after the scene is made.
-		Part(Dialog<ItemBrokenDialog>("ItemBrokenDialog").gameObject, "ItemBrokenPanel", typeof(ItemBrokenPanel));
-		Dialog<FishEscapeDialog>("FishEscapeDialog", "Text");
-		Dialog<FishSameDialog>("FishSameDialog", "Text");
-		Dialog<BrinonoHungryDialog>("BrinonoHungryDialog", "GetButton/Text1", "GetButton,NoButton");
-		Dialog<CommonDialog>("DrinkUseDialogYN", "", "YesButton,NoButton");
-	}
-
-	// The app starts with every model and the parts above, to play the opening.
+	// The app starts and plays the opening.
 	static void Start()
 	{
-		Models.All();
-		StartGame(Gui);
-		Params.GetMapParam(Home).PrefabSeaObj = Models.Sea();
+		StartGame();
 	}
 
 	// The screen point of the sea this far behind the rod (turned by angle degrees).
@@ -191,7 +174,7 @@ public class FishingTests : GameTest
 	[Fact]
 	public void ACaughtFishIsRecordedInTheSave()
 	{
-		StartFishing(null, Gui);
+		StartFishing();
 		sParamManager pm = Params;
 		// The first lure draws rarity B only, the first reel the largest fifth of sizes: a big fish,
 		// hung up on the boat.
@@ -238,7 +221,7 @@ public class FishingTests : GameTest
 	[Fact]
 	public void TheCastPointIsKeptInRangeAndAShakeCasts()
 	{
-		StartFishing(null, Gui);
+		StartFishing();
 		// A touch above the horizon finds no sea.
 		Tap(new Vector2(240f, 790f));
 		Engine.Step();
@@ -282,7 +265,7 @@ public class FishingTests : GameTest
 	[Fact]
 	public void AFishRunningStraightIsWonByTapsAndOnePlayedWithItsRunGetsAway()
 	{
-		StartFishing(null, Gui);
+		StartFishing();
 		sParamManager pm = Params;
 		// Rarity C only, its fish weighted 0: the draw falls back to OBJ_003, which runs straight.
 		pm.GetLureParam(0).RarityPer = new[] { 0, 0, 1, 0, 0 };
@@ -331,7 +314,7 @@ public class FishingTests : GameTest
 	[Fact]
 	public void ACastCostsHungerOnceMoreThanTenFishAreCaughtAndWithNoneLeftTheBearIsOfferedADrink()
 	{
-		StartFishing(null, Gui);
+		StartFishing();
 		Transform hungry = GUIForeman.GetDialog("BrinonoHungryDialog").transform;
 		// Free until more than ten fish are caught (Main.CheckReward), then a point a cast.
 		Data.AddTotalFishCount(10);
@@ -364,7 +347,7 @@ public class FishingTests : GameTest
 	[Fact]
 	public void TooQuickTooSlowRewindEscapeAndALatePickUpEndTheCast()
 	{
-		StartFishing(null, Gui);
+		StartFishing();
 		Params.GetLureParam(0).RarityPer = new[] { 0, 0, 1, 0, 0 };
 		// A tap once the fish is near but before it bites: too quick, and the fish swims off.
 		Cast();
@@ -416,7 +399,7 @@ public class FishingTests : GameTest
 	{
 		// The equipped rod, reel and lure have one use left (the fish wear a rod by their attack);
 		// a second lure and other rods and reels are spares.
-		StartFishing(null, Gui);
+		StartFishing();
 		Data.SetEquipRodCount(RodBase.KIND.ROD_1, 1);
 		Data.SetEquipRodCount(RodBase.KIND.ROD_2, 1);
 		Data.SetEquipRod(RodBase.KIND.ROD_1);

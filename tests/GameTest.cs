@@ -1,6 +1,6 @@
 // Each test starts the app anew: an empty scene, the game's static state as when it was loaded, and
 // its own save folder (PlayerPrefs are kept in a file there). Below, what the tests share: the
-// starts, the few scene objects the code looks up (models: Models.cs), touches, keys and the log.
+// starts, the few scene objects the code looks up, touches, keys and the log.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -78,11 +78,11 @@ public abstract class GameTest : IDisposable
 	}
 
 	// Starts the game and puts Main in the state where the opening would begin (while it checks
-	// invites), as the player is once the boat is out: the cast and fishing point tutorials done, the
-	// save unlocked as GAME_READY leaves it.
+	// invites), as the player is once the boat is out: the cast, fishing point and hook tutorials
+	// done, the save unlocked as GAME_READY leaves it.
 	protected static void StartAt(Main.STATE state, Action art = null)
 	{
-		Boot(art, 0, 4);
+		Boot(art, 0, 4, 14);
 		Data.SetLock(false);
 		Main.ReqState(state);
 		Engine.Step();
@@ -92,13 +92,11 @@ public abstract class GameTest : IDisposable
 	protected const MapBase.FISHING_POINT P1 = MapBase.FISHING_POINT.LEVEL1;
 
 	// Starts the game at the first island's first fishing point as a tap on the title does, with
-	// every model, its sea, and the tutorials of casting, quests, fishing points, equipment and the
+	// the tutorials of casting, quests, fishing points, equipment and the
 	// hook done; setup runs on the fresh save first.
 	protected static void StartFishing(Action setup = null, Action art = null)
 	{
-		Models.All();
 		Boot(art, 0, 1, 3, 4, 6, 14);
-		Params.GetMapParam(Home).PrefabSeaObj = Models.Sea();
 		if (setup != null) setup();
 		GUIMain.ReqScreen("GameFace");
 		Main.ReqChange(Main.CHANGE_KIND.MAP, Home, P1);
@@ -125,6 +123,9 @@ public abstract class GameTest : IDisposable
 		Data.GetMap(ref map, ref point);
 		return (map, point);
 	}
+
+	// The prefab the game loads from Resources at this path.
+	public static GameObject Loaded(string path) { return (GameObject)Resources.Load(path, typeof(GameObject)); }
 
 	// The object at a path under parent ("" is parent), made where missing (prefab parts under a
 	// prefab), at x,y if given, with these components added in order (a BoxCollider is 100 x 60).
@@ -161,7 +162,8 @@ public abstract class GameTest : IDisposable
 	// The prefab that GUIMain.ReqScreen(name) loads, with the screen's script.
 	protected static GameObject ScreenPrefab(string name, Type script)
 	{
-		GameObject p = Models.Loaded("Screen/" + name);
+		GameObject p = Loaded("Screen/" + name);
+		p.transform.localPosition = new Vector3(0f, 0f, -100f);
 		p.AddComponent(script);
 		return p;
 	}
@@ -179,12 +181,15 @@ public abstract class GameTest : IDisposable
 		return p;
 	}
 
-	// A dialog of the scene under "GUI", in front of the screens, with its script (whose Awake
-	// registers it): a body over the screen (a dialog with no buttons closes on a tap), labels at the
-	// paths in parts, and the buttons (0 = yes), four to a row from the bottom left.
+	// A dialog of the scene (the views'), or, where the views have none yet, one made for the test
+	// under "GUI" in front of the screens, with its script (whose Awake registers it): a body over
+	// the screen (a dialog with no buttons closes on a tap), labels at the paths in parts, and the
+	// buttons (0 = yes), four to a row from the bottom left.
 	protected static T Dialog<T>(string name, string parts = "", string buttons = "") where T : Component
 	{
-		GameObject d = Part(GameObject.Find("GUI"), name, new Vector3(0f, 0f, -500f), new[] { typeof(BoxCollider) });
+		Transform shipped = GameObject.Find("GUI").transform.Find(name);
+		if (shipped != null) return shipped.GetComponent<T>();
+		GameObject d = Part(GameObject.Find("GUI"), name, new Vector3(0f, 0f, name.StartsWith("TU") ? -1005f : -500f), new[] { typeof(BoxCollider) });
 		d.GetComponent<BoxCollider>().size = new Vector3(480f, 800f, 10f);
 		foreach (string p in parts.Split(',', StringSplitOptions.RemoveEmptyEntries)) Part(d, p, typeof(exSpriteFont));
 		string[] b = buttons.Split(',', StringSplitOptions.RemoveEmptyEntries);
@@ -192,19 +197,7 @@ public abstract class GameTest : IDisposable
 		return d.AddComponent<T>();
 	}
 
-	// The game screen "GUI/Face/GameFace": the cast button over the bottom quarter, the rewind button,
-	// GUIFace's fish meter and hook timer, and the buttons made under its FaceLocator.
-	protected static GameObject GameFace(Action<GameObject> buttons = null)
-	{
-		GameObject face = Part(GameObject.Find("GUI"), "Face/GameFace");
-		if (buttons != null) buttons(Part(face, "FaceLocator"));
-		Part(face, "SkeletonPlate", 0f, -300f, Tappable).GetComponent<BoxCollider>().size = new Vector3(480f, 200f, 10f);
-		Part(face, "GameRewind", 0f, 0f, Tappable).GetComponent<BoxCollider>().size = new Vector3(100f, 100f, 10f);
-		foreach (string n in new[] { "fishbattole_HookTime", "fishResistance", "fishLove", "fishBattoleHook" }) Part(face, "FaceLocator/FishBattole/FishbattoleMeter/" + n);
-		Part(face, "FaceLocator/FishBattole/FishbattoleMeter/FishMeter", typeof(exSpriteFont));
-		face.AddComponent<GUIFace>();
-		return face;
-	}
+	protected const string Face = "GUI/Face/FaceUI/FaceLocator/";
 
 	// A finger down, held a frame and lifted at a screen point (pixels from the bottom left).
 	protected static void Tap(Vector2 p)

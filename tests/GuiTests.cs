@@ -19,7 +19,7 @@ public class GuiTests : GameTest
 		foreach (string b in new[] { "EquipButton", "EquipCantButton", "BusyButton" }) Part(part, b, -120, 0, Tappable);
 		Part(part, "GetButton", 120, 0, Tappable);
 		Part(part, "Strong_Star", typeof(GUIRankStar));
-		GameObject ui = Models.Loaded("Screen/UIEquipSelect");
+		GameObject ui = Loaded("Screen/UIEquipSelect");
 		GameObject now = Part(ui, "EquipNowPanel", 0, 300, typeof(GUIEquipNowPanel));
 		Part(now, "GuageBar", typeof(exSpriteBorderGaugeBar), typeof(GUIGuageBar));
 		Part(now, "Strong_Star", typeof(GUIRankStar));
@@ -107,18 +107,13 @@ public class GuiTests : GameTest
 	public void EquipMenuPausesTheGameAndEquipsTheChosenLure()
 	{
 		EquipScreen();
-		StartAt(TOUCH_CAST_POINT, () => GameFace(locator =>
-		{
-			GameObject menu = Part(locator, "FaceUIEquip", 0, 300, typeof(BoxCollider), typeof(exSprite), typeof(EquipPullDown));
-			string[] items = { "Rod", "Reel", "Lure", "Drink" };
-			for (int i = 0; i < items.Length; i++) Part(menu, "FaceUIEquip" + items[i], typeof(BoxCollider), typeof(exSprite), typeof(GUICollider)).transform.localPosition = new Vector3(0, 0, 0.1f * i);
-		}));
+		StartAt(TOUCH_CAST_POINT);
 		Dialog<CommonDialog>("TU040LURE_MENU");
 		Data.AddEquipLureCount(LureBase.KIND.LURE_2, 1);
 		Go("GameFace");
 
-		Tap("GUI/Face/GameFace/FaceLocator/FaceUIEquip");
-		Tap("GUI/Face/GameFace/FaceLocator/FaceUIEquip/FaceUIEquipLure");
+		Tap(Face + "FaceUIEquip");
+		Tap(Face + "FaceUIEquip/FaceUIEquipLure");
 		Assert.Equal("UIEquipSelect", GUIMain.gUIScreen);
 		// The first visit explains the lure menu, once.
 		Assert.True(Data.GetTutorialNoFlag(8));
@@ -173,7 +168,7 @@ public class GuiTests : GameTest
 			Part(b, "New");
 		}
 		ListScreen("UIFishSelect", typeof(GUIFishSelect), "FishSelectPanel", typeof(GUIFishSelectPanel), typeof(GUIListViewFishs));
-		GameObject select = Models.Loaded("Screen/UIFishSelect");
+		GameObject select = Loaded("Screen/UIFishSelect");
 		Part(select, "FishSelectStringBar", 0, 300);
 		Part(select, "Back", 200, 350, typeof(BoxCollider), typeof(GUIButtonBack));
 		GameObject guide = ScreenPrefab("UIFishGuide", typeof(GUIFishGuide));
@@ -228,19 +223,22 @@ public class GuiTests : GameTest
 		return list;
 	}
 
-	// A fish bites (the hook arms the book check), then the player is back at the cast point.
+	// A hook (which arms the book check) finds no fish: too slow; the failure dialog closed by a
+	// tap above the sea, the player is back at the cast point.
 	static void HookThenCastPoint()
 	{
 		Main.ReqState(HOOK_00);
-		Engine.Run(0.1f);
-		Main.ReqState(TOUCH_CAST_POINT);
+		RunTo(FISH_FAILED_01, 1f);
+		Engine.Run(0.5f);
+		Tap(new Vector2(240f, 790f));
+		RunTo(TOUCH_CAST_POINT, 2f);
 		Engine.Run(0.5f);
 	}
 
 	[Fact]
 	public void BookBonusesComeAtFiveAndFifteenFishOfAMapOnce()
 	{
-		StartAt(TOUCH_CAST_POINT);
+		StartFishing();
 		List<FISH_INDEX> home = MapFish(Home);
 		sParamManager pm = Params;
 		for (int i = 0; i < pm.GetFishNum(); i++)
@@ -321,10 +319,10 @@ public class GuiTests : GameTest
 	[Fact]
 	public void QuestMenuTutorialHoldsTheGameAndLeadsToAQuest()
 	{
-		StartAt(TOUCH_CAST_POINT, () => GameFace(locator => Part(locator, "FaceUIQuest", 0, 300, Tappable)));
+		StartAt(TOUCH_CAST_POINT);
 		foreach (string n in new[] { "TU027QuestDetail", "TU027_2LetsQuest", "TU035TapExirButton" }) Dialog<CommonDialog>(n);
 		Go("GameFace");
-		Tap("GUI/Face/GameFace/FaceLocator/FaceUIQuest");
+		Tap(Face + "FaceUIQuest");
 		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST));
 		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.QUEST));
 		Assert.NotNull(GameObject.Find("TU027QuestDetail"));

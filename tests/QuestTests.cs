@@ -17,23 +17,13 @@ public class QuestTests : GameTest
 
 	static bool Shown(Component c) { return c.transform.localPosition.z > -100f; }
 
-	// The quest button on the game screen, made with the scene: GUIFace opens the quest list with it
-	// and pauses the game.
-	static GameObject QuestButton()
-	{
-		GameObject button = Part(GameObject.Find("GUI"), "Face/GameFace/FaceLocator/FaceUIQuest", 0f, 300f, Tappable);
-		Part(button, "New");
-		GameFace();
-		return button;
-	}
-
 	// The quest list (UIQuestSelect with its exit; GUIQuestSelectPanel: part "panel000" is QE_001),
 	// opened with the quest button; a tap on a part of it.
 	static void QuestList()
 	{
 		ListScreen("UIQuestSelect", typeof(GUIListViewScreen), "QuestSelectPanel", typeof(GUIQuestSelectPanel), typeof(GUIListViewParts));
-		Part(Models.Loaded("Screen/UIQuestSelect"), "Exit", 200f, 350f, typeof(BoxCollider), typeof(GUIButtonExit));
-		Tap("GUI/Face/GameFace/FaceLocator/FaceUIQuest");
+		Part(Loaded("Screen/UIQuestSelect"), "Exit", 200f, 350f, typeof(BoxCollider), typeof(GUIButtonExit));
+		Tap(Face + "FaceUIQuest");
 	}
 
 	static void TapQuest(QUEST_KIND q) { Tap("GUI/UIQuestSelect/QuestSelectPanel/panel" + ((int)q).ToString("D3")); }
@@ -41,7 +31,7 @@ public class QuestTests : GameTest
 	[Fact]
 	public void AQuestDoneWhileFishingIsRewardedAndShown()
 	{
-		StartFishing(null, () => QuestButton());
+		StartFishing();
 		QuestOrderDialog ask = Dialog<QuestOrderDialog>("QuestOrderDialogYN", "QUEST_NAME,QUEST_ORDER_TEXT,QUEST_CANSEL_TEXT", "Yes,No");
 		QuestOrderDialog order = Dialog<QuestOrderDialog>("QuestOrderDialog", "QUEST_NAME,questclearStamp,questfailureStamp");
 		QuestRemunerationDialog reward = Dialog<QuestRemunerationDialog>("QuestRemunerationDialog", "QUEST_SUCCES_TEXT");
@@ -127,7 +117,7 @@ public class QuestTests : GameTest
 	[Fact]
 	public void ATimedQuestThatRunsOutCanBeRetriedOrDropped()
 	{
-		StartFishing(() => QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0), () => QuestButton());
+		StartFishing(() => QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0));
 		QuestOrderDialog failed = Dialog<QuestOrderDialog>("QuestProgressDialogYN", "questfailureStamp,QUEST_CANSEL_TEXT", "Yes,No");
 		int limit = Quest(QUEST_KIND.QE_004).TimeLimitSec, time = 0;
 		foreach (string answer in new[] { "Yes", "No" })
@@ -166,8 +156,7 @@ public class QuestTests : GameTest
 	[Fact]
 	public void AfterTheFirstQuestNewQuestsAreAnnouncedAndBadgedAndIdleCastsBringAReminder()
 	{
-		GameObject button = null;
-		StartFishing(() => Data.AddQuestClearCount(QUEST_KIND.QE_001, 1), () => button = QuestButton());
+		StartFishing(() => Data.AddQuestClearCount(QUEST_KIND.QE_001, 1));
 		CommonDialog news = Dialog<CommonDialog>("QuestNewDialog");
 		QuestNonClearDialog reminder = Dialog<QuestNonClearDialog>("QuestNonClearDialog", "Text");
 		RunTo(NEWQUEST_DIALOG_WAIT);
@@ -188,6 +177,7 @@ public class QuestTests : GameTest
 		// The quest button's badge shows until the button is pressed.
 		GUIMain.ReqScreen("GameFace");
 		Engine.Run(0.2f);
+		GameObject button = GameObject.Find(Face + "FaceUIQuest");
 		Transform badge = button.transform.Find("New");
 		Assert.Equal(-10f, badge.localPosition.z);
 		Tap(button.transform);

@@ -144,7 +144,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void EffectsPlayOnceOrLoopPauseAndStopByHandle()
 	{
-		StartGame();
+		StartAt(UI_WAIT);
 		// The effect's clip lasts half a second (a placeholder clip has no length).
 		SoundManager.GetInstance().g_SEPreSet.First(p => p.Sound.name == "SE_019").Sound.length = 0.5f;
 		Assert.NotEqual(0, SoundManager.PlaySE("SE_019"));
@@ -236,7 +236,8 @@ public class ServiceTests : GameTest
 	// The ranking screen GUI/UIRanking (a scene screen): the row to copy, the player's row, the tabs.
 	static GUIRanking RankingScreen()
 	{
-		GameObject ui = Part(GameObject.Find("GUI"), "UIRanking");
+		GameObject ui = Part(GameObject.Find("GUI"), "UIRanking", 0f, 0f);
+		ui.transform.localPosition = new Vector3(0f, 0f, -100f);
 		foreach (string row in new[] { "RankingRow", "MyScore" })
 		{
 			foreach (string text in new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }) Part(ui, row + "/" + text, typeof(exSpriteFont));

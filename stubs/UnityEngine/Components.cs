@@ -557,10 +557,15 @@ namespace UnityEngine
 
 	// The art is not here: every load gives a blank placeholder of the asked type, the same one for
 	// the same path. Without a type the folder decides: Model/Animation gives an AnimationClip,
-	// Model/Texture a Texture2D, Sound an AudioClip, anything else a GameObject with only a Transform.
+	// Model/Texture a Texture2D, Sound an AudioClip, anything else a GameObject with only a Transform,
+	// or the view that the host describes for the path.
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+
+		// The views that the host describes (a prefab for a path, or null): what Load gives for a
+		// GameObject where one describes the path.
+		public static Func<string, GameObject> Views;
 
 		public static Object Load(string path) { return Load(path, null); }
 
@@ -578,7 +583,7 @@ namespace UnityEngine
 			Object o;
 			if (s_Loaded.TryGetValue(key, out o) && o) return o;
 			string name = path.Substring(path.LastIndexOf('/') + 1);
-			if (type == typeof(GameObject)) o = new GameObject(name, true);
+			if (type == typeof(GameObject)) o = (Views != null ? Views(path) : null) ?? new GameObject(name, true);
 			else if (type == typeof(Texture2D) || type == typeof(Texture)) o = new Texture2D(0, 0);
 			else if (type == typeof(AnimationClip)) o = new AnimationClip();
 			else if (type == typeof(AudioClip)) o = new AudioClip();
