@@ -209,11 +209,12 @@ public class ItemBrokenDialog : CommonDialog
 			lure = null;
 		}
 		
-		// Only the first child named "CloneItemPanel" is destroyed; with two or three items the
-		// others stay attached. It throws if none is found.
-		Transform tm = transform.FindChild("CloneItemPanel");
-		tm.parent = null;
-		Destroy(tm.gameObject);
+		Transform tm;
+		while((tm = transform.FindChild("CloneItemPanel")) != null)
+		{
+			tm.parent = null;
+			Destroy(tm.gameObject);
+		}
 	}
 	public void Update()
 	{

@@ -299,9 +299,8 @@ public class sFishManager : MonoBehaviour {
 		for( int i = 0; i < m_FishObjects.Length; i++ ) {
 			if( m_FishObjects[ i ] == null ) continue;
 			sFish = (sFishBase)m_FishObjects[ i ].GetComponent< sFishBase >();
-			// Compares the component's instance ID, not the GameObject's. If nothing matches, the
-			// last component scanned is returned.
-			if( sFish != null && sFish.GetInstanceID() == handle ) {
+			// If nothing matches, the last component scanned is returned.
+			if( sFish != null && m_FishObjects[ i ].GetInstanceID() == handle ) {
 				break;
 			}
 		}

@@ -451,4 +451,60 @@ public class FishingTests : GameTest
 		Assert.Equal(ReelBase.KIND.REEL_1, Data.GetEquipReel());
 		Assert.Equal(LureBase.KIND.LURE_2, Data.GetEquipLure());
 	}
+
+	[Fact]
+	public void TheGuideOpenedWhileAFishSwimsOffShowsItsOwnFish()
+	{
+		GameObject guide = ScreenPrefab("UIFishGuide", typeof(GUIFishGuide));
+		Part(guide, "FishGuideStringBar");
+		Part(guide, "FishGuidePanel/Locator");
+		StartFishing();
+		// The guide keeps the fish it shows in the fish manager while it is hidden; a guide opened
+		// while a fish swims off puts its own in the slot before that one's.
+		Guide("item000");
+		GUIMain.ReqScreen("GameFace");
+		Hook();
+		Escape();
+		RunTo(TOUCH_CAST_POINT, 1f);
+		Transform locator = Guide("item003").Find("FishGuidePanel/Locator");
+		Assert.Equal(FISH_INDEX.FISH_004, locator.GetChild(0).GetComponent<sFishBase>().GetFishKind());
+		// The fish that got away swims off and leaves the fish manager.
+		GUIMain.ReqScreen("GameFace");
+		Engine.Run(2.1f);
+		Assert.Equal(1, Main.GetFishManager().GetFishNum());
+	}
+
+	[Fact]
+	public void TheBrokenGearDialogShowsThePanelsOfThisCastOnly()
+	{
+		StartFishing();
+		Transform dialog = GUIForeman.GetDialog("ItemBrokenDialog").transform;
+		// A reel and a lure with one use left break together, then a reel alone.
+		Data.SetEquipLureCount(LureBase.KIND.LURE_2, 1);
+		Data.SetEquipLure(LureBase.KIND.LURE_2);
+		Data.SetEquipLureHP(LureBase.KIND.LURE_2, 1);
+		foreach (int broken in new[] { 2, 1 })
+		{
+			Data.SetEquipReelCount(ReelBase.KIND.REEL_1, 1);
+			Data.SetEquipReel(ReelBase.KIND.REEL_1);
+			Data.SetEquipReelHP(ReelBase.KIND.REEL_1, 1);
+			Main.self.UpdateEquip();
+			Hook();
+			Escape();
+			RunTo(EQUIP_BROKEN_01, 1f);
+			Assert.Equal(broken, dialog.Cast<Transform>().Count(t => t.name == "CloneItemPanel"));
+			Engine.Run(0.5f);
+			Tap(Center);
+			RunTo(TOUCH_CAST_POINT, 2f);
+		}
+	}
+
+	// The guide of a fish, as the fish list opens it.
+	static Transform Guide(string item)
+	{
+		GUIScreen.selectItem = item;
+		GUIMain.ReqScreen("UIFishGuide");
+		Engine.Run(0.1f);
+		return GameObject.Find("GUI/UIFishGuide").transform;
+	}
 }
