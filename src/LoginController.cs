@@ -29,7 +29,9 @@ public class LoginController : MonoBehaviour {
   public void SetLoginBonus()
 	{
 		TimeSpan difference = DateTime.Now.Date - Data.GetLastLoginDate().Date;
-		Data.SetLoginBonusFlag ( difference.Days >= 1 );
+		if ( difference.Days >= 1 ) {
+			Data.SetLoginBonusFlag ( true );
+		}
     if ( difference.Days >= 2 ) {
       Data.SetLoginCount( -1 );
     }

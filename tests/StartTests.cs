@@ -93,6 +93,25 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void ADueBonusIsKeptThroughAnotherPauseTheSameDay()
+	{
+		ScreenPrefab("UIMenu", typeof(GUIScreen));
+		StartAt(TOUCH_CAST_POINT);
+		LoginContinuityDialog dialog = LoginDialog();
+		GUIMain.ReqScreen("GameFace");
+		Engine.Run(0.1f);
+		// The menu holds the game: the next day's bonus waits under it, through a second trip to
+		// the background.
+		Tap(Face + "FaceUIConfigHelp");
+		Assert.Equal("UIMenu", GUIMain.gUIScreen);
+		DaysPass(1);
+		Resume();
+		Resume();
+		GUIMain.ExitScreen();
+		Assert.Equal(1, ClaimLoginBonus(dialog));
+	}
+
+	[Fact]
 	public void PauseInGameSavesAndSendsThePageViews()
 	{
 		StartAt(TOUCH_CAST_POINT);
