@@ -12,33 +12,10 @@ public class GuiTests : GameTest
 {
 	const string EquipList = "GUI/UIEquipSelect/EquipSelectPanel/";
 
-	// UIEquipSelect: the equipped-item panel, the heading, an exit and the list of items.
-	static void EquipScreen()
-	{
-		GameObject part = ListScreen("UIEquipSelect", typeof(GUIEquipSelect), "EquipSelectPanel", typeof(GUIEquipSelectPanel), typeof(GUIEquipPanel));
-		foreach (string b in new[] { "EquipButton", "EquipCantButton", "BusyButton" }) Part(part, b, -120, 0, Tappable);
-		Part(part, "GetButton", 120, 0, Tappable);
-		Part(part, "Strong_Star", typeof(GUIRankStar));
-		GameObject ui = Loaded("Screen/UIEquipSelect");
-		GameObject now = Part(ui, "EquipNowPanel", 0, 300, typeof(GUIEquipNowPanel));
-		Part(now, "GuageBar", typeof(exSpriteBorderGaugeBar), typeof(GUIGuageBar));
-		Part(now, "Strong_Star", typeof(GUIRankStar));
-		Part(ui, "EquipSelectStringBar/EQUIPSTRING_TEXT", typeof(exSpriteFont));
-		Part(ui, "Exit", 200, 350, typeof(BoxCollider), typeof(GUIButtonExit));
-	}
-
 	[Fact]
 	public void ShopGetTakesThePriceFromPointsAndAddsTheItem()
 	{
-		GameObject part = ListScreen("UIShopItem", typeof(GUIListViewScreen), "ShopSelectPanel", typeof(GUIShopSelectPanel), typeof(GUIShopPanel));
-		Part(part, "GetButton", -120, 0, Tappable);
-		Part(part, "BuyButton", 120, 0, Tappable);
-		foreach (string t in new[] { "UICHARM_TEXT", "UIPOWER_TEXT", "UIRANGE_TEXT" }) Part(part, t);
-		Part(part, "UISHOP_ITEMNUM", typeof(exSpriteFont));
-		GameObject stars = Part(part, "Health_Star", typeof(GUIRankStar));
-		for (int i = 0; i < 5; i++) Part(stars, "Star" + i);
 		StartAt(UI_WAIT);
-		Dialog<ShopItemUseDialogYN>("ShopItemUseDialogYN", "PLAYERPOINT_TEXT,ITEMPOINT_TEXT", "Yes,No");
 		RodParam rod = Params.GetRodParam(1);
 		Data.SetPoint(rod.Price * 2 - 1);
 		Data.AddEquipRodCount(RodBase.KIND.ROD_1, 1);
@@ -63,10 +40,7 @@ public class GuiTests : GameTest
 	[Fact]
 	public void EquipListGetBuysWithPointsAndAsksToEquip()
 	{
-		EquipScreen();
 		StartAt(UI_WAIT);
-		Dialog<ShopItemBuyDialog>("ShopItemBuyDialogYN", "PLAYERPOINT_TEXT,ITEMPOINT_TEXT,UISHOP_ITEMNAME", "GetPointButton,GetImpossibleButton,BuyButton,ShopCanselButton,YesButton,NoButton");
-		Dialog<EquipItemDialog>("EquipItemDialogYN", "", "Yes,No");
 		LureParam lure = Params.GetLureParam(3);
 		Data.SetPoint(lure.Price - 1);
 		GUIMain.equipItem = "Lure";
@@ -106,7 +80,6 @@ public class GuiTests : GameTest
 	[Fact]
 	public void EquipMenuPausesTheGameAndEquipsTheChosenLure()
 	{
-		EquipScreen();
 		StartAt(TOUCH_CAST_POINT);
 		Dialog<CommonDialog>("TU040LURE_MENU");
 		Data.AddEquipLureCount(LureBase.KIND.LURE_2, 1);
@@ -129,6 +102,9 @@ public class GuiTests : GameTest
 		Tap(EquipList + "panel002/EquipButton");
 		Assert.Equal(LureBase.KIND.LURE_2, Data.GetEquipLure());
 		Assert.True(Data.GetEvenOnceChangeEquip());
+		// A note says what is equipped; a tap closes it.
+		Assert.Equal(string.Format(GameString.GetString("UIEQUIPITEM_TEXT"), Params.GetLureParam(2).GetName()), Text("EquipItemDialog/UIEQUIPITEM_TEXT"));
+		Tap("EquipItemDialog");
 
 		Tap("GUI/UIEquipSelect/Exit");
 		Assert.Equal("GameFace", GUIMain.gUIScreen);

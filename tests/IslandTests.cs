@@ -6,14 +6,6 @@ using static Main.STATE;
 // Job 13 (islands and fishing points) and 17 (special stage).
 public class IslandTests : GameTest
 {
-	// The stage select screen with an island's three points.
-	static void StageSelect(string island)
-	{
-		GameObject i = Part(ScreenPrefab("UIStageSelect", typeof(GUIStageSelect)), island);
-		Part(i, "locater");
-		for (int n = 0; n < 3; n++) Part(i, "StageSelect0" + n, -150f + 150f * n, 0f, Tappable);
-	}
-
 	static void AllPointsAnnounced()
 	{
 		for (int m = 0; m < 5; m++) for (int p = 0; p < 3; p++) Data.SetDialogFishingPoint((MAP_KIND)m, (MapBase.FISHING_POINT)p);
@@ -28,7 +20,6 @@ public class IslandTests : GameTest
 			Data.SetLevel(20);
 			AllPointsAnnounced();
 		});
-		StageSelect("SnowLand");
 		GUIMain.GoStageSelect("SnowLand");
 		Engine.Run(0.5f);
 		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
@@ -46,15 +37,6 @@ public class IslandTests : GameTest
 	public void TheMapSelectShowsWhichIslandsAreOpenAndFishingStartsWhereTapped()
 	{
 		StartFishing(() => Data.SetLevel(3));
-		GameObject screen = ScreenPrefab("UIMapSelect", typeof(GUIMapSelect));
-		string[] islands = { "BrinonoLand", "SnowLand", "Jungle", "Resort", "SkyLand" };
-		for (int i = 0; i < 5; i++)
-		{
-			GameObject m = Part(screen, "UIMap" + islands[i], 0f, 300f - 120f * i, Tappable);
-			Part(m, "New");
-			Part(m, "UIMapLockParts");
-		}
-		StageSelect("BrinonoLand");
 		// Level 3 opens the home island's second point: it is announced once.
 		FishingPointOpenDialog news = Dialog<FishingPointOpenDialog>("FishingPointOpenDialog", "FISHINGPOINTOPEN01_TEXT");
 		RunTo(FISHING_NEW_POINT_01);
@@ -124,7 +106,6 @@ public class IslandTests : GameTest
 	public void AFullGaugeWarpsTheBoatToTheSkyIslandForTenMinutes()
 	{
 		StartFishing(AllPointsAnnounced);
-		StageSelect("SkyLand");
 		CommonDialog ask = Dialog<CommonDialog>("ParadiceTimeStartDialogYN", "", "Yes,No");
 		CommonDialog end = Dialog<CommonDialog>("FeverTimeEndDialog");
 		// Catches fill the gauge one each (ExecFishRise00); it holds 20 before the first stage.
@@ -163,7 +144,6 @@ public class IslandTests : GameTest
 	public void DecliningTheWarpStillOpensTheSkyIslandUntilItsTimeEnds()
 	{
 		StartFishing(AllPointsAnnounced);
-		StageSelect("SkyLand");
 		CommonDialog ask = Dialog<CommonDialog>("ParadiceTimeStartDialogYN", "", "Yes,No");
 		Data.AddSpecialGauge(Data.GetSpecialGaugeMax());
 		RunTo(SPECIAL_STAGE_DIALOG);

@@ -64,6 +64,20 @@ public class ServiceTests : GameTest
 		Assert.Equal(99, Data.GetDrinkCount());
 	}
 
+	[Fact]
+	public void TheShopsBuyButtonAsksTheStoreWhichLeavesItUnpaid()
+	{
+		StartAt(TOUCH_CAST_POINT);
+		GUIMain.ReqScreen("GameFace");
+		Tap(Face + "FaceUIShop");
+		Assert.Equal("UIShopDrink", GUIMain.gUIScreen);
+		Tap("GUI/UIShopDrink/ShopSelectReel");
+		Tap("GUI/UIShopItem/ShopSelectPanel/panel002/BuyButton");
+		Assert.Contains("InAppBilling: purchase 11 not made (no store, unpaid)", Log(""));
+		Assert.Equal(0, Data.GetEquipReelCount(ReelBase.KIND.REEL_2));
+		Assert.Equal(0, Data.GetPayUser());
+	}
+
 	// ---- job 20: sound ----
 
 	static AudioSource[] Playing(string clip)
