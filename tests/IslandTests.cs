@@ -63,7 +63,12 @@ public class IslandTests : GameTest
 
 		Tap("GUI/UIMapSelect/UIMapBrinonoLand");
 		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
-		Tap("GUI/UIStageSelect/BrinonoLand/StageSelect01");
+		// The third point wants level 6 (shown one up) and takes no tap; the second is new.
+		const string Points = "GUI/UIStageSelect/BrinonoLand/StageSelect0";
+		Assert.Equal("Lv.07", Text(Points + "2/StageClose/STAGECLOSE"));
+		Assert.False(GameObject.Find(Points + "2").GetComponent<Collider>().enabled);
+		Assert.NotNull(GameObject.Find(Points + "1/New"));
+		Tap(Points + "1");
 		RunTo(TOUCH_CAST_POINT);
 		Assert.Equal(Home, Main.GetMapKind());
 		Assert.Equal(MapBase.FISHING_POINT.LEVEL2, Main.GetMapFishPointNum());
