@@ -35,6 +35,8 @@ public class GuiTests : GameTest
 		Tap("ShopItemUseDialogYN/Yes");
 		Assert.Equal(rod.Price - 1, Data.GetPoint());
 		Assert.Equal(2, Data.GetEquipRodCount(RodBase.KIND.ROD_1));
+		// The list is shown anew with the count.
+		Assert.Equal("X02", Text(panel + "UISHOP_ITEMNUM"));
 	}
 
 	[Fact]

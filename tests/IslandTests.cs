@@ -20,9 +20,11 @@ public class IslandTests : GameTest
 			Data.SetLevel(20);
 			AllPointsAnnounced();
 		});
-		GUIMain.GoStageSelect("SnowLand");
-		Engine.Run(0.5f);
-		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		// The face's map button shows the island fished; "other island" leads to the map.
+		Tap(Face + "FaceUIMap");
+		Assert.NotNull(GameObject.Find("GUI/UIStageSelect/BrinonoLand"));
+		Tap("GUI/UIStageSelect/StageSelectStringBar/StageSelectOtherIsland");
+		Tap("GUI/UIMapSelect/UIMapSnowLand");
 		Tap("GUI/UIStageSelect/SnowLand/StageSelect01");
 		RunTo(STAGE_CHANGE_01);
 		RunTo(TOUCH_CAST_POINT);
@@ -31,6 +33,8 @@ public class IslandTests : GameTest
 		Assert.Equal((MAP_KIND.SNOW_LAND, MapBase.FISHING_POINT.LEVEL2), SavedMap());
 		Assert.True(Data.GetUnlockFishingPoint(MAP_KIND.SNOW_LAND, MapBase.FISHING_POINT.LEVEL2));
 		Assert.True(Data.GetMapInEnable(MAP_KIND.SNOW_LAND));
+		// The island screen, gone, has given the view back to the main camera.
+		Assert.True(GUIMain.mainCamera.gameObject.activeSelf);
 	}
 
 	[Fact]
