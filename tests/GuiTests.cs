@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Main.STATE;
@@ -458,16 +457,19 @@ public class GuiTests : GameTest
 	[Fact]
 	public void TesterPanelOnlyInDeveloperBuilds()
 	{
+		// A release build: the panel's buttons do nothing, the face's tester button is out of view.
 		StartAt(UI_WAIT);
-		GUIDebug money = Part(GameObject.Find("GUI"), "FaceUIDebug", typeof(BoxCollider), typeof(GUIDebug)).GetComponent<GUIDebug>();
-		typeof(GUIDebug).GetField("debugBehavior_", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(money, GUIDebug.DebugBehavior.AddMoney);
 		// VISIBLE/HIDE sit at (0,16) 60 x 48, ADD DRINK at (32,360) 128 x 48.
 		int drinks = Data.GetDrinkCount();
 		Click(30, 40);
 		Click(96, 384);
 		Assert.Equal(drinks, Data.GetDrinkCount());
+		Assert.False(Shown(Face + "FaceUIDebug"));
 
+		Engine.Quit();
+		Restart();
 		Property.release = false;
+		StartAt(UI_WAIT);
 		Click(30, 40);
 		Click(96, 384);
 		Assert.Equal(drinks + 1, Data.GetDrinkCount());
@@ -476,7 +478,7 @@ public class GuiTests : GameTest
 		Click(96, 384);
 		Assert.Equal(drinks + 1, Data.GetDrinkCount());
 
-		Tap(money);
+		Tap(Face + "FaceUIDebug");
 		Assert.Equal(1000000, Data.GetPoint());
 	}
 
