@@ -12,7 +12,7 @@ public class DataTests : GameTest
 	public void EnoughExpLevelsUpInGameShowsTheStatusAndFillsHunger()
 	{
 		StartAt(TOUCH_CAST_POINT);
-		LevelUpStatusDialog dialog = Dialog<LevelUpStatusDialog>("LevelUpStatusDialog", "LevelUpText,NextLv,NextHitPoint,HitPointFull");
+		LevelUpStatusDialog dialog = Dialog<LevelUpStatusDialog>("LevelUpStatusDialog");
 		Data.SetLevel(3);
 		Data.SetHungry(2);
 		// Enough for levels 3 and 4, and 5 over.
@@ -101,12 +101,8 @@ public class DataTests : GameTest
 	[Fact]
 	public void DrinkButtonAsksThenADrinkFillsHunger()
 	{
-		CommonDialog dialog = null;
-		StartFishing(null, () =>
-		{
-			Part(GameObject.Find("GUI"), "Face/GameFace");
-			dialog = Dialog<CommonDialog>("DrinkUseDialogYN", "DRINKUSE_COUNT_TEXT", "YesButton,NoButton");
-		});
+		StartFishing();
+		CommonDialog dialog = Dialog<CommonDialog>("DrinkUseDialogYN");
 		Data.AddDrinkCount(2);
 		Data.SetHungry(1);
 

@@ -132,7 +132,7 @@ public class GuiTests : GameTest
 
 		Tap("GUI/UIEquipSelect/Exit");
 		Assert.Equal("GameFace", GUIMain.gUIScreen);
-		Assert.Equal(LOGIN_BONUS_00, Main.GetState());
+		Assert.Equal(LOGIN_BONUS_01, Main.GetState());
 	}
 
 	[Fact]
@@ -223,14 +223,12 @@ public class GuiTests : GameTest
 		return list;
 	}
 
-	// A hook (which arms the book check) finds no fish: too slow; the failure dialog closed by a
-	// tap above the sea, the player is back at the cast point.
+	// A hook (which arms the book check) finds no fish: it fails with no fish to show, and the
+	// player is back at the cast point.
 	static void HookThenCastPoint()
 	{
 		Main.ReqState(HOOK_00);
 		RunTo(FISH_FAILED_01, 1f);
-		Engine.Run(0.5f);
-		Tap(new Vector2(240f, 790f));
 		RunTo(TOUCH_CAST_POINT, 2f);
 		Engine.Run(0.5f);
 	}
@@ -256,6 +254,7 @@ public class GuiTests : GameTest
 		Assert.False(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIFTEEN));
 		// The bonus table's row for the first island: 7500, 15000, 30000.
 		Assert.Equal(7500, Data.GetPoint());
+		TakeBookBonus("COMPLETEREMUNERATION5_TEXT", "7500");
 		HookThenCastPoint();
 		Assert.Equal(7500, Data.GetPoint());
 
@@ -263,6 +262,18 @@ public class GuiTests : GameTest
 		HookThenCastPoint();
 		Assert.True(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIFTEEN));
 		Assert.Equal(7500 + 15000, Data.GetPoint());
+		TakeBookBonus("COMPLETEREMUNERATION15_TEXT", "15000");
+	}
+
+	// The book bonus dialog names the island, the bonus and its points; a tap and the game goes on.
+	static void TakeBookBonus(string text, string points)
+	{
+		const string d = "GUI/CompleteRemunerationDialog/";
+		Assert.Equal(COMPLETE_FISH_BOOK, Main.GetState());
+		Assert.Equal(Params.GetMapParam(Home).GetName(), Text(d + "COMPLETE_ISLAND_TEXT"));
+		Assert.Equal(GameString.GetString(text), Text(d + "COMPLETEREMUNERATION_TEXT"));
+		Assert.Equal(points, Text(d + "FishingSuccessPt/FISHINGSUCCESS_PT"));
+		Tap("GUI/CompleteRemunerationDialog");
 		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 	}
 
@@ -298,7 +309,6 @@ public class GuiTests : GameTest
 	public void FirstCastWalksThroughTheCastTutorialOnce()
 	{
 		StartAt(UI_WAIT);
-		foreach (string n in new[] { "TU013WelcomeKumaland", "TU001CastSelect", "TU044LETS_CAST" }) Dialog<CommonDialog>(n);
 		Data.SetTutorialNoFlag(0, 0);
 		Main.ReqState(TOUCH_CAST_POINT);
 		Engine.Run(0.3f);
@@ -320,7 +330,6 @@ public class GuiTests : GameTest
 	public void QuestMenuTutorialHoldsTheGameAndLeadsToAQuest()
 	{
 		StartAt(TOUCH_CAST_POINT);
-		foreach (string n in new[] { "TU027QuestDetail", "TU027_2LetsQuest", "TU035TapExirButton" }) Dialog<CommonDialog>(n);
 		Go("GameFace");
 		Tap(Face + "FaceUIQuest");
 		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST));

@@ -56,7 +56,7 @@ public class IslandTests : GameTest
 		}
 		StageSelect("BrinonoLand");
 		// Level 3 opens the home island's second point: it is announced once.
-		FishingPointOpenDialog news = Dialog<FishingPointOpenDialog>("FishingPointOpenDialog", "FISHINGPOINTOPEN01_TEXT");
+		FishingPointOpenDialog news = Dialog<FishingPointOpenDialog>("FishingPointOpenDialog");
 		RunTo(FISHING_NEW_POINT_01);
 		Assert.Equal(string.Format(GameString.GetString("NEW_FISHING_POINT_TEXT_4"), GameString.GetString("BRINONO LAND"), GameString.GetString("MARU2")),
 			Text(news, "FISHINGPOINTOPEN01_TEXT"));
@@ -125,7 +125,7 @@ public class IslandTests : GameTest
 	{
 		StartFishing(AllPointsAnnounced);
 		StageSelect("SkyLand");
-		CommonDialog ask = Dialog<CommonDialog>("ParadiceTimeStartDialogYN", "", "Yes,No");
+		CommonDialog ask = Dialog<CommonDialog>("ParadiceTimeStartDialogYN");
 		CommonDialog end = Dialog<CommonDialog>("FeverTimeEndDialog");
 		// Catches fill the gauge one each (ExecFishRise00); it holds 20 before the first stage.
 		Data.AddSpecialGauge(25);
@@ -164,7 +164,7 @@ public class IslandTests : GameTest
 	{
 		StartFishing(AllPointsAnnounced);
 		StageSelect("SkyLand");
-		CommonDialog ask = Dialog<CommonDialog>("ParadiceTimeStartDialogYN", "", "Yes,No");
+		CommonDialog ask = Dialog<CommonDialog>("ParadiceTimeStartDialogYN");
 		Data.AddSpecialGauge(Data.GetSpecialGaugeMax());
 		RunTo(SPECIAL_STAGE_DIALOG);
 		Tap(ask.transform.Find("No"));
@@ -180,6 +180,8 @@ public class IslandTests : GameTest
 		Assert.Equal(MAP_KIND.SKY_LAND, Main.GetMapKind());
 		// A start time after now (the clock was put back) ends the time at once.
 		Data.SetSpecialLastTime(DateTime.Now.AddHours(1));
+		RunTo(SPECIAL_STAGE_END_01);
+		Tap("GUI/FeverTimeEndDialog");
 		RunTo(STAGE_CHANGE_01);
 		Assert.False(Data.GetSpecialFlag());
 	}

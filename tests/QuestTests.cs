@@ -32,15 +32,14 @@ public class QuestTests : GameTest
 	public void AQuestDoneWhileFishingIsRewardedAndShown()
 	{
 		StartFishing();
-		QuestOrderDialog ask = Dialog<QuestOrderDialog>("QuestOrderDialogYN", "QUEST_NAME,QUEST_ORDER_TEXT,QUEST_CANSEL_TEXT", "Yes,No");
-		QuestOrderDialog order = Dialog<QuestOrderDialog>("QuestOrderDialog", "QUEST_NAME,questclearStamp,questfailureStamp");
-		QuestRemunerationDialog reward = Dialog<QuestRemunerationDialog>("QuestRemunerationDialog", "QUEST_SUCCES_TEXT");
+		QuestOrderDialog ask = Dialog<QuestOrderDialog>("QuestOrderDialogYN");
+		QuestOrderDialog order = Dialog<QuestOrderDialog>("QuestOrderDialog");
+		QuestRemunerationDialog reward = Dialog<QuestRemunerationDialog>("QuestRemunerationDialog");
 		// Taken in the quest list: its order card asks, yes takes it.
 		QuestList();
 		TapQuest(QUEST_KIND.QE_002);
 		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(ask, "QUEST_NAME"));
 		Assert.True(Shown(ask.transform.Find("QUEST_ORDER_TEXT")));
-		Assert.False(Shown(ask.transform.Find("QUEST_CANSEL_TEXT")));
 		Tap("QuestOrderDialogYN/Yes");
 		Assert.Equal(QUEST_KIND.QE_002, Data.GetQuestPlaying());
 		Tap("GUI/UIQuestSelect/Exit");
@@ -51,6 +50,7 @@ public class QuestTests : GameTest
 		Assert.Equal(1, Data.GetEquipRodCount(RodBase.KIND.ROD_1));
 		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(order, "QUEST_NAME"));
 		Assert.True(Shown(order.transform.Find("questclearStamp")));
+		Assert.True(Shown(order.transform.Find("QUEST_SUCCES_TEXT")));
 		Assert.False(Shown(order.transform.Find("questfailureStamp")));
 
 		Tap(order);
@@ -82,6 +82,9 @@ public class QuestTests : GameTest
 		Tap(order);
 		Tap(reward);
 		Assert.Equal(SHIP_PIECE_01, Main.GetState());
+		// The reward showed that piece (ship2 is the sailboat, as CreateShip2Dialog).
+		Assert.Equal(-100f, reward.transform.Find("ShipParts/ship2Piece02").localPosition.z);
+		Assert.Equal(100f, reward.transform.Find("ShipParts/ship2Piece03").localPosition.z);
 		Assert.True(Data.GetEquipShipPiece(BoatBase.KIND.BOAT_1, BoatBase.PIECE.P_3));
 		Assert.True(Data.GetEquipShipEnable(BoatBase.KIND.BOAT_1));
 		Assert.Equal(BoatBase.KIND.BOAT_1, Data.GetEquipShip());
@@ -95,20 +98,23 @@ public class QuestTests : GameTest
 	public void ACountedCatchShowsTheProgressUntilItIsClosed()
 	{
 		StartFishing(() => QuestUtil.SetPlaying(QUEST_KIND.QE_002, 0));
-		GameObject progress = Part(GameObject.Find("GUI"), "QuestProgressDialog");
-		Part(progress, "QUEST_GETCOUNT", typeof(exSpriteFont));
-		Part(progress, "UIQUEST_NAME", typeof(exSpriteFont));
-		GameObject close = Part(progress, "UIQuestClose", Tappable);
-		progress.AddComponent<QuestProgressDialog>().Hide();
+		QuestProgressDialog progress = Dialog<QuestProgressDialog>("QuestProgressDialog");
+		QuestOrderDialog detail = Dialog<QuestOrderDialog>("QuestDialog");
 		Catch(1);
 		RunTo(QUEST_UPDATE_01);
 		string unit = GameString.GetString("QUEST_FISH_COUNT");
-		Assert.Equal("1" + unit + "/" + Quest(QUEST_KIND.QE_002).FishCount + unit, Text(progress.transform, "QUEST_GETCOUNT"));
-		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(progress.transform, "UIQUEST_NAME"));
+		Assert.Equal("1" + unit + "/" + Quest(QUEST_KIND.QE_002).FishCount + unit, Text(progress, "QUEST_GETCOUNT"));
+		Assert.Equal(Quest(QUEST_KIND.QE_002).GetName(), Text(progress, "UIQUEST_NAME"));
 		Engine.Run(1f);
 		Assert.Equal(QUEST_UPDATE_01, Main.GetState());
 		Assert.Equal(0f, progress.transform.position.x);
-		Tap(close.transform);
+		// Its detail button opens the quest's card, which gives way to it again.
+		Tap(progress.transform.Find("UIQuestNowDetail"));
+		Assert.Equal(6600f, progress.transform.position.x);
+		Assert.Equal("1/" + Quest(QUEST_KIND.QE_002).FishCount, Text(detail, "QUEST_PROGRESS_TEXT"));
+		Tap(detail);
+		Assert.Equal(0f, progress.transform.position.x);
+		Tap(progress.transform.Find("UIQuestClose"));
 		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.Equal(6600f, progress.transform.position.x);
 		Assert.False(QuestUtil.getQuestUpdateFlag());
@@ -118,7 +124,7 @@ public class QuestTests : GameTest
 	public void ATimedQuestThatRunsOutCanBeRetriedOrDropped()
 	{
 		StartFishing(() => QuestUtil.SetPlaying(QUEST_KIND.QE_004, 0));
-		QuestOrderDialog failed = Dialog<QuestOrderDialog>("QuestProgressDialogYN", "questfailureStamp,QUEST_CANSEL_TEXT", "Yes,No");
+		QuestOrderDialog failed = Dialog<QuestOrderDialog>("QuestProgressDialogYN");
 		int limit = Quest(QUEST_KIND.QE_004).TimeLimitSec, time = 0;
 		foreach (string answer in new[] { "Yes", "No" })
 		{
@@ -127,6 +133,7 @@ public class QuestTests : GameTest
 			RunTo(QUEST_FAILED_01);
 			Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
 			Assert.True(Shown(failed.transform.Find("questfailureStamp")));
+			Assert.True(Shown(failed.transform.Find("QUEST_RETRY_TEXT")));
 			Tap(failed.transform.Find(answer));
 			Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 			if (answer == "No") break;
@@ -148,6 +155,7 @@ public class QuestTests : GameTest
 			TapQuest(QUEST_KIND.QE_002);
 			Assert.False(Shown(failed.transform.Find("questfailureStamp")));
 			Assert.True(Shown(failed.transform.Find("QUEST_CANSEL_TEXT")));
+			Assert.False(Shown(failed.transform.Find("QUEST_RETRY_TEXT")));
 			Tap(failed.transform.Find(answer));
 		}
 		Assert.Equal(QUEST_KIND.NONE, Data.GetQuestPlaying());
@@ -158,7 +166,7 @@ public class QuestTests : GameTest
 	{
 		StartFishing(() => Data.AddQuestClearCount(QUEST_KIND.QE_001, 1));
 		CommonDialog news = Dialog<CommonDialog>("QuestNewDialog");
-		QuestNonClearDialog reminder = Dialog<QuestNonClearDialog>("QuestNonClearDialog", "Text");
+		QuestNonClearDialog reminder = Dialog<QuestNonClearDialog>("QuestNonClearDialog");
 		RunTo(NEWQUEST_DIALOG_WAIT);
 		Assert.True(Data.GetNewQuestDialogFlag(QUEST_KIND.QE_002));
 		Assert.False(Data.GetNewQuestDialogFlag(QUEST_KIND.QE_012));

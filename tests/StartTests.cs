@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Main.STATE;
@@ -135,14 +134,11 @@ public class StartTests : GameTest
 		Assert.Equal(70, Data.GetPoint());
 	}
 
-	// The continuity dialog (prefab art): seven frames, each with its stamp.
-	static LoginContinuityDialog LoginDialog()
-	{
-		return Dialog<LoginContinuityDialog>("LogInContinuityDialog", string.Join(",", Enumerable.Range(1, 7).Select(i => "Frame" + i + "/BonusStamp")));
-	}
+	// The continuity dialog: seven frames, each with its stamp.
+	static LoginContinuityDialog LoginDialog() { return Dialog<LoginContinuityDialog>("LogInContinuityDialog"); }
 
-	// Waits for the login bonus dialog, closes it with a tap and waits for the game to go on; gives
-	// the number of stamps the dialog showed.
+	// Waits for the login bonus dialog, closes it with a tap, closes the day's reward dialog if one
+	// follows (days 3, 5, 7) and waits for the game to go on; gives the number of stamps shown.
 	static int ClaimLoginBonus(LoginContinuityDialog dialog)
 	{
 		RunTo(LOGIN_BONUS_01, 1f);
@@ -152,7 +148,9 @@ public class StartTests : GameTest
 		{
 			if (dialog.transform.Find("Frame" + i + "/BonusStamp").localPosition.z > -100f) stamps++;
 		}
-		Tap(dialog, 0f);
+		Tap(dialog, 0.3f);
+		GameObject reward = GameObject.Find("GUI/LoginBonus" + stamps + "Dialog");
+		if (reward != null) Tap(reward.transform, 0f);
 		RunTo(TOUCH_CAST_POINT, 2f);
 		return stamps;
 	}
