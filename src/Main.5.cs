@@ -1084,9 +1084,8 @@ public partial class Main : MonoBehaviour {
 		if ( GUIMain.finishDialog ){
 			GameObject goWeaponRod = GameObject.Find( "/GUI/Face/FaceUI/FaceLocator/FaceUIEquip/FaceUIEquipLure" );
 			if ( null != goWeaponRod ) {
-				// The lure button is pushed back 800 only while the finger icon is parented and
-				// the dialog is opened, then restored at the end of the block, so its resting z
-				// ends up unchanged.
+				// The lure button comes 800 toward the camera until it is chosen;
+				// ExecLockEquipTutorialRelese puts it back.
 				goWeaponRod.transform.localPosition -= new Vector3( 0, 0, 800.0f );
 				
 				//--	指アイコン生成
@@ -1111,7 +1110,6 @@ public partial class Main : MonoBehaviour {
 						cd.permanentMode=true;
 					}
 				}
-				goWeaponRod.transform.localPosition += new Vector3( 0, 0, 800.0f );
 			}
 			ReqState( STATE.TUTORIAL_EQUIP_START_02 );
 		}

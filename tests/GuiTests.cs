@@ -347,6 +347,40 @@ public class GuiTests : GameTest
 		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 	}
 
+	[Fact]
+	public void EquipTutorialLeadsToTheLureMenuAndBackOnceTheQuestLureIsOn()
+	{
+		EquipScreen();
+		LureBase.KIND lure = LureBase.KIND.NONE;
+		// The quest lure owned but not on (as after the first quest): the equip tutorial starts.
+		StartFishing(() =>
+		{
+			lure = Params.getTutorialLure();
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.EQUIP_START, 0);
+			Data.AddEquipLureCount(lure, 1);
+		});
+		RunTo(TUTORIAL_EQUIP_START_00);
+		Assert.NotNull(GameObject.Find("TU039Equip_0"));
+		Tap(Face + "FaceUIEquip");
+		RunTo(TUTORIAL_EQUIP_START_02);
+		Assert.NotNull(GameObject.Find("TU039Equip_1"));
+		// The lure button comes in front of the dialog and the barriers.
+		Tap(Face + "FaceUIEquip/FaceUIEquipLure");
+		Assert.Equal("UIEquipSelect", GUIMain.gUIScreen);
+		Assert.Null(GameObject.Find("TU039Equip_1"));
+		// Its explanation (TU039Equip_2 is asked for while TU039Equip_1 is still closing, and refused).
+		Tap("TU039Equip_3");
+		// Leaving without the quest lure on asks for it again; with it on, the game goes on.
+		Tap("GUI/UIEquipSelect/Exit");
+		Tap("TU039Equip_3");
+		Tap(EquipList + "panel" + ((int)lure).ToString("D3") + "/EquipButton");
+		Tap("GUI/UIEquipSelect/Exit");
+		RunTo(TOUCH_CAST_POINT);
+		Assert.Equal(lure, Data.GetEquipLure());
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.EQUIP_START));
+		Assert.Equal("GameFace", GUIMain.gUIScreen);
+	}
+
 	// A tutorial dialog of the scene, made with it: its inspector fields are set before it wakes.
 	static void TutorialDialogOn(string name, string screen, string after)
 	{
