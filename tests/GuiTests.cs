@@ -331,7 +331,13 @@ public class GuiTests : GameTest
 	{
 		StartAt(TOUCH_CAST_POINT);
 		Go("GameFace");
+		// After the third fish (ExecFishGetEnd) the quest button is pointed at, in front of the dialog.
+		Main.ReqTutorial(Data.TUTORIAL_NO.QUEST_START);
+		RunTo(TUTORIAL_QUEST_START_01);
+		Assert.NotNull(GameObject.Find("TU026QuestOccurrence"));
 		Tap(Face + "FaceUIQuest");
+		Assert.Null(GameObject.Find("TU026QuestOccurrence"));
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST_START));
 		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST));
 		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.QUEST));
 		Assert.NotNull(GameObject.Find("TU027QuestDetail"));
@@ -344,7 +350,34 @@ public class GuiTests : GameTest
 		Data.SetQuestPlaying(QUEST_KIND.QE_001);
 		Engine.Run(0.1f);
 		Assert.NotNull(GameObject.Find("TU035TapExirButton"));
-		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TUTORIAL_QUEST_START_01, Main.GetState());
+	}
+
+	[Fact]
+	public void FishingPointTutorialLeadsThroughTheMapToTheNewPointOnce()
+	{
+		GameObject island = Part(ScreenPrefab("UIStageSelect", typeof(GUIStageSelect)), "BrinonoLand");
+		Part(island, "locater");
+		for (int n = 0; n < 3; n++) Part(island, "StageSelect0" + n, -150f + 150f * n, 0f, Tappable);
+		// Level 3 opens the home island's second point.
+		StartFishing(() =>
+		{
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.FISHING_POINT, 0);
+			Data.SetLevel(3);
+		});
+		Engine.Run(0.5f);
+		Assert.NotNull(GameObject.Find("TU007GoFishingPoint"));
+		Tap(Face + "FaceUIMap");
+		Assert.Null(GameObject.Find("TU007GoFishingPoint"));
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.NotNull(GameObject.Find("TU008GoMap"));
+		Tap("GUI/UIStageSelect/BrinonoLand/StageSelect01");
+		Assert.Null(GameObject.Find("TU008GoMap"));
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.FISHING_POINT));
+		RunTo(TOUCH_CAST_POINT);
+		Assert.Equal(MapBase.FISHING_POINT.LEVEL2, Main.GetMapFishPointNum());
+		Engine.Run(0.5f);
+		Assert.Null(GameObject.Find("TU007GoFishingPoint"));
 	}
 
 	[Fact]
