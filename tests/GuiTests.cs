@@ -356,9 +356,7 @@ public class GuiTests : GameTest
 	[Fact]
 	public void FishingPointTutorialLeadsThroughTheMapToTheNewPointOnce()
 	{
-		GameObject island = Part(ScreenPrefab("UIStageSelect", typeof(GUIStageSelect)), "BrinonoLand");
-		Part(island, "locater");
-		for (int n = 0; n < 3; n++) Part(island, "StageSelect0" + n, -150f + 150f * n, 0f, Tappable);
+		StageSelect();
 		// Level 3 opens the home island's second point.
 		StartFishing(() =>
 		{
@@ -378,6 +376,42 @@ public class GuiTests : GameTest
 		Assert.Equal(MapBase.FISHING_POINT.LEVEL2, Main.GetMapFishPointNum());
 		Engine.Run(0.5f);
 		Assert.Null(GameObject.Find("TU007GoFishingPoint"));
+	}
+
+	// The stage select screen: the home island's three points and the way to the other islands.
+	static void StageSelect()
+	{
+		GameObject screen = ScreenPrefab("UIStageSelect", typeof(GUIStageSelect));
+		GameObject island = Part(screen, "BrinonoLand");
+		Part(island, "locater");
+		for (int n = 0; n < 3; n++) Part(island, "StageSelect0" + n, -150f + 150f * n, 0f, Tappable);
+		Part(screen, "StageSelectStringBar/StageSelectOtherIsland", 150f, 330f, typeof(BoxCollider), typeof(GUIButtonGoMapScreen));
+	}
+
+	[Fact]
+	public void IslandMoveTutorialPointsToTheOtherIslandsOnceTheSailboatIsBuilt()
+	{
+		StageSelect();
+		StartFishing(() =>
+		{
+			Data.SetEquipShipEnable(BoatBase.KIND.BOAT_1, 1);
+			Data.SetEquipShip(BoatBase.KIND.BOAT_1);
+		});
+		Tap(Face + "FaceUIMap");
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.NotNull(GameObject.Find("TU047_ISLAND_MOVE"));
+		Tap("TU047_ISLAND_MOVE");
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.ISLAND_MOVE));
+		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.ISLAND_MOVE));
+		Tap("GUI/UIStageSelect/StageSelectStringBar/StageSelectOtherIsland");
+		Assert.False(Main.getReqTutorialFlag(Data.TUTORIAL_NO.ISLAND_MOVE));
+
+		// Once.
+		Go("GameFace");
+		Engine.Run(0.5f);
+		Tap(Face + "FaceUIMap");
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.Null(GameObject.Find("TU047_ISLAND_MOVE"));
 	}
 
 	[Fact]
