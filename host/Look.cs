@@ -24,7 +24,7 @@ public static class Look
 		foreach (CommonDialog d in Object.FindObjectsOfType(typeof(CommonDialog))) Console.WriteLine("dialog " + d.name);
 		foreach (exSpriteFont label in Object.FindObjectsOfType(typeof(exSpriteFont)))
 		{
-			if (label.text != "" && Shown(label.transform)) Console.WriteLine("  " + Path(label.transform) + ": " + label.text.Replace("\n", " / "));
+			if (!string.IsNullOrEmpty(label.text) && Shown(label.transform)) Console.WriteLine("  " + Path(label.transform) + ": " + label.text.Replace("\n", " / "));
 		}
 		HashSet<GameObject> seen = new HashSet<GameObject>();
 		foreach (LinkedList<ITouchEvent> list in GUIForeman.gUIColliders.Values)

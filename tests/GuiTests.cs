@@ -109,7 +109,7 @@ public class GuiTests : GameTest
 
 		Tap("GUI/UIEquipSelect/Exit");
 		Assert.Equal("GameFace", GUIMain.gUIScreen);
-		Assert.Equal(LOGIN_BONUS_00, Main.GetState());
+		Assert.Equal(LOGIN_BONUS_01, Main.GetState());
 	}
 
 	[Fact]
@@ -200,14 +200,12 @@ public class GuiTests : GameTest
 		return list;
 	}
 
-	// A hook (which arms the book check) finds no fish: too slow; the failure dialog closed by a
-	// tap above the sea, the player is back at the cast point.
+	// A hook (which arms the book check) finds no fish: it fails with no fish to show, and the
+	// player is back at the cast point.
 	static void HookThenCastPoint()
 	{
 		Main.ReqState(HOOK_00);
 		RunTo(FISH_FAILED_01, 1f);
-		Engine.Run(0.5f);
-		Tap(new Vector2(240f, 790f));
 		RunTo(TOUCH_CAST_POINT, 2f);
 		Engine.Run(0.5f);
 	}
@@ -233,6 +231,7 @@ public class GuiTests : GameTest
 		Assert.False(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIFTEEN));
 		// The bonus table's row for the first island: 7500, 15000, 30000.
 		Assert.Equal(7500, Data.GetPoint());
+		TakeBookBonus("COMPLETEREMUNERATION5_TEXT", "7500");
 		HookThenCastPoint();
 		Assert.Equal(7500, Data.GetPoint());
 
@@ -240,6 +239,18 @@ public class GuiTests : GameTest
 		HookThenCastPoint();
 		Assert.True(Data.GetFishbookComplete(Home, Data.FISH_BOOK_COMPLETE.FIFTEEN));
 		Assert.Equal(7500 + 15000, Data.GetPoint());
+		TakeBookBonus("COMPLETEREMUNERATION15_TEXT", "15000");
+	}
+
+	// The book bonus dialog names the island, the bonus and its points; a tap and the game goes on.
+	static void TakeBookBonus(string text, string points)
+	{
+		const string d = "GUI/CompleteRemunerationDialog/";
+		Assert.Equal(COMPLETE_FISH_BOOK, Main.GetState());
+		Assert.Equal(Params.GetMapParam(Home).GetName(), Text(d + "COMPLETE_ISLAND_TEXT"));
+		Assert.Equal(GameString.GetString(text), Text(d + "COMPLETEREMUNERATION_TEXT"));
+		Assert.Equal(points, Text(d + "FishingSuccessPt/FISHINGSUCCESS_PT"));
+		Tap("GUI/CompleteRemunerationDialog");
 		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 	}
 
@@ -275,7 +286,6 @@ public class GuiTests : GameTest
 	public void FirstCastWalksThroughTheCastTutorialOnce()
 	{
 		StartAt(UI_WAIT);
-		foreach (string n in new[] { "TU013WelcomeKumaland", "TU001CastSelect", "TU044LETS_CAST" }) Dialog<CommonDialog>(n);
 		Data.SetTutorialNoFlag(0, 0);
 		Main.ReqState(TOUCH_CAST_POINT);
 		Engine.Run(0.3f);
@@ -297,9 +307,14 @@ public class GuiTests : GameTest
 	public void QuestMenuTutorialHoldsTheGameAndLeadsToAQuest()
 	{
 		StartAt(TOUCH_CAST_POINT);
-		foreach (string n in new[] { "TU027QuestDetail", "TU027_2LetsQuest", "TU035TapExirButton" }) Dialog<CommonDialog>(n);
 		Go("GameFace");
+		// After the third fish (ExecFishGetEnd) the quest button is pointed at, in front of the dialog.
+		Main.ReqTutorial(Data.TUTORIAL_NO.QUEST_START);
+		RunTo(TUTORIAL_QUEST_START_01);
+		Assert.NotNull(GameObject.Find("TU026QuestOccurrence"));
 		Tap(Face + "FaceUIQuest");
+		Assert.Null(GameObject.Find("TU026QuestOccurrence"));
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST_START));
 		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST));
 		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.QUEST));
 		Assert.NotNull(GameObject.Find("TU027QuestDetail"));
@@ -312,7 +327,90 @@ public class GuiTests : GameTest
 		Data.SetQuestPlaying(QUEST_KIND.QE_001);
 		Engine.Run(0.1f);
 		Assert.NotNull(GameObject.Find("TU035TapExirButton"));
-		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
+		Assert.Equal(TUTORIAL_QUEST_START_01, Main.GetState());
+	}
+
+	[Fact]
+	public void FishingPointTutorialLeadsThroughTheMapToTheNewPointOnce()
+	{
+		// Level 3 opens the home island's second point.
+		StartFishing(() =>
+		{
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.FISHING_POINT, 0);
+			Data.SetLevel(3);
+		});
+		Engine.Run(0.5f);
+		Assert.NotNull(GameObject.Find("TU007GoFishingPoint"));
+		Tap(Face + "FaceUIMap");
+		Assert.Null(GameObject.Find("TU007GoFishingPoint"));
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.NotNull(GameObject.Find("TU008GoMap"));
+		Tap("GUI/UIStageSelect/BrinonoLand/StageSelect01");
+		Assert.Null(GameObject.Find("TU008GoMap"));
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.FISHING_POINT));
+		RunTo(TOUCH_CAST_POINT);
+		Assert.Equal(MapBase.FISHING_POINT.LEVEL2, Main.GetMapFishPointNum());
+		Engine.Run(0.5f);
+		Assert.Null(GameObject.Find("TU007GoFishingPoint"));
+	}
+
+	[Fact]
+	public void IslandMoveTutorialPointsToTheOtherIslandsOnceTheSailboatIsBuilt()
+	{
+		StartFishing(() =>
+		{
+			Data.SetEquipShipEnable(BoatBase.KIND.BOAT_1, 1);
+			Data.SetEquipShip(BoatBase.KIND.BOAT_1);
+		});
+		Tap(Face + "FaceUIMap");
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.NotNull(GameObject.Find("TU047_ISLAND_MOVE"));
+		Tap("TU047_ISLAND_MOVE");
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.ISLAND_MOVE));
+		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.ISLAND_MOVE));
+		Tap("GUI/UIStageSelect/StageSelectStringBar/StageSelectOtherIsland");
+		Assert.False(Main.getReqTutorialFlag(Data.TUTORIAL_NO.ISLAND_MOVE));
+
+		// Once.
+		Go("GameFace");
+		Engine.Run(0.5f);
+		Tap(Face + "FaceUIMap");
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.Null(GameObject.Find("TU047_ISLAND_MOVE"));
+	}
+
+	[Fact]
+	public void EquipTutorialLeadsToTheLureMenuAndBackOnceTheQuestLureIsOn()
+	{
+		LureBase.KIND lure = LureBase.KIND.NONE;
+		// The quest lure owned but not on (as after the first quest): the equip tutorial starts.
+		StartFishing(() =>
+		{
+			lure = Params.getTutorialLure();
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.EQUIP_START, 0);
+			Data.AddEquipLureCount(lure, 1);
+		});
+		RunTo(TUTORIAL_EQUIP_START_00);
+		Assert.NotNull(GameObject.Find("TU039Equip_0"));
+		Tap(Face + "FaceUIEquip");
+		RunTo(TUTORIAL_EQUIP_START_02);
+		Assert.NotNull(GameObject.Find("TU039Equip_1"));
+		// The lure button comes in front of the dialog and the barriers.
+		Tap(Face + "FaceUIEquip/FaceUIEquipLure");
+		Assert.Equal("UIEquipSelect", GUIMain.gUIScreen);
+		Assert.Null(GameObject.Find("TU039Equip_1"));
+		// Its explanation (TU039Equip_2 is asked for while TU039Equip_1 is still closing, and refused).
+		Tap("TU039Equip_3");
+		// Leaving without the quest lure on asks for it again; with it on, the game goes on.
+		Tap("GUI/UIEquipSelect/Exit");
+		Tap("TU039Equip_3");
+		Tap(EquipList + "panel" + ((int)lure).ToString("D3") + "/EquipButton");
+		Tap("EquipItemDialog");
+		Tap("GUI/UIEquipSelect/Exit");
+		RunTo(TOUCH_CAST_POINT);
+		Assert.Equal(lure, Data.GetEquipLure());
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.EQUIP_START));
+		Assert.Equal("GameFace", GUIMain.gUIScreen);
 	}
 
 	// A tutorial dialog of the scene, made with it: its inspector fields are set before it wakes.
