@@ -9,10 +9,11 @@ using Object = UnityEngine.Object;
 
 public static class Look
 {
-	// "tap PATH": the words of "tap X Y" at the part's place on the screen.
+	// "tap PATH": the words of "tap X Y" at the part's place on the screen (a name that ends in a
+	// space, as the face's costume entry does, is found without it).
 	public static string[] At(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = GameObject.Find(path) ?? GameObject.Find(path + " ");
 		if (go == null) throw new FormatException();
 		Vector3 p = GUIForeman.gUICamera.WorldToScreenPoint(go.transform.position);
 		return new[] { "tap", p.x.ToString(CultureInfo.InvariantCulture), p.y.ToString(CultureInfo.InvariantCulture) };
