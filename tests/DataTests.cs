@@ -135,6 +135,7 @@ public class DataTests : GameTest
 		// The Java side answers the invite check with how many friends took the player's code.
 		UnityPlayer.UnitySendMessage("ItemShop", "InvitationOwnerSucceed", "3");
 		RunTo(GET_INVITE_BONUS_01, 1f);
+		Tap(Dialog<CommonDialog>("FriendCallOKDialog"));
 		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.Equal(3, Data.GetDrinkCount());
 		Assert.Equal(2, ItemShop.GetLastInviteCount());
@@ -142,6 +143,7 @@ public class DataTests : GameTest
 		// Later reports count from the total: nine pays the two left, then nothing.
 		UnityPlayer.UnitySendMessage("ItemShop", "InvitationOwnerSucceed", "9");
 		Engine.Run(0.2f);
+		Tap(Dialog<CommonDialog>("FriendCallOKDialog"));
 		UnityPlayer.UnitySendMessage("ItemShop", "InvitationOwnerSucceed", "12");
 		Engine.Run(0.2f);
 		Assert.Equal(5, Data.GetDrinkCount());
@@ -151,10 +153,25 @@ public class DataTests : GameTest
 		// The invited friend's side: one drink for taking a code.
 		UnityPlayer.UnitySendMessage("ItemShop", "InvitationSucceed", "CODE");
 		RunTo(FRIEND_INVITE_01, 1f);
+		Tap(Dialog<CommonDialog>("FriendInviteDialog"));
 		RunTo(TOUCH_CAST_POINT, 1f);
 		Assert.Equal(6, Data.GetDrinkCount());
 		Assert.False(Data.GetIsCheckInvite());
 		Assert.Equal(new[] { "/invite/3", "/invite/2", "/invited" }, Log("Analytics: page view "));
+	}
+
+	[Fact]
+	public void TheFriendScreenCountsInvitesLeftAndTakesOneFriendsCodeOnly()
+	{
+		StartAt(UI_WAIT);
+		Data.SetLastInviteCount(3);
+		GUIMain.ReqScreen("UIFriend");
+		Engine.Run(0.1f);
+		Assert.Equal(string.Format(GameString.GetString("FRIEND_LASTINVITECOUNT_TEXT"), 2), Text("GUI/UIFriend/FRIEND_LASTINVITECOUNT_TEXT"));
+		// Once invited, the player cannot take another friend's code.
+		Data.SetIsCheckInvite(false);
+		Tap("GUI/UIFriend/FriendInput");
+		Assert.NotNull(GameObject.Find("CantInvite"));
 	}
 
 	[Fact]

@@ -138,14 +138,12 @@ public class GuiTests : GameTest
 	[Fact]
 	public void CostumeChosenFromTheListIsEquipped()
 	{
-		ListScreen("UIBrinonoSelect", typeof(GUIBrinonoSelect), "BrinonoSelectPanel", typeof(GUIBrinonoSelectPanel), typeof(GUIListViewBrinono));
-		GameObject ui = ScreenPrefab("UIBrinonoChange", typeof(GUIBrinonoChange));
-		Part(ui, "BrinonoChangePanel/Locator");
-		Part(ui, "EquipButton", 0, -300, typeof(BoxCollider), typeof(GUIButtonBrinonoChange));
-		Part(ui, "EquippedButton", 0, -300);
 		StartAt(UI_WAIT);
 		Data.SetEquipClothEnable(Player.KIND.DEFAULT + 1, 1);
 		Go("UIBrinonoSelect");
+		// A costume not won yet cannot be chosen.
+		Tap("GUI/UIBrinonoSelect/BrinonoSelectPanel/panel002");
+		Assert.Equal("UIBrinonoSelect", GUIMain.gUIScreen);
 		Tap("GUI/UIBrinonoSelect/BrinonoSelectPanel/panel001");
 		Assert.Equal("UIBrinonoChange", GUIMain.gUIScreen);
 		Assert.True(Data.GetEquipClothNew(Player.KIND.DEFAULT + 1));
@@ -153,29 +151,12 @@ public class GuiTests : GameTest
 		Assert.False(Shown("GUI/UIBrinonoChange/EquippedButton"));
 		Tap("GUI/UIBrinonoChange/EquipButton");
 		Assert.Equal(Player.KIND.DEFAULT + 1, Data.GetEquipCloth());
+		Assert.Equal("UIBrinonoSelect", GUIMain.gUIScreen);
 	}
 
 	[Fact]
 	public void FishBookLeadsToTheGuideWhichMarksFishSeen()
 	{
-		GameObject book = ScreenPrefab("UIFishBook", typeof(GUIFishBook));
-		string[] books = { "BrinonoLand", "Jungle", "SnowLand", "Resort", "Other", "SkyLand" };
-		string[] labels = { "BRINONO LAND", "JUNGLE", "SNOW LAND", "RESORT", "OTHER", "SKY LAND" };
-		for (int i = 0; i < books.Length; i++)
-		{
-			GameObject b = Part(book, "FishBook" + books[i], 0, 200 - 70 * i, Tappable);
-			Part(b, labels[i], typeof(exSpriteFont));
-			Part(b, "New");
-		}
-		ListScreen("UIFishSelect", typeof(GUIFishSelect), "FishSelectPanel", typeof(GUIFishSelectPanel), typeof(GUIListViewFishs));
-		GameObject select = Loaded("Screen/UIFishSelect");
-		Part(select, "FishSelectStringBar", 0, 300);
-		Part(select, "Back", 200, 350, typeof(BoxCollider), typeof(GUIButtonBack));
-		GameObject guide = ScreenPrefab("UIFishGuide", typeof(GUIFishGuide));
-		Part(guide, "FishGuideStringBar", 0, 300);
-		Part(guide, "FishGuidePanel/Locator");
-		Part(guide, "UIFishGuideNextButton", 150, -300, Tappable);
-		Part(guide, "Back", 200, 350, typeof(BoxCollider), typeof(GUIButtonBack));
 		StartAt(UI_WAIT);
 		List<FISH_INDEX> home = MapFish(Home);
 		Data.AddFishCount(home[0], 1);
@@ -187,6 +168,9 @@ public class GuiTests : GameTest
 		Tap("GUI/UIFishBook/FishBookBrinonoLand");
 		Assert.Equal("UIFishSelect", GUIMain.gUIScreen);
 		Assert.Equal(home.Count, GameObject.Find("GUI/UIFishSelect/FishSelectPanel").transform.childCount);
+		// A fish not caught yet has no guide.
+		Tap("GUI/UIFishSelect/FishSelectPanel/panel" + ((int)home[1]).ToString("D3"));
+		Assert.Equal("UIFishSelect", GUIMain.gUIScreen);
 		Tap("GUI/UIFishSelect/FishSelectPanel/panel" + ((int)home[0]).ToString("D3"));
 		Assert.Equal("UIFishGuide", GUIMain.gUIScreen);
 		Assert.True(Data.GetFishNew(home[0]));
@@ -350,8 +334,6 @@ public class GuiTests : GameTest
 	[Fact]
 	public void TutorialDialogsShowOnTheirScreenAfterTheTutorialsTheyFollow()
 	{
-		ScreenPrefab("UIMenu", typeof(GUIScreen));
-		ScreenPrefab("UIHelp", typeof(GUIScreen));
 		StartAt(UI_WAIT, () =>
 		{
 			TutorialDialogOn("TU020", "UIHelp", "");
@@ -377,41 +359,37 @@ public class GuiTests : GameTest
 		Assert.Null(GameObject.Find("TU020"));
 	}
 
+	const string Cfg = "GUI/UIConfig/";
+
+	// A tap on a setting's switch (its On or Off, whichever is shown).
+	static void Flip(string setting) { Tap((GameObject.Find(Cfg + setting + "/On") ?? GameObject.Find(Cfg + setting + "/Off")).transform); }
+
 	[Fact]
 	public void SettingsAreSavedAndApplied()
 	{
-		GameObject ui = ScreenPrefab("UIConfig", typeof(GUIConfig));
-		string[] keys = { "CONFIGBGM_TEXT", "CONFIGSE_TEXT", "CONFIGVIBRATO_TEXT", "CONFIGSLEEP_TEXT", "CONFIGHAND_TEXT" };
-		for (int i = 0; i < keys.Length; i++)
-		{
-			GameObject s = Part(ui, keys[i], 0, 200 - 100 * i, typeof(BoxCollider), typeof(GUIOnOffSelect));
-			Part(s, "On");
-			Part(s, "Off");
-		}
 		StartAt(UI_WAIT);
 		Data.SetSEEnable(0);
 		SoundManager.PlayBGM("BGM_008", 0f);
 		SoundManager.PlayENV("ENV_001", 0f);
 		Go("UIConfig");
-		const string Cfg = "GUI/UIConfig/";
 		Assert.Equal(1, ActiveChildren(Cfg + "CONFIGBGM_TEXT"));
 		Assert.NotNull(GameObject.Find(Cfg + "CONFIGBGM_TEXT/On"));
 		Assert.NotNull(GameObject.Find(Cfg + "CONFIGSE_TEXT/Off"));
 		Assert.NotNull(GameObject.Find(Cfg + "CONFIGSLEEP_TEXT/On"));
 
-		Tap(Cfg + "CONFIGBGM_TEXT");
+		Flip("CONFIGBGM_TEXT");
 		Assert.NotNull(GameObject.Find(Cfg + "CONFIGBGM_TEXT/Off"));
 		Assert.False(Data.GetBgmEnable());
 		Assert.False(Data.GetEnvEnable());
 		Assert.False(SoundManager.CheckPlay("BGM_008"));
 		Assert.False(SoundManager.CheckPlay("ENV_001"));
-		Tap(Cfg + "CONFIGBGM_TEXT");
+		Flip("CONFIGBGM_TEXT");
 		Assert.True(Data.GetBgmEnable());
 		Assert.True(Data.GetEnvEnable());
 		Assert.True(SoundManager.CheckPlay("BGM_008"));
 		Assert.True(SoundManager.CheckPlay("ENV_001"));
 
-		foreach (string k in new[] { "CONFIGSE_TEXT", "CONFIGVIBRATO_TEXT", "CONFIGSLEEP_TEXT", "CONFIGHAND_TEXT" }) Tap(Cfg + k);
+		foreach (string k in new[] { "CONFIGSE_TEXT", "CONFIGVIBRATO_TEXT", "CONFIGSLEEP_TEXT", "CONFIGHAND_TEXT" }) Flip(k);
 		Assert.Equal("false", AppHelper.getScreenLockMode());
 		Engine.Quit();
 		Restart();
@@ -424,25 +402,25 @@ public class GuiTests : GameTest
 	[Fact]
 	public void ScreensGoBackOnlyThroughScreensEnteredForward()
 	{
-		ScreenPrefab("UIMapSelect", typeof(GUIScreen));
-		GameObject menu = ScreenPrefab("UIMenu", typeof(GUIScreen));
-		Part(menu, "Config", typeof(BoxCollider), typeof(GUIButtonGo)).GetComponent<GUIButtonGo>().goScreen = "UIConfig";
-		GameObject cfg = ScreenPrefab("UIConfig", typeof(GUIConfig));
-		Part(cfg, "Back", 0, 100, typeof(BoxCollider), typeof(GUIButtonBack));
-		Part(cfg, "Exit", 0, -100, typeof(BoxCollider), typeof(GUIButtonExit));
 		StartAt(UI_WAIT);
-		Go("UIMapSelect");
-		Go("UIMenu");
+		if (Loaded("Screen/UIMapSelect").GetComponent<GUIBase>() == null) ScreenPrefab("UIMapSelect", typeof(GUIScreen));
+		// Exit with no stage loaded leads to the map select.
+		Go("UIQuestSelect");
+		Tap("GUI/UIQuestSelect/Exit");
+		Assert.Equal("UIMapSelect", GUIMain.gUIScreen);
 		// A jump: the menu is not kept to go back to.
+		Go("UIMenu");
 		Tap("GUI/UIMenu/Config");
 		Assert.Equal("UIConfig", GUIMain.gUIScreen);
 		Tap("GUI/UIConfig/Back");
 		Assert.Equal("UIMapSelect", GUIMain.gUIScreen);
 		Assert.Null(GameObject.Find("GUI/UIConfig"));
-		// Exit with no stage loaded leads to the map select.
+		// The scene's ranking screen the same way, left by the back key.
 		Go("UIMenu");
-		Tap("GUI/UIMenu/Config");
-		Tap("GUI/UIConfig/Exit");
+		Tap("GUI/UIMenu/Ranking");
+		Assert.Equal("UIRanking", GUIMain.gUIScreen);
+		Escape();
+		Engine.Run(0.5f);
 		Assert.Equal("UIMapSelect", GUIMain.gUIScreen);
 	}
 
@@ -450,7 +428,7 @@ public class GuiTests : GameTest
 	public void CommonDialogAnswersWithTheButtonIndexOnceClosed()
 	{
 		StartAt(UI_WAIT);
-		CommonDialog d = Dialog<CommonDialog>("CommonDialogYN", "", "Yes,No");
+		CommonDialog d = Dialog<CommonDialog>("CommonDialogYN");
 		int answer = -1;
 		GUIMain.ShowCommonDialog(x => answer = x, "CommonDialogYN");
 		Engine.Run(0.3f);

@@ -17,14 +17,9 @@ public class QuestTests : GameTest
 
 	static bool Shown(Component c) { return c.transform.localPosition.z > -100f; }
 
-	// The quest list (UIQuestSelect with its exit; GUIQuestSelectPanel: part "panel000" is QE_001),
-	// opened with the quest button; a tap on a part of it.
-	static void QuestList()
-	{
-		ListScreen("UIQuestSelect", typeof(GUIListViewScreen), "QuestSelectPanel", typeof(GUIQuestSelectPanel), typeof(GUIListViewParts));
-		Part(Loaded("Screen/UIQuestSelect"), "Exit", 200f, 350f, typeof(BoxCollider), typeof(GUIButtonExit));
-		Tap(Face + "FaceUIQuest");
-	}
+	// The quest list (UIQuestSelect: part "panel000" of its GUIQuestSelectPanel is QE_001), opened
+	// with the quest button; a tap on a part of it.
+	static void QuestList() { Tap(Face + "FaceUIQuest"); }
 
 	static void TapQuest(QUEST_KIND q) { Tap("GUI/UIQuestSelect/QuestSelectPanel/panel" + ((int)q).ToString("D3")); }
 

@@ -224,30 +224,17 @@ public class ServiceTests : GameTest
 		return port;
 	}
 
-	// The catch's dialog (a scene dialog): only the children its code looks up.
+	// The catch's dialog, shown.
 	static FishingSuccessDialog ShowSuccessDialog()
 	{
-		FishingSuccessDialog dialog = Dialog<FishingSuccessDialog>("FishingSuccessDialog", "New,HI_SCORE", "Facebook,RankingServer");
+		FishingSuccessDialog dialog = Dialog<FishingSuccessDialog>("FishingSuccessDialog");
 		GUIMain.ShowFishingSuccessDialog(null, delegate { }, delegate { }, "Fish", 30f, 0, 0, 10, 10, true, false);
 		Engine.Run(0.3f);
 		return dialog;
 	}
 
-	// The ranking screen GUI/UIRanking (a scene screen): the row to copy, the player's row, the tabs.
-	static GUIRanking RankingScreen()
-	{
-		GameObject ui = Part(GameObject.Find("GUI"), "UIRanking", 0f, 0f);
-		ui.transform.localPosition = new Vector3(0f, 0f, -100f);
-		foreach (string row in new[] { "RankingRow", "MyScore" })
-		{
-			foreach (string text in new[] { "RANKING_RANK", "RANKING_NAME", "RANKING_SCORE" }) Part(ui, row + "/" + text, typeof(exSpriteFont));
-		}
-		Part(ui, "UIRankingDailyButton", -100f, 300f, Tappable);
-		Part(ui, "UIRankingTotalButton", 100f, 300f, Tappable);
-		GUIRanking screen = ui.AddComponent<GUIRanking>();
-		Engine.Step();
-		return screen;
-	}
+	// The scene's ranking screen GUI/UIRanking (hidden until shown).
+	static GUIRanking RankingScreen() { return GameObject.Find("GUI").transform.Find("UIRanking").GetComponent<GUIRanking>(); }
 
 	static string Row(Transform row)
 	{
