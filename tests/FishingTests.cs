@@ -455,9 +455,6 @@ public class FishingTests : GameTest
 	[Fact]
 	public void TheGuideOpenedWhileAFishSwimsOffShowsItsOwnFish()
 	{
-		GameObject guide = ScreenPrefab("UIFishGuide", typeof(GUIFishGuide));
-		Part(guide, "FishGuideStringBar");
-		Part(guide, "FishGuidePanel/Locator");
 		StartFishing();
 		// The guide keeps the fish it shows in the fish manager while it is hidden; a guide opened
 		// while a fish swims off puts its own in the slot before that one's.

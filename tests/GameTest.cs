@@ -1,6 +1,6 @@
 // Each test starts the app anew: an empty scene, the game's static state as when it was loaded, and
-// its own save folder (PlayerPrefs are kept in a file there). Below, what the tests share: the
-// starts, the few scene objects the code looks up, touches, keys and the log.
+// its own save folder (PlayerPrefs are kept in a file there), and the scene with the project's views.
+// Below, what the tests share: the starts, touches, keys, texts and the log.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -124,78 +124,8 @@ public abstract class GameTest : IDisposable
 		return (map, point);
 	}
 
-	// The prefab the game loads from Resources at this path.
-	public static GameObject Loaded(string path) { return (GameObject)Resources.Load(path, typeof(GameObject)); }
-
-	// The object at a path under parent ("" is parent), made where missing (prefab parts under a
-	// prefab), at x,y if given, with these components added in order (a BoxCollider is 100 x 60).
-	public static GameObject Part(GameObject parent, string path, params Type[] components) { return Part(parent, path, null, components); }
-
-	public static GameObject Part(GameObject parent, string path, float x, float y, params Type[] components) { return Part(parent, path, new Vector3(x, y, 0f), components); }
-
-	static GameObject Part(GameObject parent, string path, Vector3? at, Type[] components)
-	{
-		bool prefab = !parent.transform.root.gameObject.activeInHierarchy;
-		Transform t = parent.transform;
-		foreach (string name in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
-		{
-			Transform c = t.Find(name);
-			if (c == null)
-			{
-				c = (prefab ? Engine.CreatePrefab(name) : new GameObject(name)).transform;
-				c.SetParent(t, false);
-			}
-			t = c;
-		}
-		if (at != null) t.localPosition = at.Value;
-		foreach (Type type in components)
-		{
-			Component c = t.gameObject.AddComponent(type);
-			if (c is BoxCollider) ((BoxCollider)c).size = new Vector3(100f, 60f, 10f);
-		}
-		return t.gameObject;
-	}
-
-	// A button's components.
-	protected static readonly Type[] Tappable = { typeof(BoxCollider), typeof(GUICollider) };
-
-	// The prefab that GUIMain.ReqScreen(name) loads, with the screen's script.
-	protected static GameObject ScreenPrefab(string name, Type script)
-	{
-		GameObject p = Loaded("Screen/" + name);
-		p.transform.localPosition = new Vector3(0f, 0f, -100f);
-		p.AddComponent(script);
-		return p;
-	}
-
-	// A list screen and its list; returns the list's part prefab (parts are laid out 120 apart).
-	protected static GameObject ListScreen(string name, Type screen, string listName, Type list, Type part)
-	{
-		GameObject ui = ScreenPrefab(name, screen);
-		GameObject l = Part(ui, listName, list);
-		ui.GetComponent<GUIListViewScreen>().listViewObject = l;
-		l.GetComponent<GUIListView>().touchBehavior = GUICollider.TouchBehavior.None;
-		GameObject p = Part(Engine.CreatePrefab(name + "Part"), "", typeof(BoxCollider), part);
-		p.GetComponent<GUIListViewParts>().border = 60f;
-		l.GetComponent<GUIListView>().listViewParts = p;
-		return p;
-	}
-
-	// A dialog of the scene (the views'), or, where the views have none yet, one made for the test
-	// under "GUI" in front of the screens, with its script (whose Awake registers it): a body over
-	// the screen (a dialog with no buttons closes on a tap), labels at the paths in parts, and the
-	// buttons (0 = yes), four to a row from the bottom left.
-	protected static T Dialog<T>(string name, string parts = "", string buttons = "") where T : Component
-	{
-		Transform shipped = GameObject.Find("GUI").transform.Find(name);
-		if (shipped != null) return shipped.GetComponent<T>();
-		GameObject d = Part(GameObject.Find("GUI"), name, new Vector3(0f, 0f, name.StartsWith("TU") ? -1005f : -500f), new[] { typeof(BoxCollider) });
-		d.GetComponent<BoxCollider>().size = new Vector3(480f, 800f, 10f);
-		foreach (string p in parts.Split(',', StringSplitOptions.RemoveEmptyEntries)) Part(d, p, typeof(exSpriteFont));
-		string[] b = buttons.Split(',', StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 0; i < b.Length; i++) Part(d, b[i], new Vector3(-150f + 100f * (i % 4), -150f + 70f * (i / 4), -10f), Tappable);
-		return d.AddComponent<T>();
-	}
+	// A dialog of the scene (the views').
+	protected static T Dialog<T>(string name) where T : Component { return GameObject.Find("GUI").transform.Find(name).GetComponent<T>(); }
 
 	protected const string Face = "GUI/Face/FaceUI/FaceLocator/";
 

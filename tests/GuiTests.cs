@@ -397,10 +397,15 @@ public class GuiTests : GameTest
 		Assert.Equal("GameFace", GUIMain.gUIScreen);
 	}
 
-	// A tutorial dialog of the scene, made with it: its inspector fields are set before it wakes.
+	// A tutorial dialog that shows itself (no view ships one), made with the scene: a body over the
+	// screen in front of the tutorial barrier, its inspector fields set before it wakes.
 	static void TutorialDialogOn(string name, string screen, string after)
 	{
-		TutorialDialog t = Dialog<TutorialDialog>(name);
+		GameObject d = new GameObject(name);
+		d.transform.SetParent(GameObject.Find("GUI").transform, false);
+		d.transform.localPosition = new Vector3(0f, 0f, -1005f);
+		d.AddComponent<BoxCollider>().size = new Vector3(480f, 800f, 10f);
+		TutorialDialog t = d.AddComponent<TutorialDialog>();
 		t.dependingScreen = screen;
 		t.dependingTUAnd = after;
 		t.dependingTUOr = "";
@@ -478,7 +483,6 @@ public class GuiTests : GameTest
 	public void ScreensGoBackOnlyThroughScreensEnteredForward()
 	{
 		StartAt(UI_WAIT);
-		if (Loaded("Screen/UIMapSelect").GetComponent<GUIBase>() == null) ScreenPrefab("UIMapSelect", typeof(GUIScreen));
 		// Exit with no stage loaded leads to the map select.
 		Go("UIQuestSelect");
 		Tap("GUI/UIQuestSelect/Exit");

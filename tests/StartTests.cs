@@ -94,7 +94,6 @@ public class StartTests : GameTest
 	[Fact]
 	public void ADueBonusIsKeptThroughAnotherPauseTheSameDay()
 	{
-		ScreenPrefab("UIMenu", typeof(GUIScreen));
 		StartAt(TOUCH_CAST_POINT);
 		LoginContinuityDialog dialog = LoginDialog();
 		GUIMain.ReqScreen("GameFace");
