@@ -27,7 +27,11 @@ public static class Views
 		if (s_Views.Count > 0) return;
 		foreach (string file in Directory.GetFiles(Path.Combine(Scene.DataDir, "Views"), "*.json"))
 		{
-			foreach (JsonProperty p in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateObject()) s_Views.Add(new KeyValuePair<string, JsonElement>(p.Name, p.Value));
+			foreach (JsonProperty p in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateObject())
+			{
+				if (s_Views.Exists(v => v.Key == p.Name)) throw new InvalidDataException(file + ": " + p.Name + " is described twice");
+				s_Views.Add(new KeyValuePair<string, JsonElement>(p.Name, p.Value));
+			}
 		}
 		Resources.Views = Prefab;
 	}
