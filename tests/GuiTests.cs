@@ -267,25 +267,44 @@ public class GuiTests : GameTest
 	}
 
 	[Fact]
-	public void FirstCastWalksThroughTheCastTutorialOnce()
+	public void FirstCastWalksThroughTheCastTutorialToTheLeapingFish()
 	{
-		StartAt(UI_WAIT);
-		Data.SetTutorialNoFlag(0, 0);
-		Main.ReqState(TOUCH_CAST_POINT);
-		Engine.Run(0.3f);
-		Assert.Equal(TUTORIAL_CAST_00, Main.GetState());
-		Assert.NotNull(GameObject.Find("TU013WelcomeKumaland"));
-		Tap("TU013WelcomeKumaland");
-		Assert.NotNull(GameObject.Find("TU001CastSelect"));
-		Tap("TU001CastSelect");
-		Assert.NotNull(GameObject.Find("TU044LETS_CAST"));
-		Assert.False(Data.GetTutorialNoFlag(0));
-		Tap("TU044LETS_CAST");
+		// A first start: after the title, the cast tutorial on the first island.
+		StartGame();
+		RunTo(OPENING_07);
+		Tap(new Vector2(240f, 400f));
+		RunTo(TUTORIAL_CAST_00);
+		foreach (string n in new[] { "TU013WelcomeKumaland", "TU001CastSelect", "TU044LETS_CAST" }) Tap(n);
 		Assert.True(Data.GetTutorialNoFlag(0));
 		Assert.True(Main.getReqTutorialFlag(Data.TUTORIAL_NO.CAST_RED_POINT));
-		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
-		Assert.True(GUIMain.finishDialog);
+		RunTo(TOUCH_CAST_POINT, 1f);
+		// Aimed beside the leaping fish, the guide waits; aimed at them, it asks for the cast button,
+		// which stays in front of its dialog.
+		FishArea big = Area(a => a.GetLevel() == FishArea.LEVEL.BIG);
+		Tap(OnScreen(Area(a => a != big && Vector3.Distance(a.transform.position, big.transform.position) < 15f)));
+		Engine.Run(1.5f);
+		Assert.Equal(TOUCH_CAST_PANEL, Main.GetState());
+		Tap(OnScreen(big));
+		RunTo(TUTORIAL_CAST_03, 2f);
+		Assert.NotNull(GameObject.Find("TU045_PUSH_CASTBUTTON"));
+		Tap("GUI/Face/GameFace/SkeletonPlate");
+		Assert.True(Data.GetTutorialNoFlag((int)Data.TUTORIAL_NO.CAST_RED_POINT));
+		Assert.Null(GameObject.Find("TU045_PUSH_CASTBUTTON"));
+		RunTo(CAST_NOW, 5f);
 	}
+
+	// A fish area of the fishing point in view; where it is on the screen.
+	static FishArea Area(Func<FishArea, bool> which)
+	{
+		foreach (FishArea a in UnityEngine.Object.FindObjectsOfType(typeof(FishArea)))
+		{
+			Vector2 p = OnScreen(a);
+			if (which(a) && p.x > 0f && p.x < Screen.width) return a;
+		}
+		throw new InvalidOperationException("no such area in view");
+	}
+
+	static Vector2 OnScreen(FishArea a) { return sCameraManager.GetCamera().WorldToScreenPoint(a.transform.position); }
 
 	[Fact]
 	public void QuestMenuTutorialHoldsTheGameAndLeadsToAQuest()
