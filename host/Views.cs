@@ -119,7 +119,6 @@ public static class Views
 		Transform t = path.Length == 0 ? root : root.Find(path);
 		if (t == null) throw new InvalidDataException(root.name + " has no " + path);
 		if (type == typeof(GameObject)) return t.gameObject;
-		if (type == typeof(Transform)) return t;
 		return t.gameObject.GetComponent(type);
 	}
 

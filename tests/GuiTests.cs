@@ -255,8 +255,8 @@ public class GuiTests : GameTest
 
 		// The last kind (shadows do not count) completes the book.
 		Data.AddFishCount(last, 1);
-		Assert.True(Engine.RunUntil(() => Main.GetState() == FISH_COMPLETE_01, 1f));
-		Assert.True(Engine.RunUntil(() => Main.GetState() == ENDING_00, 5f));
+		RunTo(FISH_COMPLETE_01, 1f);
+		RunTo(ENDING_00, 5f);
 		Assert.True(Data.GetFishComplete());
 
 		Engine.Quit();
