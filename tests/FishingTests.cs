@@ -8,7 +8,7 @@ using static Main.STATE;
 // 9 (the cast's cost in hunger), played with taps, swipes, shakes and keys.
 public class FishingTests : GameTest
 {
-	static readonly Vector2 Center = new Vector2(240f, 400f);		// open sea
+	internal static readonly Vector2 Center = new Vector2(240f, 400f);	// open sea
 	static readonly Vector2 CastButton = new Vector2(240f, 100f);	// SkeletonPlate
 
 	static void Touch(Vector2 p, TouchPhase phase) { Input.SetTouches(new Touch { position = p, phase = phase }); }
@@ -68,7 +68,7 @@ public class FishingTests : GameTest
 	}
 
 	// Casts and hooks the fish that bites.
-	static void Hook()
+	internal static void Hook()
 	{
 		CastToBite();
 		Tap(Center);
@@ -83,7 +83,7 @@ public class FishingTests : GameTest
 
 	// The fight, frame by frame: against the fish (swipes against its run, taps while it runs
 	// straight) or with it (swipes along its run, no taps).
-	static void Fight(bool against, Action<sFishBase.ACTION> each = null)
+	internal static void Fight(bool against, Action<sFishBase.ACTION> each = null)
 	{
 		for (int frame = 0; Main.GetState() == HIT_00 && frame < 60 * 120; frame++)
 		{

@@ -346,22 +346,36 @@ public class ServiceTests : GameTest
 
 	// ---- job 23: Facebook post ----
 
-	[Fact]
-	public void APostWaitsForTheCatchDialogThenPostsTheCatchWithoutASignIn()
+	// A fish caught: the catch dialog shown.
+	static Transform Catch()
 	{
-		StartAt(UI_WAIT);
-		Data.SetLevel(3);
-		FishingSuccessDialog dialog = ShowSuccessDialog();
-		Main.ReqState(FACEBOOK_POST_DIALOG);
-		Engine.Run(0.2f);
-		Assert.Equal(FACEBOOK_POST_DIALOG, Main.GetState());
+		FishingTests.Hook();
+		FishingTests.Fight(true);
+		if (Main.GetState() == FISH_PICKUP_01) Tap(FishingTests.Center);
+		Assert.True(Engine.RunUntil(() => GameObject.Find("GUI/FishingSuccessDialog") != null, 10f));
+		return GameObject.Find("GUI/FishingSuccessDialog").transform;
+	}
 
-		// No session: the button asks to sign in and only closes the dialog.
-		Tap(dialog.transform.Find("Facebook"), 0f);
-		Assert.True(Logged("sign-in"));
-		string caption = GameString.GetString("GAME_TITLE") + "\nLv " + (Data.GetLevel() + 1) + "\n";
-		Assert.True(Engine.RunUntil(() => Logged(caption), 2f));
-		Assert.Equal(FISH_END_CHECK, Main.GetState());
+	[Fact]
+	public void TheFirstFacebookTapSignsInAndTheNextCatchIsPosted()
+	{
+		StartFishing();
+		Transform dialog = Catch();
+		Tap(dialog.Find("Facebook"));
+		Assert.True(Logged("sign-in asked"));
+		Assert.False(Logged("Facebook: post"));
+		Escape();
+		RunTo(TOUCH_CAST_POINT);
+
+		dialog = Catch();
+		sFishBase fish = Main.GetHitFish();
+		string caption = GameString.GetString("GAME_TITLE") + "\nLv " + (Data.GetLevel() + 1) + "\n" + Params.GetFishParam(fish.GetFishKind()).GetName() + "\n" + fish.GetSize() + "cm";
+		Tap(dialog.Find("Facebook"), 0f);
+		Assert.Equal(FACEBOOK_POST_DIALOG, Main.GetState());
+		RunTo(FISH_END_CHECK, 2f);
+		Assert.True(Logged("Facebook: post https://www.facebook.com/examplegamepage"));
+		Assert.True(Logged(caption));
 		Assert.False(dialog.gameObject.activeSelf);
+		RunTo(TOUCH_CAST_POINT);
 	}
 }

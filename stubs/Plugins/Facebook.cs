@@ -1,23 +1,28 @@
 // Stand-in for the Facebook plug-in (FacebookAndroid, Facebook, ResultLogger): there is no Facebook
-// app on this machine, so no one signs in and no session starts; what would be posted is printed.
+// app on this machine. A sign-in, once asked for, succeeds for the rest of the run (no account, token
+// or network: the session lives in memory only, from the app's init); what would be posted is printed.
 using System;
 using UnityEngine;
 
 public static class FacebookAndroid
 {
+	static bool s_Session;
+
 	public static void init(string appId)
 	{
+		s_Session = false;
 		Debug.Log("Facebook: init " + appId);
 	}
 
 	public static bool isSessionValid()
 	{
-		return false;
+		return s_Session;
 	}
 
 	public static void loginWithRequestedPermissions(string[] permissions)
 	{
-		Debug.Log("Facebook: sign-in asked (" + string.Join(", ", permissions) + "), no session");
+		s_Session = true;
+		Debug.Log("Facebook: sign-in asked (" + string.Join(", ", permissions) + "), signed in for this run");
 	}
 
 	public static void showPostMessageDialogWithOptions(string link, string linkName, string linkToImage, string caption)
