@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Top shop menu: rod, reel and lure open the item list, item opens the drink screen.
+/// Top shop menu: rod, reel and lure open the item list, item opens the drink screen, whose drinks
+/// and set are bought through the store.
 /// </summary>
 public class GUIShopSelect : GUIScreen {
 	private Dictionary<string, GUICollider> shops = new Dictionary<string, GUICollider> ()
@@ -12,6 +13,17 @@ public class GUIShopSelect : GUIScreen {
 		{"ShopSelectReel",				null},
 		{"ShopSelectLure",				null},
 		{"ShopSelectSet",				null},
+		{"ShopSelectDrink1",			null},
+		{"ShopSelectDrink3",			null},
+		{"ShopSelectDrink9",			null},
+	};
+
+	private Dictionary<string, System.Action> purchases = new Dictionary<string, System.Action> ()
+	{
+		{"ShopSelectSet",				GUIMain.BuyAd},
+		{"ShopSelectDrink1",			GUIMain.buyDrink1},
+		{"ShopSelectDrink3",			GUIMain.buyDrink3},
+		{"ShopSelectDrink9",			GUIMain.buyDrink9},
 	};
 
 	public static string				selectBook;
@@ -42,6 +54,12 @@ public class GUIShopSelect : GUIScreen {
 					shops [obj.name].onTouchEnded += (Touch touch, Vector2 pos, bool flag) => {
 						if(flag && !GUIManager.IsFade()){
 							GUIMain.ReqScreen("UIShopDrink");
+						}
+					};
+				} else {
+					shops [obj.name].onTouchEnded += (Touch touch, Vector2 pos, bool flag) => {
+						if(flag && !GUIManager.IsFade()){
+							purchases [obj.name] ();
 						}
 					};
 				}

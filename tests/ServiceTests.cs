@@ -24,12 +24,16 @@ public class ServiceTests : GameTest
 	// ---- job 11: shop with money ----
 
 	[Fact]
-	public void ADrinkBoughtWithMoneyIsAddedOnlyWhenTheStoreDeliversIt()
+	public void ADrinkOrTheSetBoughtOnTheDrinkScreenIsAddedOnlyWhenTheStoreDeliversIt()
 	{
-		StartGame();
+		StartAt(TOUCH_CAST_POINT);
 		int drinks = Data.GetDrinkCount();
-		GUIMain.buyDrink3();
-		Engine.Step();
+		GUIMain.ReqScreen("GameFace");
+		Tap(Face + "FaceUIShop");
+		Tap("GUI/UIShopDrink/ShopSelectDrink3");
+		Assert.Contains("InAppBilling: purchase 2 not made (no store, unpaid)", Log(""));
+		Tap("GUI/UIShopDrink/ShopSelectSet");
+		Assert.Contains("InAppBilling: purchase 0 not made (no store, unpaid)", Log(""));
 		Assert.Equal(drinks, Data.GetDrinkCount());
 		Assert.Equal(0, Data.GetPayUser());
 
