@@ -4,9 +4,10 @@ using UnityEngine;
 using Xunit;
 using static Main.STATE;
 
-// Jobs 10 (shop with points), 12 (equip and costume), 16 (fish book, guide, book bonuses, ending),
-// 18 (tutorials), 19 (settings), 25 (pause and menus), 26 (tester panel), and the rules of the GUI
-// base classes they rest on (CommonDialog, GUIScreen, GUIMultiItemPanel, GUIOnOffSelect, GUIRankStar).
+// Jobs 10 (shop with points), 12 (equip and costume), 16 (fish book, guide, book bonuses, ending;
+// the ship book), 18 (tutorials), 19 (settings), 25 (pause and menus), 26 (tester panel), and the
+// rules of the GUI base classes they rest on (CommonDialog, GUIScreen, GUIMultiItemPanel,
+// GUIOnOffSelect, GUIRankStar).
 public class GuiTests : GameTest
 {
 	const string EquipList = "GUI/UIEquipSelect/EquipSelectPanel/";
@@ -129,6 +130,27 @@ public class GuiTests : GameTest
 		Tap("GUI/UIBrinonoChange/EquipButton");
 		Assert.Equal(Player.KIND.DEFAULT + 1, Data.GetEquipCloth());
 		Assert.Equal("UIBrinonoSelect", GUIMain.gUIScreen);
+	}
+
+	[Fact]
+	public void ShipBookShowsTheBoatsAndTheirPiecesAndClearsTheNewMark()
+	{
+		StartAt(UI_WAIT);
+		// The sailboat just built and aboard; one piece of the motorboat held.
+		Data.SetEquipShipEnable(BoatBase.KIND.BOAT_1, 1);
+		Data.SetEquipShip(BoatBase.KIND.BOAT_1);
+		Data.SetEquipShipPiece(BoatBase.KIND.BOAT_2, BoatBase.PIECE.P_2, 1);
+		Assert.True(Data.CheckShipNew());
+		Go("UIShipBook");
+		const string list = "GUI/UIShipBook/ShipSelectPanel/";
+		Assert.Equal("Sailboat", Text(list + "panel001/SHIPNAME_TEXT"));
+		Assert.True(Shown(list + "panel001/ABOARD"));
+		Assert.False(Shown(list + "panel000/ABOARD"));
+		Assert.True(Shown(list + "panel002/ShipParts/Piece1"));
+		Assert.False(Shown(list + "panel002/ShipParts/Piece0"));
+		// Not built: dimmed, as a costume not won.
+		Assert.Equal(0.4f, GameObject.Find(list + "panel002/SHIPNAME_TEXT").GetComponent<exSpriteFont>().color.a);
+		Assert.False(Data.CheckShipNew());
 	}
 
 	[Fact]
