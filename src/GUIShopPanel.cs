@@ -216,7 +216,7 @@ public class GUIShopPanel : GUIMultiItemPanel {
 		
 		// With enough money the Get button follows useItem; otherwise only the "impossible" button
 		// can show, and only for point-sale items.
-		if (GUIMain.haveMoney >= itemPrice) {
+		if (Data.GetPoint () >= itemPrice) {
 			if (getCollider != null) {
 				Vector3 pos = getCollider.transform.localPosition;
 				
@@ -348,8 +348,9 @@ public class GUIShopPanel : GUIMultiItemPanel {
 	}
 
 	/// <summary>
-	/// Runs every frame so the Get button turns off as soon as money drops below the price; it
-	/// assumes getCollider was found.
+	/// Runs every frame, but the Get button's own GUICollider.Update turns its collider back on, so
+	/// it is SetShopButton that keeps a dearer item's Get button out of view; it assumes getCollider
+	/// was found.
 	/// </summary>
 	public override void Update ()
 	{

@@ -39,6 +39,26 @@ public class GuiTests : GameTest
 	}
 
 	[Fact]
+	public void ShopGetRightAfterAPurchaseRefusesWhatThePointsLeftCannotPay()
+	{
+		StartAt(UI_WAIT);
+		LureParam lv2 = Params.GetLureParam(1), lv3 = Params.GetLureParam(2);
+		Data.SetPoint(lv2.Price + lv3.Price - 1);
+		GUIMain.shopItem = "Lure";
+		Go("UIShopItem");
+		string list = "GUI/UIShopItem/ShopSelectPanel/";
+		Tap(list + "panel001/GetButton");
+		Tap("ShopItemUseDialogYN/Yes");
+		// The list shown anew after the purchase offers the dearer lure only as out of reach.
+		Assert.False(Shown(list + "panel002/GetButton"));
+		Assert.True(Shown(list + "panel002/GetImpossibleButton"));
+		// A tap where its Get button would be asks nothing: the points stay.
+		Tap(list + "panel002/GetButton");
+		Assert.Null(GameObject.Find("ShopItemUseDialogYN"));
+		Assert.Equal(lv3.Price - 1, Data.GetPoint());
+	}
+
+	[Fact]
 	public void EquipListGetBuysWithPointsAndAsksToEquip()
 	{
 		StartAt(UI_WAIT);
