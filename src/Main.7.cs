@@ -272,7 +272,7 @@ public partial class Main : MonoBehaviour
         GameObject quest_ui = GameObject.Find( "/GUI/Face/FaceUI/FaceLocator/FaceUIQuest" );
         if (quest_ui != null)
 		{
-            Vector3 origin_pos = quest_ui.transform.position;
+            Vector3 origin_pos = quest_ui.transform.localPosition;
             quest_ui.transform.position = new Vector3(quest_ui.transform.position.x, quest_ui.transform.position.y, TUTORIAL_UI_Z_POS);
 
 			m_FingerIcon = getFingerIcon();
@@ -310,7 +310,7 @@ public partial class Main : MonoBehaviour
 					}
 
 					m_TutorialDialog.transform.position = m_TutorialDialogPosOrign;
-                    quest_ui.transform.position = origin_pos;
+                    quest_ui.transform.localPosition = origin_pos;
 					GUIForeman.HideCommonDialog();
 					GUIForeman.HideGUI ("TutorialDialogBarrier");
 					m_TutorialDialog = null;

@@ -354,6 +354,37 @@ public class GuiTests : GameTest
 	}
 
 	[Fact]
+	public void QuestMenuTutorialLeavesTheQuestButtonWhereItWas()
+	{
+		StartFishing(() =>
+		{
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST, 0);
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST_START, 0);
+		});
+		Transform quest = GameObject.Find(Face + "FaceUIQuest").transform;
+		Vector3 at = quest.localPosition;
+		Vector2 spot = GUIForeman.gUICamera.WorldToScreenPoint(quest.position);
+		// As after a catch, the face menu slides back in as the tutorial starts.
+		GUIMain.uIFaceState = GUIMain.UIFaceState.FISHMETER;
+		Engine.Run(0.5f);
+		Main.ReqTutorial(Data.TUTORIAL_NO.QUEST_START);
+		RunTo(TUTORIAL_QUEST_START_01);
+		Tap(quest);
+		Assert.Equal(at, quest.localPosition);
+		// Through the quest list's tutorial and a quest taken, back to the game: a tap there opens the list.
+		Tap("TU027QuestDetail");
+		Tap("TU027_2LetsQuest");
+		Tap("GUI/UIQuestSelect/QuestSelectPanel/panel000");
+		Tap("QuestOrderDialogYN/Yes");
+		Tap("TU035TapExirButton");
+		Tap("GUI/UIQuestSelect/Exit");
+		RunTo(TOUCH_CAST_POINT);
+		Tap(spot);
+		Engine.Run(0.5f);
+		Assert.Equal("UIQuestSelect", GUIMain.gUIScreen);
+	}
+
+	[Fact]
 	public void FishingPointTutorialLeadsThroughTheMapToTheNewPointOnce()
 	{
 		// Level 3 opens the home island's second point.
