@@ -40,6 +40,26 @@ public class GuiTests : GameTest
 	}
 
 	[Fact]
+	public void ShopGetRightAfterAPurchaseRefusesWhatThePointsLeftCannotPay()
+	{
+		StartAt(UI_WAIT);
+		LureParam lv2 = Params.GetLureParam(1), lv3 = Params.GetLureParam(2);
+		Data.SetPoint(lv2.Price + lv3.Price - 1);
+		GUIMain.shopItem = "Lure";
+		Go("UIShopItem");
+		string list = "GUI/UIShopItem/ShopSelectPanel/";
+		Tap(list + "panel001/GetButton");
+		Tap("ShopItemUseDialogYN/Yes");
+		// The list shown anew after the purchase offers the dearer lure only as out of reach.
+		Assert.False(Shown(list + "panel002/GetButton"));
+		Assert.True(Shown(list + "panel002/GetImpossibleButton"));
+		// A tap where its Get button would be asks nothing: the points stay.
+		Tap(list + "panel002/GetButton");
+		Assert.Null(GameObject.Find("ShopItemUseDialogYN"));
+		Assert.Equal(lv3.Price - 1, Data.GetPoint());
+	}
+
+	[Fact]
 	public void EquipListGetBuysWithPointsAndAsksToEquip()
 	{
 		StartAt(UI_WAIT);
@@ -353,6 +373,37 @@ public class GuiTests : GameTest
 		Engine.Run(0.1f);
 		Assert.NotNull(GameObject.Find("TU035TapExirButton"));
 		Assert.Equal(TUTORIAL_QUEST_START_01, Main.GetState());
+	}
+
+	[Fact]
+	public void QuestMenuTutorialLeavesTheQuestButtonWhereItWas()
+	{
+		StartFishing(() =>
+		{
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST, 0);
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.QUEST_START, 0);
+		});
+		Transform quest = GameObject.Find(Face + "FaceUIQuest").transform;
+		Vector3 at = quest.localPosition;
+		Vector2 spot = GUIForeman.gUICamera.WorldToScreenPoint(quest.position);
+		// As after a catch, the face menu slides back in as the tutorial starts.
+		GUIMain.uIFaceState = GUIMain.UIFaceState.FISHMETER;
+		Engine.Run(0.5f);
+		Main.ReqTutorial(Data.TUTORIAL_NO.QUEST_START);
+		RunTo(TUTORIAL_QUEST_START_01);
+		Tap(quest);
+		Assert.Equal(at, quest.localPosition);
+		// Through the quest list's tutorial and a quest taken, back to the game: a tap there opens the list.
+		Tap("TU027QuestDetail");
+		Tap("TU027_2LetsQuest");
+		Tap("GUI/UIQuestSelect/QuestSelectPanel/panel000");
+		Tap("QuestOrderDialogYN/Yes");
+		Tap("TU035TapExirButton");
+		Tap("GUI/UIQuestSelect/Exit");
+		RunTo(TOUCH_CAST_POINT);
+		Tap(spot);
+		Engine.Run(0.5f);
+		Assert.Equal("UIQuestSelect", GUIMain.gUIScreen);
 	}
 
 	[Fact]
