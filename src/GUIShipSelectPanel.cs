@@ -27,30 +27,24 @@ public class GUIShipSelectPanel : GUIVerticalListView {
 					// Boats not built yet are drawn dark and semi-transparent, as locked costumes are.
 					shipName.color = new Color(0.0f, 0.0f, 0.0f, 0.4f);
 				}
-				Transform aboard = shipObject.aboard;
-				if(aboard != null){
-					Vector3 pos = aboard.localPosition;
-					if((int)kind != index){
-						pos.z = -10000.0f;
-					}else{
-						pos.z = -5.0f;
-					}
-					aboard.localPosition = pos;
+				if(shipObject.aboard != null){
+					Show(shipObject.aboard, (int)kind == index);
 				}
-				// Each held piece is shown at z -5, the others hidden at z -10000.
+				// Each held piece is shown, the others hidden.
 				for(int i = 0; shipObject.shipParts != null && i < BoatBase.PIECE_MAX; i++){
 					Transform piece = shipObject.shipParts.Find("Piece" + i);
 					if(piece != null){
-						Vector3 pos = piece.localPosition;
-						if(Data.GetEquipShipPiece((BoatBase.KIND)index, (BoatBase.PIECE)i) == true){
-							pos.z = -5.0f;
-						}else{
-							pos.z = -10000.0f;
-						}
-						piece.localPosition = pos;
+						Show(piece, Data.GetEquipShipPiece((BoatBase.KIND)index, (BoatBase.PIECE)i));
 					}
 				}
 			}
 		}
+	}
+
+	// Shown at z -5, hidden at z -10000.
+	private static void Show(Transform tm, bool shown){
+		Vector3 pos = tm.localPosition;
+		pos.z = shown ? -5.0f : -10000.0f;
+		tm.localPosition = pos;
 	}
 }
