@@ -552,7 +552,7 @@ public partial class Main : MonoBehaviour
 			if (commonDialog != null)
 			{				
 				commonDialog.permanentMode = false;
-				commonDialog.ClosePanel();
+				commonDialog.ClosePanel(false);
 			}
 			GUIForeman.HideGUI("TutorialDialogBarrier");
 

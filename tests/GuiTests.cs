@@ -475,7 +475,11 @@ public class GuiTests : GameTest
 		Tap(Face + "FaceUIEquip/FaceUIEquipLure");
 		Assert.Equal("UIEquipSelect", GUIMain.gUIScreen);
 		Assert.Null(GameObject.Find("TU039Equip_1"));
-		// Its explanation (TU039Equip_2 is asked for while TU039Equip_1 is still closing, and refused).
+		// Its explanation, then the ask to choose the lure.
+		Assert.NotNull(GameObject.Find("TU039Equip_2"));
+		Assert.Null(GameObject.Find("TU039Equip_3"));
+		Tap("TU039Equip_2");
+		Assert.NotNull(GameObject.Find("TU039Equip_3"));
 		Tap("TU039Equip_3");
 		// Leaving without the quest lure on asks for it again; with it on, the game goes on.
 		Tap("GUI/UIEquipSelect/Exit");
