@@ -52,7 +52,8 @@ public class CameraBase : MonoBehaviour
 	public void SetTarget( Vector3 pos, Vector3 dir )
 	{
 		g_TargetPosition = pos;
-		g_TargetDirection = dir;
+		// Stored unit length, as SetTargetDirection does, for CheckMoveComplete.
+		g_TargetDirection = Vector3.Normalize( dir );
 	}
 	
 	public virtual void LateUpdate()

@@ -81,9 +81,7 @@ public class CameraFishingNear : CameraBase
 
 		vTarget = vTarget - vDir*g_ShortDefCameraDistance + vUp*g_ShortCameraHeight;
 		SetTargetPosition(vTarget);
-		// Blends from the new target toward last frame's stored target, which the line above has
-		// just overwritten with the same value, so pos ends at vTarget.
-		pos = Vector3.Lerp(vTarget, g_TargetPosition, speed);
+		pos = Vector3.Lerp(pos, g_TargetPosition, speed);
 		
 		//注視情報記憶
 		SetTargetDirection( vDir );

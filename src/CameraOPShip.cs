@@ -76,7 +76,7 @@ public class CameraOPShip : CameraBase
 				time = limit_time;
 			}
 
-			float rate = time / limit_time;
+			float rate = ( limit_time > 0 ) ? time / limit_time : 1.0f;
 
 			target_pos_offset = Vector3.Lerp( start_offset, next_offset, rate );
 			angle = Vector3.Lerp( start_angle, next_angle, rate );
@@ -116,8 +116,10 @@ public class CameraOPShip : CameraBase
 	//-------------------------------------------.
 	public void setLerp( Vector3 _offset, Vector3 _angle, float _distance, float limit )
 	{
-		// A blend begun mid-blend starts from the last idle pose, not the current one, so the shot
-		// can jump.
+		// The blend starts from the current pose, also when a blend is still running.
+		start_offset	= target_pos_offset;
+		start_angle		= angle;
+		start_distance	= distance;
 		next_offset		= _offset;
 		next_angle		= _angle;
 		limit_time 		= limit;

@@ -185,12 +185,14 @@ public static class Common
 
     tmp = Vector3.Cross(left, right);
 
-    if (tmp.magnitude >= 0)
+    // The sign of the cross product's y gives the side seen from above; a point on the line counts
+    // as side 1.
+    if (tmp.y >= 0)
     {
       return 1;  //表
     }
 
-    if (tmp.magnitude <= 0)
+    if (tmp.y <= 0)
     {
       return 0;  //裏
     }
@@ -1434,6 +1436,8 @@ public static class Common
     {
       ReleaseReel(ref obj);
       obj = null;
+
+      ret = true;
     }
 
     if (obj == null)
@@ -1904,7 +1908,7 @@ public static class Common
     clip = anim.GetClip(name);
     if (clip != null)
     {
-      clip.wrapMode = WrapMode.Loop;
+      clip.wrapMode = mode;
       return true;
     }
 

@@ -328,6 +328,12 @@ public class ReelBase : MonoBehaviour {
 	/// </summary>
 	public bool ReqShop( )
 	{
+		// ExecShop never stops the looped sound that ExecGame started, so it is stopped here.
+		if( m_hReelSound != 0 )
+		{
+			SoundManager.StopSE( m_hReelSound, 0.0f );
+			m_hReelSound = 0;
+		}
 		m_State = STATE.SHOP;
 		return true;
 	}

@@ -85,6 +85,7 @@ public class RodBase : MonoBehaviour
 	private FishArea.LEVEL	m_FishAreaLevel = FishArea.LEVEL.SMALL;	///< 入力エリア
 
 	private string		m_AnimString = string.Empty;	///< 再生中アニメーション
+	private float		m_AnimSpeed = 1.0f;				///< ポーズ前のアニメーション速度
 	private RodBase.KIND	m_RodKind = RodBase.KIND.NONE;	///< 釣竿の種類
 
 	private float		m_RodYAngle		= 0.0f;		///< Y　角度
@@ -282,18 +283,19 @@ public class RodBase : MonoBehaviour
 		
 		if(m_Pause)
 		{
-			// Pausing freezes only the clip last started through PlayAnim, and resuming sets its
-			// speed to 1. This resets a cast speed of 1.5 or 2.
+			// Pausing freezes only the clip last started through PlayAnim, and resuming gives it back
+			// the speed it had, such as a cast speed of 1.5 or 2.
 			if(m_AnimString!=string.Empty)
 			{
+				m_AnimSpeed = m_Animation[m_AnimString].speed;
 				m_Animation[m_AnimString].speed = 0.0f;
 			}
 		}
 		else
 		{
-			if(m_AnimString!=string.Empty)
+			if(m_AnimString!=string.Empty && m_Animation[m_AnimString].speed == 0.0f)
 			{
-				m_Animation[m_AnimString].speed = 1.0f;
+				m_Animation[m_AnimString].speed = m_AnimSpeed;
 			}
 		}
 	}
@@ -1179,14 +1181,18 @@ public class RodBase : MonoBehaviour
 			if(!IsCastAngle(sCameraManager.GetCamera(), ref pos, ref side))
 			{
 				// Only the clamped case gets a screen-to-water raycast. If that raycast fails, pos
-				// is still in screen space when the distance clamp below runs.
+				// is still in screen space, so the touch sets no cast point, as one off the sea.
 				if(Common.ScreenToRaycast(sCameraManager.GetCamera(), ref pos, 1 << LayerMask.NameToLayer("Water")))
 				{
 					hitFlag = true;
 				}
-				else if(Property.debugLog)
+				else
 				{
-					Debug.LogError("SetCastPoint Error!!");
+					if(Property.debugLog)
+					{
+						Debug.LogError("SetCastPoint Error!!");
+					}
+					return;
 				}
 			}
 			

@@ -504,4 +504,32 @@ public class FishingTests : GameTest
 		Engine.Run(0.1f);
 		return GameObject.Find("GUI/UIFishGuide").transform;
 	}
+
+	[Fact]
+	public void ACameraMoveIsCompleteAtItsTargetDirectionGivenAtAnyLength()
+	{
+		CameraBase camera = new GameObject("Camera").AddComponent<CameraBase>();
+		camera.SetTarget(Vector3.zero, new Vector3(0f, 0f, 5f));
+		Assert.True(camera.CheckMoveComplete(Vector3.zero, 1f, Vector3.forward, 0.1f));
+	}
+
+	[Fact]
+	public void AShipShotBlendedInNoTimeTakesItsNextPoseAtOnce()
+	{
+		Transform target = new GameObject("Ship").transform;
+		CameraOPShip camera = target.gameObject.AddComponent<CameraOPShip>();
+		camera.target = target;
+		camera.setLerp(Vector3.up, new Vector3(-20f, 0f, 0f), 5f, 0f);
+		Vector3 pos = Vector3.zero;
+		Quaternion rotation = Quaternion.identity;
+		camera.CamUpdate(ref pos, ref rotation);
+		Assert.Equal(5f, Vector3.Distance(pos, Vector3.up), 3);
+	}
+
+	[Fact]
+	public void APointIsToldOnWhichSideOfALineItLies()
+	{
+		Assert.Equal(1, Common.PointLineSide(new Vector3(1f, 0f, 1f), Vector3.zero, Vector3.forward));
+		Assert.Equal(0, Common.PointLineSide(new Vector3(-1f, 0f, 1f), Vector3.zero, Vector3.forward));
+	}
 }
