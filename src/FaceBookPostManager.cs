@@ -31,6 +31,7 @@ public class FaceBookPostManager : MonoBehaviour {
 		
 		Facebook.instance.postImage( jpgData, message, completionHandler );
 
+		Destroy(postImage);
 		postImage = null;
 	}
 	
@@ -54,6 +55,7 @@ public class FaceBookPostManager : MonoBehaviour {
 	}
 	
 	public void SavePostImage() {
+		Destroy(postImage);
 		postImage = null;
 		StartCoroutine (ScreenShot());
 	}
@@ -64,8 +66,11 @@ public class FaceBookPostManager : MonoBehaviour {
 	
 	IEnumerator ScreenShot() {
 		yield return new WaitForSeconds (3.0f);
+		// The frame buffer is read once the frame has been drawn.
+		yield return new WaitForEndOfFrame ();
 
 		try {
+			Destroy(postImage);
 			postImage = null;
 			Texture2D tex = new Texture2D( Screen.width, Screen.height, TextureFormat.RGB24, false );		
 

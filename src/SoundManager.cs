@@ -320,6 +320,10 @@ public class SoundManager : EL_Singleton<SoundManager>
 			return false;
 		}
 
+		if (str == string.Empty) {
+			str = m_LastBGMName;
+		}
+
 		if (!CheckPlay(str)) {
 			return false;
 		}
@@ -376,9 +380,9 @@ public class SoundManager : EL_Singleton<SoundManager>
 			return false;
 		}
 
-		// 同じものを探す
+		// フェードインが可能なＥＮＶを探す
 		for (int i = 0; i < m_Object.Length; i++) {
-			if (m_Object[i].IsSounKind(SOUND_KIND.ENV) && m_Object[i].IsSoundName(str)) {
+			if (m_Object[i].IsSounKind(SOUND_KIND.ENV)) {
 				ret = true;
 				handle = i;
 				break;
@@ -448,7 +452,7 @@ public class SoundManager : EL_Singleton<SoundManager>
 				continue;
 			}
 			if (work.IsSoundName(str)) {
-				work.Stop(SOUND_KIND.ENV, 0.0f);
+				work.Stop(SOUND_KIND.ENV, fadeTime);
 			}
 		}
 	}
@@ -465,7 +469,6 @@ public class SoundManager : EL_Singleton<SoundManager>
 
 		if (str == string.Empty) {
 			str = m_LastENVName;
-			m_LastENVName = string.Empty;
 		}
 
 		for (int i = 0; i < m_Object.Length; i++) {
@@ -578,6 +581,7 @@ public class SoundManager : EL_Singleton<SoundManager>
 	public static bool SetPitch(string str, float pitch)
 	{
 		SoundObject	work = null;
+		bool		ret = false;
 
 		for (int i = 0; i < m_Object.Length; i++) {
 			work = m_Object[i];
@@ -586,9 +590,10 @@ public class SoundManager : EL_Singleton<SoundManager>
 			}
 			if (work.IsSoundName(str)) {
 				work.SetPitch(pitch);
+				ret = true;
 			}
 		}
-		return false;
+		return ret;
 	}
 
 	public static bool PauseSE(int handle, bool pause)
@@ -725,10 +730,9 @@ public class SoundManager : EL_Singleton<SoundManager>
 				if (buff[i].Sound == null) {
 					continue;
 				}
-				// Clips added by Load are matched by their path under the kind folder, such as
-				// "BGM/name". They are not matched by the bare clip name that PlayBGM and the
-				// other lookups use.
-				if (buff[i].Sound.name == str) {
+				// A clip's name is its file name without the kind folder, such as "name" for
+				// "BGM/name", the bare name that PlayBGM and the other lookups use.
+				if (buff[i].Sound.name == System.IO.Path.GetFileName(str)) {
 					return true;
 				}
 			}
@@ -789,7 +793,7 @@ public class SoundManager : EL_Singleton<SoundManager>
 				if (buff[i].Sound == null) {
 					continue;
 				}
-				if (buff[i].Sound.name == str) {
+				if (buff[i].Sound.name == System.IO.Path.GetFileName(str)) {
 					// Only the clip reference is cleared. The slot stays taken and the asset is
 					// not unloaded here.
 					buff[i].Sound = null;
@@ -830,6 +834,7 @@ public class SoundObject
 	private float			m_PlayTime = 0.0f;
 	private float			m_TimeLength = 0.0f;
 	private	UnityEngine.AudioClip	m_Fade2Clip = null;
+	private	float			m_Fade2Volume = 0.0f;
 
 	// 初期化
 	public SoundObject()
@@ -855,6 +860,7 @@ public class SoundObject
 		m_PlayTime      = 0.0f;
 		m_TimeLength    = 0.0f;
 		m_Fade2Clip		= null;
+		m_Fade2Volume	= 0.0f;
 	}
 
 	public bool	Init(UnityEngine.GameObject obj)
@@ -1090,7 +1096,9 @@ public class SoundObject
 		m_FadeTime		= fadeTime;
 		m_FadeTimeMax	= m_FadeTime;
 
-		m_VolumeMax = volume;
+		// The old clip fades out from its current volume; the new one fades in to its own.
+		m_VolumeMax = m_Volume;
+		m_Fade2Volume = volume;
 
 		m_Fade2Clip = clip;
 		SetState(STATE.FADE2_OUT);
@@ -1121,7 +1129,9 @@ public class SoundObject
 		m_FadeTime		= fadeTime;
 		m_FadeTimeMax	= m_FadeTime;
 
-		m_VolumeMax = volume;
+		// The old clip fades out from its current volume; the new one fades in to its own.
+		m_VolumeMax = m_Volume;
+		m_Fade2Volume = volume;
 
 		m_Fade2Clip = clip;
 		SetState(STATE.FADE2_OUT);
@@ -1251,7 +1261,7 @@ public class SoundObject
 			// on the same object with the same fade time as a fade-in, reaching the target volume
 			// stored by Fade2BGM or Fade2ENV. Example: fade time 2s and volume 0.8 gives 2s down
 			// to 0, then 2s up to 0.8.
-			if (!Play(m_SoundKind, m_Fade2Clip, m_FadeTimeMax, m_VolumeMax, true)) {
+			if (!Play(m_SoundKind, m_Fade2Clip, m_FadeTimeMax, m_Fade2Volume, true)) {
 				Release();
 			}
 		}

@@ -382,4 +382,43 @@ public class ServiceTests : GameTest
 		Assert.False(dialog.gameObject.activeSelf);
 		RunTo(TOUCH_CAST_POINT);
 	}
+
+	[Fact]
+	public void AnotherSeaSoundCrossFadesFromTheOneThatPlays()
+	{
+		StartGame();
+		Engine.Run(1.5f);
+		AudioSource sea = Playing("ENV_001").Single();
+		Assert.True(SoundManager.FadeENV("ENV_002", 0.5f));
+		Engine.Run(0.25f);
+		Assert.Empty(Playing("ENV_002"));
+		Engine.Run(0.5f);
+		Assert.Same(sea, Playing("ENV_002").Single());
+		Assert.Empty(Playing("ENV_001"));
+	}
+
+	[Fact]
+	public void TheDefaultNamePausesAndResumesTheLastMusicAndSea()
+	{
+		StartGame();
+		Assert.True(SoundManager.FadeBGM("BGM_002", 0f));
+		Engine.Run(1.5f);
+		AudioSource music = Playing("BGM_002").Single(), sea = Playing("ENV_001").Single();
+		Assert.True(SoundManager.PauseBGM("", true));
+		SoundManager.PauseENV("", true);
+		Engine.Step();
+		Assert.False(music.isPlaying || sea.isPlaying);
+		Assert.True(SoundManager.PauseBGM("", false));
+		SoundManager.PauseENV("", false);
+		Engine.Step();
+		Assert.True(music.isPlaying && sea.isPlaying);
+	}
+
+	[Fact]
+	public void LoadingAClipAgainKeepsItsOneSlot()
+	{
+		StartGame();
+		for (int i = 0; i < 32; i++) Assert.True(SoundManager.LoadBGM("BGM_010"));
+		Assert.True(SoundManager.PlayBGM("BGM_010", 0f));
+	}
 }

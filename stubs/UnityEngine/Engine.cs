@@ -472,6 +472,10 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
+	// Nothing is drawn here: a coroutine waiting for the end of the frame goes on with the next
+	// frame's coroutines, as after null.
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour m_Owner;
