@@ -625,9 +625,8 @@ public partial class Main:MonoBehaviour
 						// restore depends on that tutorial having run first in the session.
 						m_TutorialDialog.transform.position = m_TutorialDialogPosOrign;
 						m_TutorialDialog = null;
-						// origin_pos is a localPosition value but is written back to world
-						// position; the two match only while the parent adds no offset.
-						move_ui.transform.position = origin_pos;
+						// origin_pos is a localPosition value, so it is written back as one.
+						move_ui.transform.localPosition = origin_pos;
 
 						ReqLockState( LOCK_STATE.FISHING_POINT_SELECT_TUTORIAL_00 );
 					};
@@ -1064,15 +1063,12 @@ public partial class Main:MonoBehaviour
             }
             //魚影のサイズ決定
             if( fishparam != null ){
-                // Both branches compare m_FishSize against thresholds; a size that passes the
-                // middle-size test is labelled SHADOW_MEDIUM and never reaches the big-size test,
-                // so SHADOW_LARGE is picked only when the size is below the middle threshold but
-                // at or above the big one.
-                if( m_FishSize >= sParamManager.GetFishMiddleSize() ){
-                    shadow = FISH_INDEX.SHADOW_MEDIUM;
-                }
-                else if( m_FishSize >= sParamManager.GetFishBigSize() ){
+                // The big-size test comes first, since the big threshold is above the middle one.
+                if( m_FishSize >= sParamManager.GetFishBigSize() ){
                     shadow = FISH_INDEX.SHADOW_LARGE;
+                }
+                else if( m_FishSize >= sParamManager.GetFishMiddleSize() ){
+                    shadow = FISH_INDEX.SHADOW_MEDIUM;
                 }
                 else{
                     shadow = FISH_INDEX.SHADOW_SMALL;

@@ -21,17 +21,15 @@ public partial class Main : MonoBehaviour {
 				if (null != fp) {
 					int data_fish_count = Data.GetFishCount(m_FishLotteryIndex);
 					bool isNewFish = false;
-					// isNewSize starts true and is only ever set to true, so the dialog always
-					// receives true for it, whatever AddFishSize returns.
-					bool isNewSize = true;
+					bool isNewSize = false;
 					// A count of 0 or 1 counts as new, which means the catch being shown is
 					// already included in the count.
 					if(data_fish_count<=1){
 						isNewFish = true;
 					}
-					// AddFishSize records the size as a side effect, so this call must stay even
-					// though its result does not change isNewSize.
-					if(Data.AddFishSize(m_FishLotteryIndex,m_HitFish.GetSize())){
+					// The first showing (CommonFishSuccessDialog) has already stored a record size,
+					// so a stored best equal to this size marks the record as well.
+					if(Data.AddFishSize(m_FishLotteryIndex,m_HitFish.GetSize()) || Data.GetFishSize(m_FishLotteryIndex,0) == m_HitFish.GetSize()){
 						isNewSize = true;
 					}
 					

@@ -661,6 +661,7 @@ public partial class Main : MonoBehaviour
 			m_EventPlayer.transform.position = m_DemoBrinonoStartPos;
 			m_DemoBrinonoStartAngle = m_EventPlayer.transform.rotation;
 			m_DemoBrinonoEndAngle = Quaternion.LookRotation(m_DemoBrinonoEndPos - m_DemoBrinonoStartPos);
+			m_DemoTime = 0f;
 			ReqState(STATE.ENDING_06);
 		}
 		else
@@ -737,6 +738,7 @@ public partial class Main : MonoBehaviour
 
 	private void ExecEnding08()
 	{
+		m_DemoTime += Time.deltaTime;
 		float num = ENDING_RUN_SPEED * Time.deltaTime;
 		Vector3 vector = m_DemoBrinonoEndPos - m_EventPlayer.transform.position;
 		if (Vector3.Magnitude(vector) <= num)

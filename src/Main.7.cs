@@ -978,9 +978,9 @@ public partial class Main : MonoBehaviour
         if ( kind == CHANGE_KIND.SPECIAL_STAGE )
         {
             flag = true;
-            m_ReqMapNumber = MAP_KIND.SKY_LAND;
-            m_ReqPointNumber = MapBase.FISHING_POINT.LEVEL1;
-            Data.SetMap(m_ReqMapNumber, m_ReqPointNumber);
+            mapNumber = MAP_KIND.SKY_LAND;
+            pointNumber = MapBase.FISHING_POINT.LEVEL1;
+            Data.SetMap(mapNumber, pointNumber);
             ReqState(STATE.RELEASE_00);
         }
 
@@ -1012,9 +1012,8 @@ public partial class Main : MonoBehaviour
 			ReqState( STATE.RELEASE_00 );
 		}
 		
-		// This overwrites the requested map and point with the arguments, so for SPECIAL_STAGE the
-		// SKY_LAND and LEVEL1 set above are replaced by the defaults unless the caller passed
-		// them.
+		// The requested map and point are the arguments; SPECIAL_STAGE has set them to SKY_LAND
+		// and LEVEL1 above.
 		if( flag ){
 			m_ChangeKind = kind;
 			m_ReqMapNumber		= mapNumber;

@@ -764,7 +764,7 @@ public partial class Main : MonoBehaviour{
 			// brinono_winter
 			{ 8750, 17500, 35000, }, 
 			// brinono_sea
-			{ 10000, 20000, 30000, }, 
+			{ 10000, 20000, 40000, }, 
 			// brinono_desert
 			{ 11250, 22500, 45000, },
 			// brinono_boat

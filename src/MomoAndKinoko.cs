@@ -68,6 +68,7 @@ public class MomoAndKinoko : MonoBehaviour {
 			// The second turn starts from the facing reached after the walk, not the starting
 			// rotation.
 			start_angle = transform.rotation;
+			rotate_timer = 0.0f;
 			this.animation.Play("idle");
 			state = STATE.ROTATE_01;
 		}
@@ -88,7 +89,7 @@ public class MomoAndKinoko : MonoBehaviour {
 
 		if( rotate_timer >= 2.0f ){
 			// Clamping makes the final Slerp land exactly on the target. The timer is not reset
-			// here, so it must be reset before the second turn.
+			// here; the walk resets it when the second turn starts.
 			rotate_timer = 2.0f;
 			state = STATE.MOVE;
 			this.animation.Play("walk");

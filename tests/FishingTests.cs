@@ -504,4 +504,59 @@ public class FishingTests : GameTest
 		Engine.Run(0.1f);
 		return GameObject.Find("GUI/UIFishGuide").transform;
 	}
+
+	[Fact]
+	public void ABigFishComesAsTheLargeShadow()
+	{
+		StartFishing();
+		// Rarity B and the largest fifth of sizes (106 to 120 cm), over a big size lowered to 100 cm.
+		Params.GetLureParam(0).RarityPer = new[] { 0, 1, 0, 0, 0 };
+		Params.GetReelParam(0).SizeRarityPer = new[] { 1, 0, 0, 0, 0 };
+		Params.FishBigSize = 100f;
+		Cast();
+		Assert.True(Engine.RunUntil(() => Main.GetFishManager().GetFishNum() > 0, 20f));
+		sFishBase shadow = (sFishBase)UnityEngine.Object.FindObjectsOfType(typeof(sFishBase)).Single();
+		Assert.Equal(FISH_INDEX.SHADOW_LARGE, shadow.GetFishKind());
+	}
+
+	[Fact]
+	public void TheCatchDialogShownAgainOnceTheScoreIsSentMarksOnlyANewRecord()
+	{
+		StartFishing();
+		Transform record = GameObject.Find("GUI").transform.Find("FishingSuccessDialog/HI_SCORE");
+		// The first catch of a kind is a record; then every kind has a record no catch beats.
+		foreach (float z in new[] { -10f, -10000f })
+		{
+			Hook();
+			Fight(true);
+			Tap(Center);
+			Assert.True(Engine.RunUntil(() => GameObject.Find("GUI/FishingSuccessDialog") != null, 10f));
+			Assert.Equal(z, record.localPosition.z);
+			// The ranking send's answer: its dialog, then the catch's again.
+			UnityPlayer.UnitySendMessage("ItemShop", "CallbackSendFishData", "ok");
+			Engine.Run(0.5f);
+			Tap("GUI/SendFishDataSuccessDialog");
+			Assert.True(Engine.RunUntil(() => GameObject.Find("GUI/FishingSuccessDialog") != null, 2f));
+			Assert.Equal(z, record.localPosition.z);
+			Escape();
+			RunTo(TOUCH_CAST_POINT, 10f);
+			for (int i = 0; i < Params.GetFishNum(); i++) Data.SetFishSize((FISH_INDEX)i, 0, 10000f);
+		}
+	}
+
+	[Fact]
+	public void MomoWalksToItsPlaceThenTurnsOverTwoSeconds()
+	{
+		StartGame();
+		GameObject momo = new GameObject("Momo");
+		momo.AddComponent<Animation>();
+		MomoAndKinoko mk = momo.AddComponent<MomoAndKinoko>();
+		// Turn to face the end (2 s), walk 0.6 there (1 s), then turn to face the end angle (2 s).
+		mk.initalizeOpening(new Vector3(0f, 0f, 0.6f), Quaternion.Euler(0f, 90f, 0f));
+		Assert.True(Engine.RunUntil(() => momo.transform.position.z == 0.6f, 4f));
+		Engine.Run(1f);
+		Assert.InRange(momo.transform.localEulerAngles.y, 40f, 50f);
+		Engine.Run(1.1f);
+		Assert.Equal(90f, momo.transform.localEulerAngles.y, 1);
+	}
 }

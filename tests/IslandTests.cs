@@ -174,4 +174,35 @@ public class IslandTests : GameTest
 		RunTo(STAGE_CHANGE_01);
 		Assert.False(Data.GetSpecialFlag());
 	}
+
+	[Fact]
+	public void ASpecialStageChangeWarpsTheBoatToTheSkyIsland()
+	{
+		StartFishing(AllPointsAnnounced);
+		Data.SetSpecialFlag(1);
+		Assert.True(Main.ReqChange(Main.CHANGE_KIND.SPECIAL_STAGE));
+		RunTo(SPECIAL_STAGE_01);
+		RunTo(TOUCH_CAST_POINT);
+		Assert.Equal(MAP_KIND.SKY_LAND, Main.GetMapKind());
+		Assert.Equal(P1, Main.GetMapFishPointNum());
+		Assert.Equal((MAP_KIND.SKY_LAND, P1), SavedMap());
+	}
+
+	[Fact]
+	public void TheMapButtonGoesBackToItsPlaceAfterTheFishingPointTutorial()
+	{
+		// The face's buttons sit lower under a moved locator.
+		StartFishing(() =>
+		{
+			Data.SetTutorialNoFlag((int)Data.TUTORIAL_NO.FISHING_POINT, 0);
+			Data.SetLevel(3);
+		}, () => GameObject.Find(Face.TrimEnd('/')).transform.localPosition = new Vector3(0f, -50f, 0f));
+		Transform map = GameObject.Find(Face + "FaceUIMap").transform;
+		Vector3 at = map.localPosition;
+		Engine.Run(0.5f);
+		Assert.NotNull(GameObject.Find("TU007GoFishingPoint"));
+		Tap(map);
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.Equal(at, map.localPosition);
+	}
 }
