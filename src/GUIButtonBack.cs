@@ -15,8 +15,9 @@ public class GUIButtonBack : GUICollider
 		}
     }
 
-    public void Update()
+    public override void Update()
     {
+        base.Update();
         if (Input.GetKeyDown(KeyCode.Escape) && GUIMain.finishDialog) {
 			SoundManager.PlaySE ("SE_020"); 	
             GUIMain.BackScreen();

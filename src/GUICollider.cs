@@ -297,7 +297,7 @@ public class GUICollider : MonoBehaviour, ITouchEvent
 				
                 break;
             case TouchBehavior.MoveUp:
-                gameObject.transform.position = new Vector3(firstPos.x, firstPos.y + changeMove, firstPos.z - 50f);
+                gameObject.transform.localPosition = new Vector3(firstPos.x, firstPos.y + changeMove, firstPos.z - 50f);
                 break;
 
             default: break;

@@ -434,9 +434,10 @@ public class GUIFace : GUIBase
 			if (GUIFace.fishResistanceMeterMax_ != value)
 			{
 				GUIFace.fishResistanceMeterMax_ = value;
-				// Reassigning the same location is a no-op in its setter because the values are
-				// equal, so a change of max alone does not redraw the meter.
-				GUIFace.fishResistanceMeterLocation = GUIFace.fishResistanceMeterLocation_;
+				// NaN equals no location, so the setter below redraws the meter with the new max.
+				float location = GUIFace.fishResistanceMeterLocation_;
+				GUIFace.fishResistanceMeterLocation_ = float.NaN;
+				GUIFace.fishResistanceMeterLocation = location;
 			}
 		}
 	}

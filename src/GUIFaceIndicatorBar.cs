@@ -54,6 +54,8 @@ public class GUIFaceIndicatorBar : GUICollider
 		// -1 never matches a real value, so the first Update writes every cached text and gauge.
 		levelValue = -1;
 		pointValue = -1;
+		timeValue = -1;
+		hungryValue = -1;
 		maxHealthValue = -1;
 		healthValue = -1;
 		feverValue = -1;

@@ -116,7 +116,7 @@ public class GUIForeman : MonoBehaviour {
 	public static void AddCommonDialog(CommonDialog commonDialog)
 	{
 		// debug
-		if (commonDialogs.ContainsKey(commonDialog.name))
+		if (commonDialogs.ContainsKey(commonDialog.gName))
 		{
 			if (Property.debugLog) {
 				Debug.LogError("have commonDialogs name=" + commonDialog.gName);
@@ -280,13 +280,9 @@ public class GUIForeman : MonoBehaviour {
 		{
 			if ( colliders.ContainsKey(collider) )
 			{
+				// Only the handler of this collider leaves its name's list.
+				DeleteGUICollider(colliders[collider]);
 				colliders.Remove(collider);
-			}
-
-			// nameはモデル原画とイコールなので抹消チェック。
-			if ( gUIColliders.ContainsKey(collider.name) )
-			{
-				gUIColliders.Remove(collider.name);
 			}
 		}
 	}
@@ -301,11 +297,8 @@ public class GUIForeman : MonoBehaviour {
 				colliders.Remove(collider);
 			}
 
-			// nameはモデル原画とイコールなので抹消チェック。
-			if ( gUIColliders.ContainsKey(collider.name) )
-			{
-				gUIColliders.Remove(collider.name);
-			}
+			// Other handlers of the same name stay listed.
+			DeleteGUICollider(iTouchEvent);
 		}
 	}
 
@@ -445,9 +438,8 @@ public class GUIForeman : MonoBehaviour {
 					for ( LinkedListNode<GUIGuageBar> node = guageBars[nameBase].First;
 						node != null; node = node.Next )
 					{
-						// Unlike the Select bars, a maximum of 0 here gives a float division
-						// result of Infinity or NaN rather than 1.
-						node.Value.SetGuageVal((float)equipHp / (float)paraHp);
+						// As with the Select bars, a maximum of 0 is shown as full.
+						node.Value.SetGuageVal(paraHp == 0 ? 1.0f : (float)equipHp / (float)paraHp);
 					}
 				}
 			}
@@ -648,8 +640,8 @@ public class GUIForeman : MonoBehaviour {
 		{
 			return;
 		}
-		// Frame counter; a grabbed handler's generation is stamped with it on each touch it
-		// receives.
+		// Frame counter; a grabbed handler's generation is stamped with it on each touch of the
+		// finger that grabbed it.
 		gennerationLookTouch++;
 		if ( Input.touchCount > 0 )
 		{
@@ -663,9 +655,9 @@ public class GUIForeman : MonoBehaviour {
 		List<int> delKey = new List<int>();
 		foreach ( KeyValuePair<int, ITouchEvent> p in spriteSelected )
 		{
-			// Releases a grab whose handler generation is at least two frames ahead of this
+			// Releases a grab whose handler generation is at least two frames behind this
 			// counter, sending a non-hit end with an empty Touch.
-			if ( p.Value.generation >= gennerationLookTouch + 2 )
+			if ( gennerationLookTouch >= p.Value.generation + 2 )
 			{
 				p.Value.OnTouchEnded(new Touch(), new Vector2(0, 0), false);
 				delKey.Add(p.Key);
@@ -718,6 +710,8 @@ public class GUIForeman : MonoBehaviour {
 		{
 			if ( spriteSelected.ContainsKey(touch.fingerId) )
 			{
+				// The finger is still seen, on its handler or not, so the grab is kept.
+				spriteSelected[touch.fingerId].generation = gennerationLookTouch;
 				bool hit = false;
 				foreach ( ITouchEvent sprite in sprites )
 				{
@@ -728,7 +722,6 @@ public class GUIForeman : MonoBehaviour {
 					if ( spriteSelected[touch.fingerId] == sprite )
 					{
 						hit = true;
-						spriteSelected[touch.fingerId].generation = gennerationLookTouch;
 						spriteSelected[touch.fingerId].OnTouchMoved(touch, touchPosition);
 					}
 				}

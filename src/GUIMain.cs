@@ -593,8 +593,8 @@ public class GUIMain : MonoBehaviour
 	
 	public static void ReqScreen( string screen )
 	{
-		// 同じ画面なら戻る
-		if( screen == gUIScreen ) return;
+		// 同じ画面なら戻る（GoScreenなどの立てたbackModeも下ろす）
+		if( screen == gUIScreen ) { backMode = false; return; }
 		// 切り替え画面
 		string[] splitscreen = screen.Split('/');
 		if( splitscreen.Length > 0 )
@@ -665,9 +665,10 @@ public class GUIMain : MonoBehaviour
 	public static void BackScreen()
 	{
 		backMode = true;
-		// Pop throws InvalidOperationException on an empty history. The history is empty at start
-		// and right after entering GameFace.
-		ReqScreen( beforeGUIScreen.Pop() );
+		// With an empty history (at start, or after GameFace is entered by going back) it leaves
+		// as Exit does.
+		if( beforeGUIScreen.Count > 0 ) ReqScreen( beforeGUIScreen.Pop() );
+		else ExitScreen();
 	}
 	
 	public static void ExitScreen()
@@ -727,8 +728,8 @@ public class GUIMain : MonoBehaviour
 				GUIForeman.HideGUI( gUIScreen );
 				// The screen being left is pushed onto the back history only on a forward move.
 				// GoScreen, GoMapScreen and BackScreen set backMode so that going back does not
-				// push the screen again and loop. The flag is cleared only here, at the moment a
-				// screen is actually switched.
+				// push the screen again and loop. The flag is cleared here, at the moment a screen
+				// is actually switched, or by a request for the screen already shown.
 				if( !backMode ) beforeGUIScreen.Push( gUIScreen );
 				backMode = false;
 			}

@@ -685,7 +685,7 @@ public static class GUIManager
 		m_GUITapHit.transform.localPosition = p;
 
 		// チャンスのスケールと同じにする
-		m_GUITapHit.transform.localScale = m_GUITapChance.transform.localScale;
+		if ( m_GUITapChance != null ) { m_GUITapHit.transform.localScale = m_GUITapChance.transform.localScale; }
 
 		// タップエフェクトを表示する
 		SetTapHitActive( true );

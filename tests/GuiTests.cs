@@ -681,4 +681,83 @@ public class GuiTests : GameTest
 		Input.SetMouse(new Vector3(x, Screen.height - y, 0f), false);
 		Engine.Step();
 	}
+
+	[Fact]
+	public void BackWithNoScreenBeforeLeavesAsExitDoes()
+	{
+		// The menu is the first screen shown: nothing to go back to.
+		StartAt(UI_WAIT);
+		Go("UIMenu");
+		Tap("GUI/UIMenu/Back");
+		Assert.Empty(Log("Exception: "));
+		Assert.Equal("UIMapSelect", GUIMain.gUIScreen);
+	}
+
+	[Fact]
+	public void AJumpToTheScreenShownKeepsTheNextMoveInTheHistory()
+	{
+		StartAt(UI_WAIT);
+		Go("UIQuestSelect");
+		GUIMain.GoScreen("UIQuestSelect");
+		Go("UIMenu");
+		Tap("GUI/UIMenu/Back");
+		Assert.Equal("UIQuestSelect", GUIMain.gUIScreen);
+	}
+
+	// A part where a player taps, made under a parent, in front of the rest of the GUI.
+	static GUICollider Part(string name, Transform parent, Vector3 at)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		go.transform.localPosition = at;
+		go.AddComponent<BoxCollider>().size = new Vector3(60f, 60f, 10f);
+		return go.AddComponent<GUICollider>();
+	}
+
+	static void Press(Component part)
+	{
+		Input.SetTouches(new Touch { fingerId = 0, position = GUIForeman.gUICamera.WorldToScreenPoint(part.transform.position), phase = TouchPhase.Began });
+		Engine.Step();
+	}
+
+	[Fact]
+	public void AGrabWhoseFingerIsNoLongerSeenIsLetGo()
+	{
+		StartAt(UI_WAIT);
+		GUICollider part = Part("Held", GameObject.Find("GUI").transform, new Vector3(-150f, -300f, -3000f));
+		Press(part);
+		Assert.Equal(part.changeSize, part.transform.localScale.x);
+		// The finger slides off the screen's edge: no move or end of it is seen again.
+		Input.SetTouches();
+		Engine.Run(0.1f);
+		Assert.Equal(1f, part.transform.localScale.x);
+	}
+
+	[Fact]
+	public void MoveUpPartRisesWithinItsParent()
+	{
+		StartAt(UI_WAIT);
+		GameObject parent = new GameObject("Offset");
+		parent.transform.SetParent(GameObject.Find("GUI").transform, false);
+		parent.transform.localPosition = new Vector3(100f, 50f, 0f);
+		GUICollider part = Part("Up", parent.transform, new Vector3(-250f, -350f, -3000f));
+		part.touchBehavior = GUICollider.TouchBehavior.MoveUp;
+		Press(part);
+		Assert.Equal(new Vector3(-250f, -350f + part.changeMove, -3050f), part.transform.localPosition);
+	}
+
+	[Fact]
+	public void PartsSharingANameLeaveTheirListOneByOne()
+	{
+		StartAt(UI_WAIT);
+		Transform gui = GameObject.Find("GUI").transform;
+		GUICollider a = Part("Twin", gui, new Vector3(-200f, -300f, -3000f));
+		GUICollider b = Part("Twin", gui, new Vector3(0f, -300f, -3000f));
+		GUICollider c = Part("Twin", gui, new Vector3(200f, -300f, -3000f));
+		UnityEngine.Object.Destroy(c);
+		Engine.Step();
+		Assert.Same(b.gameObject, GUIForeman.GetColliderFirstActive("Twin"));
+		GUIForeman.DeleteCollider(b.GetComponent<Collider>());
+		Assert.Same(a.gameObject, GUIForeman.GetColliderFirstActive("Twin"));
+	}
 }
