@@ -22,6 +22,8 @@ public class FishingSuccessDialog : CommonDialog
 	private GUICollider		facebook;
 	private GUICollider		rankingServer;
 	private System.Action	facebookButton = null;
+	private System.Action<Touch, Vector2, bool>	facebookTouch = null;
+	private System.Action<Touch, Vector2, bool>	rankingTouch = null;
 	private GameObject[] 	sizeRankTable = new GameObject[5];
 	private bool			facebookClick = true;
 	private float			SendTouch;
@@ -168,9 +170,9 @@ public class FishingSuccessDialog : CommonDialog
 		facebookClick = true;
 		if(facebook!=null)
 		{
-			// Each Build call adds another handler without removing earlier ones, so repeated
-			// builds stack handlers on this collider.
-			facebook.onTouchEnded += (Touch touch, Vector2 pos,bool flag ) =>
+			// The previous Build's handler is taken off first, so a tap runs one handler.
+			facebook.onTouchEnded -= facebookTouch;
+			facebookTouch = (Touch touch, Vector2 pos,bool flag ) =>
 			{
 				if(facebookClick)
 				{
@@ -189,11 +191,13 @@ public class FishingSuccessDialog : CommonDialog
 					}
 				}
 			};
+			facebook.onTouchEnded += facebookTouch;
 		}
 
-		if(rankingServer!=null)
+		if(this.rankingServer!=null)
 		{
-			this.rankingServer.onTouchEnded += (Touch touch, Vector2 pos,bool flag ) =>
+			this.rankingServer.onTouchEnded -= rankingTouch;
+			rankingTouch = (Touch touch, Vector2 pos,bool flag ) =>
 			{
 				string user_name = Data.GetUserName();
 
@@ -216,6 +220,7 @@ public class FishingSuccessDialog : CommonDialog
 
 				}
 			};
+			this.rankingServer.onTouchEnded += rankingTouch;
 		}
 
 		if(fishName!= null)

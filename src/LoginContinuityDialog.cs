@@ -18,9 +18,9 @@ public class LoginContinuityDialog : CommonDialog
 	{
 		base.InitChild(tm);
 		int num;
-		// Children are expected to be named "Frame1" to "Frame7"; a name shorter than 5 characters
-		// makes Substring throw, and a digit outside 1 to 7 indexes out of range.
-		if(tm.name.Substring(0,5) == "Frame" && int.TryParse(tm.name.Substring(5, 1), out num))
+		// Children are expected to be named "Frame1" to "Frame7"; other names are skipped, and a
+		// digit outside 1 to 7 indexes out of range.
+		if(tm.name.Length > 5 && tm.name.Substring(0,5) == "Frame" && int.TryParse(tm.name.Substring(5, 1), out num))
 		{
 			brinonoST[num - 1] = tm.FindChild("BonusStamp");
 		}

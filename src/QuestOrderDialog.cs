@@ -312,6 +312,7 @@ public class QuestOrderDialog : CommonDialog {
 
 		if( tnum == GUIMain.QuestMode.Order || tnum == GUIMain.QuestMode.Cansel )
 		{
+			HideItem( questClearStamp ) ;
 			if( Data.GetQuestClearCount((QUEST_KIND)qnum) > 0 )
 			{
 				if( q.Loop )
@@ -320,6 +321,7 @@ public class QuestOrderDialog : CommonDialog {
 				}
 				else
 				{
+					HideItem( questClearCountStamp ) ;
 					ShowItem( questClearStamp ) ;
 				}
 			}
@@ -329,7 +331,6 @@ public class QuestOrderDialog : CommonDialog {
 			}
 			
 			HideItem( questFailureStamp ) ;
-			HideItem( questClearStamp ) ;
 		}
 		else if( tnum == GUIMain.QuestMode.Failure )
 		{

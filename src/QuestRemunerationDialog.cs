@@ -73,10 +73,14 @@ public class QuestRemunerationDialog : CommonDialog {
 		QuestParam q = param.GetQuestParam( (QUEST_KIND)id ) ;
 		RemunerationParam r = q.Remuneration ;
 
-		// The ship parts and the drink are hidden first, so a rebuilt dialog shows only the
-		// current reward.
+		// The ship parts and the drink are hidden and the models released first, so a rebuilt
+		// dialog shows only the current reward.
 		DispOffAllShipParts() ;
 		DispDrink( false ) ;
+		Common.ReleaseBrinono( ref brinono ) ;
+		Common.ReleaseRod( ref rod ) ;
+		Common.ReleaseReel( ref reel ) ;
+		Common.ReleaseLure( ref lure ) ;
 
 		if( text != null )
 		{
@@ -252,11 +256,11 @@ public class QuestRemunerationDialog : CommonDialog {
 			
 			if( !disp )
 			{
-				ship_piece[ kind, parts ].localPosition = new Vector3( st.position.x, st.position.y, 100.0f ) ;
+				ship_piece[ kind, parts ].localPosition = new Vector3( st.localPosition.x, st.localPosition.y, 100.0f ) ;
 			}
 			else
 			{
-				ship_piece[ kind, parts ].localPosition = new Vector3( st.position.x, st.position.y, -100.0f ) ;
+				ship_piece[ kind, parts ].localPosition = new Vector3( st.localPosition.x, st.localPosition.y, -100.0f ) ;
 			}
 		}
 	}
@@ -281,11 +285,11 @@ public class QuestRemunerationDialog : CommonDialog {
 		{
 			if( !disp )
 			{
-				shop_drink.localPosition = new Vector3( shop_drink.position.x, shop_drink.position.y, 100.0f ) ;
+				shop_drink.localPosition = new Vector3( shop_drink.localPosition.x, shop_drink.localPosition.y, 100.0f ) ;
 			}
 			else
 			{
-				shop_drink.localPosition = new Vector3( shop_drink.position.x, shop_drink.position.y, -100.0f ) ;
+				shop_drink.localPosition = new Vector3( shop_drink.localPosition.x, shop_drink.localPosition.y, -100.0f ) ;
 			}
 		}
 	}

@@ -226,9 +226,18 @@ public class TutorialDialog : CommonDialog
 
 	private bool CheckDependingCollider()
 	{
+		if (dependingCollider != null && touchEnded != null) {
+			dependingCollider.onTouchEnded -= touchEnded;
+		}
+
+		if (haveNoticeObject && noticeObject != null) {
+			noticeObject.transform.position = noticeObjectFirstPosition;
+		}
+
 		haveNoticeObject = false;
 	
 		if (fingetAnimeObject != null) {
+			Destroy(fingetAnimeObject);
 			fingetAnimeObject = null;
 		}
 		

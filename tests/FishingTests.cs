@@ -504,4 +504,16 @@ public class FishingTests : GameTest
 		Engine.Run(0.1f);
 		return GameObject.Find("GUI/UIFishGuide").transform;
 	}
+
+	[Fact]
+	public void TheCatchDialogShowsTheFishWithoutARankingButton()
+	{
+		StartFishing(null, () => GameObject.Find("GUI/FishingSuccessDialog/RankingServer").name = "NoRanking");
+		Hook();
+		Fight(true);
+		if (Main.GetState() == FISH_PICKUP_01) Tap(Center);
+		Assert.True(Engine.RunUntil(() => GameObject.Find("GUI/FishingSuccessDialog") != null, 10f));
+		Transform dialog = GameObject.Find("GUI/FishingSuccessDialog").transform;
+		Assert.Equal(Params.GetFishParam(Main.GetHitFish().GetFishKind()).GetName(), Text(dialog, "FISH_NAME"));
+	}
 }

@@ -65,7 +65,7 @@ public class QuestTests : GameTest
 			for (BoatBase.PIECE p = BoatBase.PIECE.P_1; p < BoatBase.PIECE.NUM; p++)
 				if (p != BoatBase.PIECE.P_3) Data.SetEquipShipPiece(BoatBase.KIND.BOAT_1, p, 1);
 			QuestUtil.SetPlaying(QUEST_KIND.QE_008, 0);
-		});
+		}, () => GameObject.Find("GUI/QuestRemunerationDialog/ShipParts/ship2Piece02").transform.localPosition = new Vector3(40f, 30f, 0f));
 		Engine.Run(0.5f);
 		Assert.Equal(TOUCH_CAST_POINT, Main.GetState());
 		Assert.True(Common.CheckMapLock(MAP_KIND.SNOW_LAND));
@@ -77,8 +77,8 @@ public class QuestTests : GameTest
 		Tap(order);
 		Tap(reward);
 		Assert.Equal(SHIP_PIECE_01, Main.GetState());
-		// The reward showed that piece (ship2 is the sailboat, as CreateShip2Dialog).
-		Assert.Equal(-100f, reward.transform.Find("ShipParts/ship2Piece02").localPosition.z);
+		// The reward showed that piece (ship2 is the sailboat, as CreateShip2Dialog) in its place.
+		Assert.Equal(new Vector3(40f, 30f, -100f), reward.transform.Find("ShipParts/ship2Piece02").localPosition);
 		Assert.Equal(100f, reward.transform.Find("ShipParts/ship2Piece03").localPosition.z);
 		Assert.True(Data.GetEquipShipPiece(BoatBase.KIND.BOAT_1, BoatBase.PIECE.P_3));
 		Assert.True(Data.GetEquipShipEnable(BoatBase.KIND.BOAT_1));
@@ -280,5 +280,27 @@ public class QuestTests : GameTest
 		// QE_006..QE_023 give the six pieces of each of the three boats.
 		for (BoatBase.KIND b = BoatBase.KIND.BOAT_1; b <= BoatBase.KIND.BOAT_3; b++)
 			for (BoatBase.PIECE p = BoatBase.PIECE.P_1; p < BoatBase.PIECE.NUM; p++) Assert.True(Data.GetEquipShipPiece(b, p));
+	}
+
+	[Fact]
+	public void AClearedQuestsCardShowsItsClearStampOrItsCountIfItLoops()
+	{
+		StartFishing(() =>
+		{
+			Data.AddQuestClearCount(QUEST_KIND.QE_001, 1);
+			Data.AddQuestClearCount(QUEST_KIND.QE_004, 1);
+		});
+		QuestOrderDialog ask = Dialog<QuestOrderDialog>("QuestOrderDialogYN");
+		RunTo(NEWQUEST_DIALOG_WAIT);
+		Tap(Dialog<CommonDialog>("QuestNewDialog"));
+		QuestList();
+		// QE_004 loops: its card counts the clears; QE_001 does not: its card is stamped cleared.
+		TapQuest(QUEST_KIND.QE_004);
+		Assert.True(Shown(ask.transform.Find("questclearCountStamp")));
+		Assert.False(Shown(ask.transform.Find("questclearStamp")));
+		Tap(ask.transform.Find("No"));
+		TapQuest(QUEST_KIND.QE_001);
+		Assert.True(Shown(ask.transform.Find("questclearStamp")));
+		Assert.False(Shown(ask.transform.Find("questclearCountStamp")));
 	}
 }

@@ -382,4 +382,17 @@ public class ServiceTests : GameTest
 		Assert.False(dialog.gameObject.activeSelf);
 		RunTo(TOUCH_CAST_POINT);
 	}
+
+	[Fact]
+	public void ASignedOutTapOnALaterCatchOnlySignsIn()
+	{
+		StartFishing();
+		Catch();
+		Escape();
+		RunTo(TOUCH_CAST_POINT);
+		// The dialog is built again for this catch; its button still runs one handler.
+		Tap(Catch().Find("Facebook"), 1f);
+		Assert.Single(Log("Facebook: sign-in asked"));
+		Assert.False(Logged("Facebook: post"));
+	}
 }

@@ -186,4 +186,14 @@ public class StartTests : GameTest
 		Engine.Pause(true);
 		Engine.Pause(false);
 	}
+
+	[Fact]
+	public void TheLoginBonusDialogWorksBesideAPartWithAShortName()
+	{
+		// A part of the dialog named shorter than "Frame1".
+		StartAt(TOUCH_CAST_POINT, () => new GameObject("Base").transform.parent = GameObject.Find("GUI/LogInContinuityDialog").transform);
+		DaysPass(1);
+		Resume();
+		Assert.Equal(1, ClaimLoginBonus(LoginDialog()));
+	}
 }
