@@ -421,4 +421,17 @@ public class ServiceTests : GameTest
 		for (int i = 0; i < 32; i++) Assert.True(SoundManager.LoadBGM("BGM_010"));
 		Assert.True(SoundManager.PlayBGM("BGM_010", 0f));
 	}
+
+	[Fact]
+	public void ASignedOutTapOnALaterCatchOnlySignsIn()
+	{
+		StartFishing();
+		Catch();
+		Escape();
+		RunTo(TOUCH_CAST_POINT);
+		// The dialog is built again for this catch; its button still runs one handler.
+		Tap(Catch().Find("Facebook"), 1f);
+		Assert.Single(Log("Facebook: sign-in asked"));
+		Assert.False(Logged("Facebook: post"));
+	}
 }
