@@ -109,7 +109,7 @@ public class CoverFlowManager : MonoBehaviour
 		nowPos = Vector3.zero;
 		qua    = Quaternion.identity;
 		quaFrom= Quaternion.identity;
-		m_ListObject.transform.position = new Vector3 (m_CoverFlowPosition+p_CoverFlowOffset.x,p_CoverFlowOffset.y,p_CoverFlowOffset.z);
+		m_ListObject.transform.localPosition = new Vector3 (m_CoverFlowPosition+p_CoverFlowOffset.x,p_CoverFlowOffset.y,p_CoverFlowOffset.z);
 				
 		// Rounds to the nearest card, with ties going to the lower index. With blank 100: position
 		// -250 gives 2 and position -260 gives 3.

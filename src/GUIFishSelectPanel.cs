@@ -74,7 +74,7 @@ public class GUIFishSelectPanel : GUIImageSelectPanel
 	}
 
 	protected override int Image2Item(int pn) {
-		return fishDictionary[pn];
+		return System.Array.IndexOf(fishDictionary, pn);
 	}
 	
 	// Show a list of operation
@@ -114,8 +114,9 @@ public class GUIFishSelectPanel : GUIImageSelectPanel
 							if(go!=null){
 								Vector3 pos = go.transform.localPosition;
 								if (Data.GetFishNew((FISH_INDEX)n)) {
-									// Caught fish: the "New" badge is shown only while the fish is
-									// still flagged new; -10000 moves it out of view.
+									// Caught fish: the flag is set once the guide has shown the fish,
+									// so the "New" badge shows only until then; -10000 moves it out
+									// of view.
 									pos.z = -10000.0f;
 								} else {
 									pos.z = -1.0f;

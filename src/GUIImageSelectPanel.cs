@@ -71,11 +71,12 @@ public class GUIImageSelectPanel : GUIVerticalListView
 		}
 
 		// 画像が使用されていない物は削除
-		foreach(GameObject i in image.Values)
+		foreach(int key in new List<int>(image.Keys))
 		{
-			if ( null == i.transform.parent )
+			if ( null == image[key].transform.parent )
 			{
-				Destroy(i);
+				Destroy(image[key]);
+				image.Remove(key);
 			}
 		}
 	}
@@ -113,8 +114,6 @@ public class GUIImageSelectPanel : GUIVerticalListView
 
 	public override void HideGUI()
 	{
-		base.ShowGUI();
-
 		// image改善の為に実装
 		foreach(GameObject obj in partsList)
 		{
@@ -132,5 +131,10 @@ public class GUIImageSelectPanel : GUIVerticalListView
 			Destroy(obj);
 		}
 		partsList = new List<GameObject>();
+		// The images are back under listViewParts, where the next show finds them again.
+		image.Clear();
+
+		// Hidden by the base only now: it destroys the parts it still lists, images and all.
+		base.HideGUI();
 	}
 }

@@ -106,7 +106,7 @@ public class GUIListView : GUICollider {
 				}
 			}else if(selectLoc < minLocate_){
 				float move = (selectLoc - minLocate_) / verticalMoveBorder_;
-				selectLoc -= (move * 40.0f + 1.0f);
+				selectLoc -= (move * 40.0f - 1.0f);
 				if(selectLoc <= borderMinLocate){
 					scrollSpeed = 0.0f;
 				}
@@ -126,7 +126,7 @@ public class GUIListView : GUICollider {
 	public virtual float GetVerticalScrollPer () {
 		// Divides by height, so a zero height gives infinity or NaN; the scroll bar clamps the
 		// result.
-		return (gameObject.transform.localPosition.y + minLocate) / height;
+		return (gameObject.transform.localPosition.y - minLocate) / height;
 	}
 	public virtual float GetHorizontalScrollPer () {
 		return (gameObject.transform.localPosition.x + minLocate) / width;

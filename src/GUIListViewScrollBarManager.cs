@@ -49,8 +49,13 @@ public class GUIListViewScrollBarManager : MonoBehaviour {
 				}else if(s > 1.0f){
 					s = 1.0f;
 				}
-				// The horizontal thumb is moved on local y, which fits a bar turned by 90 degrees.
-				pos.y = s * barWidthMax;
+				// The horizontal thumb moves along the bar: on local y when the bar is turned by 90
+				// or 270 degrees, else on local x.
+				if((int)barHorizontal.transform.localEulerAngles.z == 90 || (int)barHorizontal.transform.localEulerAngles.z == 270){
+					pos.y = s * barWidthMax;
+				}else{
+					pos.x = s * barWidthMax;
+				}
 				pointHorizontal.transform.localPosition = pos;
 			}
 		}

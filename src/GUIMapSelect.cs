@@ -133,9 +133,12 @@ public class GUIMapSelect : GUIScreen
 
 					Transform t = mapData.collider.transform;
 					if(isQuestActive){
-						// A new icon is created on every ShowGUI, so opening the screen again
-						// stacks another copy on the same map.
+						// The icon of an earlier ShowGUI is replaced, so copies never stack.
+						if ( mapData.questIcon != null ) {
+							Destroy( mapData.questIcon );
+						}
 						GameObject nx = Instantiate( questPointIcon ) as GameObject;
+						mapData.questIcon = nx;
 						if ( nx != null ) {
 							Vector3 newPos = new Vector3(0,0,0);
 							if(mapData.newParts != null){
@@ -192,6 +195,7 @@ public class GUIMapSelect : GUIScreen
 		public GameObject	lockParts;
 		public GameObject	openParts;
 		public GameObject	newParts;
+		public GameObject	questIcon;
 	}
 
 	public static string selectMap;

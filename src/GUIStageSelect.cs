@@ -58,7 +58,7 @@ public class GUIStageSelect : GUIScreen {
 		QUEST_KIND qk = Data.GetQuestPlaying ();
 		if (qk != QUEST_KIND.NONE) {
 			QuestParam q = paramManager.GetQuestParam (qk);
-			if (q != null) {
+			if (q != null && maps.ContainsKey (GUIMapSelect.selectMap)) {
 				// Indexes quest data by the map's enum value; each of the three flags marks a spot
 				// as a quest target.
 				MapSelectParam m = q.MapSelect [(int)maps [GUIMapSelect.selectMap].map];
@@ -71,7 +71,7 @@ public class GUIStageSelect : GUIScreen {
 		// レベル取得
 		int level = Data.GetLevel ();
 		
-		// Returns after the quest lookup, which already indexed maps with this key.
+		// A key not in maps shows nothing; the quest lookup above skips it too.
 		if (!maps.ContainsKey (GUIMapSelect.selectMap)) {
 			return;
 		}

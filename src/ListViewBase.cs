@@ -297,7 +297,7 @@ public class ListViewBase<Type> : MonoBehaviour
 	bool CullingPosition()
 	{
 		bool cullingFlag = false;	// 補正を行ったかどうか
-		Vector3 pos = Vector3.zero;
+		Vector3 pos = m_ListObject.localPosition;
 		
 		// スクロールバーのデフォルト座標
 		float left = 0.0f + p_ScrollPullLength;
@@ -309,28 +309,24 @@ public class ListViewBase<Type> : MonoBehaviour
 		// 画面からはみ出る位置を補正
 		// left
 		if (m_ListObject.localPosition.x > left) {
-			pos = m_ListObject.localPosition;
 			pos.x = left;
 			cullingFlag = true;
 		}
 		
 		// up
 		if (m_ListObject.localPosition.y < up) {
-			pos = m_ListObject.localPosition;
 			pos.y = up;
 			cullingFlag = true;
 		}
 		
 		// right
 		if (m_ListObject.localPosition.x < right) {
-			pos = m_ListObject.localPosition;
 			pos.x = right;
 			cullingFlag = true;
 		}
 		
 		// down
 		if (m_ListObject.localPosition.y > down) {
-			pos = m_ListObject.localPosition;
 			pos.y = down;
 			cullingFlag = true;
 		}

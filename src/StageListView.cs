@@ -50,7 +50,7 @@ public class StageListView : ListViewBase<StageListObj>
 					setPos.x = p_ListOffset.x;
 					// y is negated so that rows go downward.
 					setPos.y = -p_ListOffset.y;
-					setPos += p_ListBlank;
+					setPos += new Vector3(p_ListBlank.x, -p_ListBlank.y, p_ListBlank.z);
 					// Each column adds the item width plus the blank on both sides. With an offset
 					// of 10, a blank of 5 and a width of 100, column 2 sits at 10 + 5 + 200 + 20 =
 					// 235.

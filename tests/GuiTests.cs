@@ -7,7 +7,7 @@ using static Main.STATE;
 // Jobs 10 (shop with points), 12 (equip and costume), 16 (fish book, guide, book bonuses, ending;
 // the ship book), 18 (tutorials), 19 (settings), 25 (pause and menus), 26 (tester panel), and the
 // rules of the GUI base classes they rest on (CommonDialog, GUIScreen, GUIMultiItemPanel,
-// GUIOnOffSelect, GUIRankStar).
+// GUIOnOffSelect, GUIRankStar, GUIListView, GUIImageSelectPanel, CoverFlowManager).
 public class GuiTests : GameTest
 {
 	const string EquipList = "GUI/UIEquipSelect/EquipSelectPanel/";
@@ -680,5 +680,75 @@ public class GuiTests : GameTest
 		Engine.Step();
 		Input.SetMouse(new Vector3(x, Screen.height - y, 0f), false);
 		Engine.Step();
+	}
+
+	[Fact]
+	public void FishListPulledPastItsTopSettlesBackThere()
+	{
+		StartAt(UI_WAIT);
+		Go("UIFishBook");
+		Tap("GUI/UIFishBook/FishBookBrinonoLand");
+		GUIListView list = GameObject.Find("GUI/UIFishSelect/FishSelectPanel").GetComponent<GUIListView>();
+		// The list's own collider (the view has none), so the foreman ends its drag each frame.
+		list.gameObject.AddComponent<BoxCollider>().size = new Vector3(400f, 600f, 10f);
+		GUIForeman.AddCollider(list);
+		// A finger drags the list down past its top and lets go.
+		foreach (float y in new[] { 300f, 250f, 200f, 150f })
+		{
+			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(240f, y), phase = y == 300f ? TouchPhase.Began : TouchPhase.Moved });
+			Engine.Step();
+		}
+		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(240f, 150f), phase = TouchPhase.Ended });
+		Engine.Step();
+		Input.SetTouches();
+		Engine.Run(3f);
+		Assert.InRange(list.transform.localPosition.y, list.minLocate, list.minLocate + 1f);
+	}
+
+	[Fact]
+	public void CostumeListHiddenAndShownAgainGetsItsImagesBack()
+	{
+		StartAt(UI_WAIT);
+		Go("UIBrinonoSelect");
+		const string List = "GUI/UIBrinonoSelect/BrinonoSelectPanel";
+		GUIBrinonoSelectPanel panel = GameObject.Find(List).GetComponent<GUIBrinonoSelectPanel>();
+		panel.HideGUI();
+		Engine.Step();
+		Assert.False(Shown(List));
+		Assert.Null(GameObject.Find(List + "/panel003"));
+		panel.ShowGUI();
+		Engine.Step();
+		Assert.NotNull(panel.transform.Find("panel003/Kuma003"));
+	}
+
+	[Fact]
+	public void CoverFlowListKeepsItsOffsetUnderACameraAwayFromTheOrigin()
+	{
+		StartGame();
+		GameObject card = new GameObject("card");
+		card.AddComponent<TestCoverFlow>();
+		GameObject cam = new GameObject("CoverFlow");
+		cam.transform.position = new Vector3(50f, 20f, 0f);
+		cam.AddComponent<Camera>();
+		new GameObject("list").transform.SetParent(cam.transform, false);
+		CoverFlowManager flow = cam.AddComponent<CoverFlowManager>();
+		flow.m_CoverFlowBlank = 100f;
+		flow.p_CoverFlowOffset = new Vector3(0f, -100f, 10f);
+		flow.p_CoverFlowBase = card.GetComponent<TestCoverFlow>();
+		Engine.Step();
+		Assert.Equal(flow.p_CoverFlowOffset, cam.transform.Find("list").localPosition);
+	}
+
+	[Fact]
+	public void ListScrollFractionRunsFromItsTopInTheDefaultRange()
+	{
+		StartGame();
+		GameObject list = new GameObject("List");
+		list.transform.SetParent(new GameObject("Screen").transform, false);
+		list.AddComponent<exSprite>().height = 2000f;
+		GUIListView view = list.AddComponent<GUIListView>();
+		Engine.Step();
+		// At rest at 0, halfway through the range -1000 to 1000.
+		Assert.Equal(0.5f, view.GetVerticalScrollPer());
 	}
 }

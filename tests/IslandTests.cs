@@ -174,4 +174,15 @@ public class IslandTests : GameTest
 		RunTo(STAGE_CHANGE_01);
 		Assert.False(Data.GetSpecialFlag());
 	}
+
+	[Fact]
+	public void TheStageSelectForAnIslandItDoesNotKnowShowsNothingWhileAQuestIsOn()
+	{
+		StartAt(UI_WAIT);
+		Data.SetQuestPlaying(QUEST_KIND.QE_002);
+		GUIMain.GoStageSelect("Nowhere");
+		Engine.Run(0.5f);
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.Empty(Log("Exception: "));
+	}
 }
