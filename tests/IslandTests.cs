@@ -205,4 +205,15 @@ public class IslandTests : GameTest
 		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
 		Assert.Equal(at, map.localPosition);
 	}
+
+	[Fact]
+	public void TheStageSelectForAnIslandItDoesNotKnowShowsNothingWhileAQuestIsOn()
+	{
+		StartAt(UI_WAIT);
+		Data.SetQuestPlaying(QUEST_KIND.QE_002);
+		GUIMain.GoStageSelect("Nowhere");
+		Engine.Run(0.5f);
+		Assert.Equal("UIStageSelect", GUIMain.gUIScreen);
+		Assert.Empty(Log("Exception: "));
+	}
 }
