@@ -15,8 +15,9 @@ public class GUIButtonExit : GUICollider
 		}
     }
 
-    public void Update()
+    public override void Update()
     {
+        base.Update();
         if (Input.GetKeyDown(KeyCode.Escape) && !checkTutorial() && GUIMain.finishDialog) {
             GUIMain.ExitScreen();
 		}

@@ -21,8 +21,9 @@ public class GUIButtonGo : GUICollider
 		}
     }
 
-    public void Update()
+    public override void Update()
     {
+        base.Update();
         if (Input.GetKeyDown(KeyCode.Escape) && GUIMain.finishDialog){
 			SoundManager.PlaySE ("SE_020"); 	
             GUIMain.GoScreen(goScreen);

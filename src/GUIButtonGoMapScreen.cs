@@ -18,8 +18,9 @@ public class GUIButtonGoMapScreen : GUICollider
         }
     }
 
-    public void Update()
+    public override void Update()
     {
+        base.Update();
         if (Input.GetKeyDown(KeyCode.Escape) && GUIMain.finishDialog){
             GUIMain.GoMapScreen();
         }
