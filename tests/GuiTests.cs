@@ -754,7 +754,7 @@ public class GuiTests : GameTest
 		GUICollider a = Part("Twin", gui, new Vector3(-200f, -300f, -3000f));
 		GUICollider b = Part("Twin", gui, new Vector3(0f, -300f, -3000f));
 		GUICollider c = Part("Twin", gui, new Vector3(200f, -300f, -3000f));
-		UnityEngine.Object.Destroy(c);
+		UnityEngine.Object.Destroy(c.gameObject);
 		Engine.Step();
 		Assert.Same(b.gameObject, GUIForeman.GetColliderFirstActive("Twin"));
 		GUIForeman.DeleteCollider(b.GetComponent<Collider>());

@@ -262,25 +262,31 @@ namespace UnityEngine
 			obj.m_Destroyed = true;
 		}
 
+		// As in Unity, a script's OnDestroy still sees the other components of its object.
 		static void DestroyTree(GameObject go, bool active)
 		{
-			foreach (Component c in go.m_Components.ToArray()) DestroyComponent(c, active);
+			Component[] components = go.m_Components.ToArray();
+			foreach (Component c in components) NotifyDestroy(c, active);
 			foreach (Transform child in go.transform.m_Children.ToArray()) DestroyTree(child.gameObject, active && child.gameObject.m_ActiveSelf);
+			foreach (Component c in components) { c.m_Destroyed = true; s_Live.Remove(c); }
 			go.m_Destroyed = true;
 		}
 
 		static void DestroyComponent(Component c, bool active)
 		{
 			if (c.m_Destroyed) return;
-			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null && b.m_Awoken)
-			{
-				b.StopAllCoroutines();
-				if (active && b.m_Enabled) Call(b, "OnDisable", null);
-				Call(b, "OnDestroy", null);
-			}
+			NotifyDestroy(c, active);
 			c.m_Destroyed = true;
 			s_Live.Remove(c);
+		}
+
+		static void NotifyDestroy(Component c, bool active)
+		{
+			MonoBehaviour b = c as MonoBehaviour;
+			if (c.m_Destroyed || b == null || !b.m_Awoken) return;
+			b.StopAllCoroutines();
+			if (active && b.m_Enabled) Call(b, "OnDisable", null);
+			Call(b, "OnDestroy", null);
 		}
 
 		// Instantiate: copies a hierarchy with its components, pointing references inside it at the
