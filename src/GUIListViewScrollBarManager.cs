@@ -8,6 +8,7 @@ public class GUIListViewScrollBarManager : MonoBehaviour {
 	public GameObject pointHorizontal;
 	public exSpriteBorder barHorizontal;
 	float barWidthMax;
+	bool barHorizontalTurned;	// turned by 90 or 270 degrees
 	public GameObject pointVertical;
 	public exSpriteBorder barVertical;
 	float barHeightMax;
@@ -19,7 +20,8 @@ public class GUIListViewScrollBarManager : MonoBehaviour {
 			barWidthMax = barHorizontal.width;
 			// A bar turned 90 or 270 degrees uses its other side as length; the int cast drops
 			// fractions, so e.g. 89.9 counts as unrotated.
-			if((int)barHorizontal.transform.localEulerAngles.z == 90 || (int)barHorizontal.transform.localEulerAngles.z == 270){
+			barHorizontalTurned = (int)barHorizontal.transform.localEulerAngles.z == 90 || (int)barHorizontal.transform.localEulerAngles.z == 270;
+			if(barHorizontalTurned){
 				barWidthMax = barHorizontal.height;
 			}else{
 				barWidthMax = barHorizontal.width;
@@ -51,7 +53,7 @@ public class GUIListViewScrollBarManager : MonoBehaviour {
 				}
 				// The horizontal thumb moves along the bar: on local y when the bar is turned by 90
 				// or 270 degrees, else on local x.
-				if((int)barHorizontal.transform.localEulerAngles.z == 90 || (int)barHorizontal.transform.localEulerAngles.z == 270){
+				if(barHorizontalTurned){
 					pos.y = s * barWidthMax;
 				}else{
 					pos.x = s * barWidthMax;
